@@ -1,0 +1,11 @@
+using Xamarin.Forms;
+
+namespace Brimelio.MobileApp.Beauty.Controls
+{
+    /// <summary>
+    /// Adds no members, so it can be targeted by type elsewhere.
+    /// </summary>
+    public class BorderlessEntry : Entry
+    {
+    }
+}

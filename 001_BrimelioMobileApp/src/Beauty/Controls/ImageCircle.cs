@@ -1,0 +1,12 @@
+using Xamarin.Forms;
+
+namespace Brimelio.MobileApp.Beauty.Controls
+{
+    /// <summary>
+    /// Adds no members, so it can be targeted by type elsewhere.
+    /// </summary>
+    public class ImageCircle : Xamarin.Forms.Image
+    {
+
+    }
+}

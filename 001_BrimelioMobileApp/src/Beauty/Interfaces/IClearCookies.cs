@@ -1,0 +1,10 @@
+namespace Brimelio.MobileApp.Beauty.Interfaces
+{
+    /// <summary>
+    /// Contract with a single member, Clear, for cookies.
+    /// </summary>
+    public interface IClearCookies
+    {
+        void Clear();
+    }
+}

@@ -1,0 +1,60 @@
+using Brimelio.MobileApp.Beauty.Models;
+using Brimelio.MobileApp.Beauty.Services;
+using Brimelio.MobileApp.Beauty.Views;
+using System.Windows.Input;
+using Xamarin.Forms;
+
+namespace Brimelio.MobileApp.Beauty.ViewModels
+{
+	public class RegisterViewModel : BaseViewModel
+	{
+		public ICommand NavigateToExistingLoginCommand { get; private set; }
+		public ICommand NavigateToNewLoginCommand { get; private set; }
+		public ICommand ShowHelpCommand { get; private set; }
+
+		public RegisterViewModel()
+		{
+		}
+
+		public override void InitializeCommands()
+		{
+			NavigateToExistingLoginCommand = new Command(ShowKeyCodeRegistration);
+			NavigateToNewLoginCommand = new Command(async () => { await Static.NavigationService.NavigateToAccountRegistration(""); });
+			ShowHelpCommand = new Command(OnShowHelpCommandExecute);
+		}
+
+		/// <summary>
+		/// Opens key-code registration. When validation ends, that view is disposed and popped; on
+		/// success a second pop also removes this page.
+		/// </summary>
+		private async void ShowKeyCodeRegistration()
+		{
+			var view = await Static.NavigationService.NavigateToKeyCodeRegistration();
+			view.ViewModel.IsValidated = async (result) =>
+			{
+				view.Dispose();
+				await App.Navigation.PopAsync();
+
+				if (result)
+				{
+					await App.Navigation.PopAsync();
+				}
+			};
+		}
+
+		/// <summary>
+		/// Shows the help popup with only an OK button, which closes it.
+		/// </summary>
+		private void OnShowHelpCommandExecute()
+		{
+			var helpView = new RegisterHelpView();
+			var modal = new ModalPopupPage();
+			modal.OkContent = "OK";
+			modal.OnOk = () => { modal.Close(); };
+			modal.SetContent(helpView);
+			modal.CancelIsHidden = true;
+			modal.Show();
+		}
+
+	}
+}
