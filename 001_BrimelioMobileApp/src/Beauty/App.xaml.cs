@@ -13,6 +13,7 @@ using OneSignalSDK.Xamarin.Core;
 using OneSignalSDK.Xamarin;
 using Brimelio.MobileApp.Beauty.Models;
 
+[assembly: XamlCompilation(XamlCompilationOptions.Compile)]
 namespace Brimelio.MobileApp.Beauty
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
@@ -136,7 +137,7 @@ namespace Brimelio.MobileApp.Beauty
                 if (!Static.AppShareManager.OpenApp(url,
                     "WhatsApp nu este instalat", "com.whatsapp"))
                 {
-                    _ = MessageBox.Instance.ShowAsync(
+                    MessageBox.Instance.ShowAsync(
                         "WhatsApp nu este instalat");
                 }
             }
@@ -294,7 +295,8 @@ namespace Brimelio.MobileApp.Beauty
         //give push permission
         public static async Task<bool> GetNotificationPermission()
         {
-            if (!(await Static.AppShareManager.RequestNotificationPermission()))
+            if (!(await Static.AppShareManager.RequestNotificationPermission(
+                "Vrem sa ramai la curent cu toate ofertele noastre.\nActivezi notificarile?")))
             {
                 if (await MessageBox.Instance.ShowAsync(
                     "Vrem sa ramai la curent cu toate ofertele noastre.\nActivezi notificarile?",

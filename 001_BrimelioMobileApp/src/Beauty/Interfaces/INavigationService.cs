@@ -1,4 +1,3 @@
-using Brimelio.MobileApp.Beauty.CustomControls;
 using Brimelio.MobileApp.Beauty.Views;
 using Brimelio.MobileApp.Shared.Models;
 using System.Threading.Tasks;

@@ -3,16 +3,6 @@ using Xamarin.Forms;
 namespace Brimelio.MobileApp.Beauty.Models
 {
     /// <summary>
-    /// Display state of one loyalty tier. Each value maps to one of the model's three images.
-    /// </summary>
-    public enum CustomerCategoryBonusState
-    {
-        Inactive,
-        Active,
-        Selected
-    }
-
-    /// <summary>
     /// One loyalty tier with its name, bonus percentage and three state images. CurrentImageSource
     /// follows State.
     /// </summary>

@@ -1,4 +1,3 @@
-using Brimelio.MobileApp.Beauty.Helpers.Static;
 using Brimelio.MobileApp.Beauty.Interfaces;
 using Brimelio.MobileApp.Beauty.Models;
 using Brimelio.MobileApp.Beauty.Services;
@@ -52,7 +51,7 @@ namespace Brimelio.MobileApp.Beauty.Services
             var deviceInfo = DependencyService.Get<IDeviceInfo>();
             // DeviceInfo is sent as "version;name;osVersion". When no OneSignal id is stored, the
             // all-zero Guid string is sent instead of null.
-            await mainDataService.PostDataAsync(
+            await MainDataService.PostDataAsync(
                 controllerSetDeviceId, new
                 {
                     LocalApplicationSettings.Instance.ContactKey,
@@ -94,9 +93,9 @@ namespace Brimelio.MobileApp.Beauty.Services
             var result = false;
             try
             {
-                result = await mainDataService.PostDataAsync(
+                result = await MainDataService.PostDataAsync(
                     $"/api/applicationuser/SetApplicationUserPhoto?contactBaseKey={contactBaseKey}",
-                    content, true);
+                    (HttpContent)content, true);
             }
             catch (Exception ex)
             {
@@ -474,7 +473,7 @@ namespace Brimelio.MobileApp.Beauty.Services
                 // The date part is formatted as zero-padded yyyy-MM-dd with no time. For example,
                 // 7 March 1990 becomes "1990-03-07".
                 string sBirthDate = $"{birthDate.Year:0000}-{birthDate.Month:00}-{birthDate.Day:00}";
-                await mainDataService.PostDataAsync(
+                await MainDataService.PostDataAsync(
                     controllerSetDeviceId, new
                     {
                         LocalApplicationSettings.Instance.ContactKey,

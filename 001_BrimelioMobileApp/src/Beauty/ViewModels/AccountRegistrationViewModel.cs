@@ -202,16 +202,16 @@ namespace Brimelio.MobileApp.Beauty.ViewModels
 
                 switch (responseType)
                 {
-                    case Static.AccountRegistrationResponse.Error:
+                    case Shared.Helpers.Static.AccountRegistrationResponse.Error:
                         IsLoadingAction(false);
                         break;
 
-                    case Static.AccountRegistrationResponse.DuplicateEmail:
+                    case Shared.Helpers.Static.AccountRegistrationResponse.DuplicateEmail:
                         IsLoadingAction(false);
                         break;
 
                     // Handled like Ok, except that no confirmation message is shown.
-                    case Static.AccountRegistrationResponse.AlreadyFound:
+                    case Shared.Helpers.Static.AccountRegistrationResponse.AlreadyFound:
                         Static.AllowSmsRequest(true);
                         SubmitIsEnabled = false;
 
@@ -221,7 +221,7 @@ namespace Brimelio.MobileApp.Beauty.ViewModels
                         OnSuccess?.Invoke();
                         break;
 
-                    case Static.AccountRegistrationResponse.Ok:
+                    case Shared.Helpers.Static.AccountRegistrationResponse.Ok:
                         MessageBox.Instance.ShowAsync("Inregistrare efectuata! Codul de activare a fost trimis prin SMS.");
 
                         Static.AllowSmsRequest(true);

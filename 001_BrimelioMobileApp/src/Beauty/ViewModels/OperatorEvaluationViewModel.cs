@@ -1,5 +1,6 @@
 using Brimelio.MobileApp.Beauty.Models;
 using Brimelio.MobileApp.Beauty.Services;
+using Brimelio.MobileApp.Beauty.ViewModels.Items;
 using Brimelio.MobileApp.Beauty.Views;
 using Brimelio.MobileApp.Shared.Models;
 using Rg.Plugins.Popup.Extensions;

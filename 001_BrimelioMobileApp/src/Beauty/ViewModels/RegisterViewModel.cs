@@ -18,9 +18,25 @@ namespace Brimelio.MobileApp.Beauty.ViewModels
 
 		public override void InitializeCommands()
 		{
-			NavigateToExistingLoginCommand = new Command(ShowKeyCodeRegistration);
-			NavigateToNewLoginCommand = new Command(async () => { await Static.NavigationService.NavigateToAccountRegistration(""); });
+			NavigateToExistingLoginCommand = new Command(ShowPhoneNumber);
+			NavigateToNewLoginCommand = new Command(async () => { var view = await Static.NavigationService.NavigateToAccountRegistration(""); if (view != null) view.ViewModel.OnSuccess = async () => { view.Dispose(); await App.Navigation.PopAsync(); ShowKeyCodeRegistration(); }; });
 			ShowHelpCommand = new Command(OnShowHelpCommandExecute);
+		}
+
+		/// <summary>
+		/// Opens the phone-number step; once the code is sent by SMS it leads on to the code step.
+		/// </summary>
+		private async void ShowPhoneNumber()
+		{
+			var view = await Static.NavigationService.NavigateToPhoneNumber();
+			if (view == null)
+				return;
+			view.ViewModel.IsValidated = async (result) =>
+			{
+				view.Dispose();
+				await App.Navigation.PopAsync();
+				ShowKeyCodeRegistration();
+			};
 		}
 
 		/// <summary>

@@ -1,4 +1,3 @@
-using Brimelio.MobileApp.Shared.Services;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 using Xamarin.Essentials;
@@ -7,7 +6,6 @@ using Brimelio.MobileApp.Beauty.Services;
 using Xamarin.Forms.Internals;
 using Brimelio.MobileApp.Beauty.Views;
 using Brimelio.MobileApp.Shared.Models;
-using Brimelio.MobileApp.Beauty.Globalization;
 using Plugin.Settings;
 
 namespace Brimelio.MobileApp.Beauty.ViewModels

@@ -1,7 +1,6 @@
 using System;
 using Brimelio.MobileApp.Beauty.ViewModels;
 using Brimelio.MobileApp.Beauty.Interfaces;
-using Brimelio.MobileApp.Beauty.Common;
 
 using Xamarin.Forms;
 using System.ComponentModel;

@@ -48,7 +48,7 @@ namespace Brimelio.MobileApp.Beauty.Views
 
         private void OnClick()
         {
-            Application.Current.MainPage.Navigation.PopModalAsync();
+            Xamarin.Forms.Application.Current.MainPage.Navigation.PopModalAsync();
             // Runs right after the pop is requested, without awaiting it, and frees the byte-array
             // stream.
             this.Dispose();

@@ -2,8 +2,6 @@ using System;
 using System.Linq;
 using DLToolkit.Forms.Controls;
 using Brimelio.MobileApp.Beauty.Controls;
-using Brimelio.MobileApp.Beauty.Functions;
-using Brimelio.MobileApp.Beauty.Functions.OneSignal;
 using Brimelio.MobileApp.Beauty.Helpers;
 using Brimelio.MobileApp.Beauty.Interfaces;
 using Brimelio.MobileApp.Beauty.ViewModels;

@@ -1,6 +1,5 @@
 using Brimelio.MobileApp.Beauty.Helpers;
 using Brimelio.MobileApp.Beauty.ViewModels;
-using Brimelio.MobileApp.Beauty.Views.Popups;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 

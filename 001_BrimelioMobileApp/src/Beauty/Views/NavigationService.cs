@@ -6,7 +6,6 @@ using Brimelio.MobileApp.Shared.Models;
 using System.Linq;
 using Brimelio.MobileApp.Beauty.Services;
 using Brimelio.MobileApp.Beauty.ViewModels;
-using Brimelio.MobileApp.Beauty.GlobalTranslates;
 using Brimelio.MobileApp.Beauty.Models;
 using System.Globalization;
 using Brimelio.MobileApp.Beauty.Interfaces;
@@ -202,7 +201,7 @@ namespace Brimelio.MobileApp.Beauty.Views
                 return false;
 
             var view = new PermissionView();
-            await view.ViewModel.Init();
+            await view.ViewModel.Init(null);
             // With no permission left to ask for, the current app version is saved as seen and no
             // page opens.
             if (!view.ViewModel.CurrentItem.HasValue)
@@ -428,13 +427,13 @@ namespace Brimelio.MobileApp.Beauty.Views
                 if (!await Launcher.TryOpenAsync(url))
                 {
                     if (!string.IsNullOrEmpty(onErrorMessage))
-                        await MessageBox.Instance.ShowAsync(onErrorMessage);
+                        await MessageBox.Instance.ShowAsyncTask(onErrorMessage);
                 }
             }
             catch (Exception ex)
             {
                 if (!string.IsNullOrEmpty(onErrorMessage))
-                    await MessageBox.Instance.ShowAsync(onErrorMessage);
+                    await MessageBox.Instance.ShowAsyncTask(onErrorMessage);
 
                 Console.WriteLine(ex.ToString());
             }

@@ -1,4 +1,5 @@
 using Brimelio.MobileApp.Beauty.ViewModels;
+using Brimelio.MobileApp.Beauty.ViewModels.Items;
 using System;
 using Brimelio.MobileApp.Shared.Models;
 using System.Linq;
@@ -60,7 +61,7 @@ namespace Brimelio.MobileApp.Beauty.Views
 
                 slSkills.Children.Clear();
 
-                ConsumerSkillRoleType roleType = ViewModel.EvaluationList.CurrentItem.RoleType;
+                Shared.Helpers.Static.UserEvaluationRoleType roleType = ViewModel.EvaluationList.CurrentItem.RoleType;
                 SkillEvaluation[] skillList = ViewModel.EvaluationList.CurrentItem.SkillList;
 
                 // Only skills whose RoleType matches the current item's RoleType get a row.

@@ -1,6 +1,5 @@
 using Brimelio.MobileApp.Beauty.Interfaces;
 using Brimelio.MobileApp.Beauty.ViewModels;
-using Brimelio.MobileApp.Shared.Enums;
 using Brimelio.MobileApp.Shared.Models;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

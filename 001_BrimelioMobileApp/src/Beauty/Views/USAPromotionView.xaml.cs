@@ -2,7 +2,6 @@ using Brimelio.MobileApp.Beauty.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Brimelio.MobileApp.Beauty.Services;
-using Brimelio.MobileApp.Beauty.Models.System;
 using Brimelio.MobileApp.Beauty.Interfaces;
 
 namespace Brimelio.MobileApp.Beauty.Views

@@ -1,0 +1,52 @@
+// Stand-in for Rg.Plugins.Popup (not served by NuGet): the popup page type, only the members this app calls.
+using System.Linq;
+using Rg.Plugins.Popup.Animations;
+using Rg.Plugins.Popup.Services;
+using Xamarin.Forms;
+
+namespace Rg.Plugins.Popup.Pages
+{
+    public class PopupPage : ContentPage
+    {
+        public static readonly BindableProperty CloseWhenBackgroundIsClickedProperty =
+            BindableProperty.Create(nameof(CloseWhenBackgroundIsClicked), typeof(bool), typeof(PopupPage), true);
+
+        public static readonly BindableProperty BackgroundInputTransparentProperty =
+            BindableProperty.Create(nameof(BackgroundInputTransparent), typeof(bool), typeof(PopupPage), false);
+
+        public static readonly BindableProperty AnimationProperty =
+            BindableProperty.Create(nameof(Animation), typeof(IPopupAnimation), typeof(PopupPage), null);
+
+        public PopupPage()
+        {
+            Animation = new ScaleAnimation();
+        }
+
+        public bool CloseWhenBackgroundIsClicked
+        {
+            get => (bool)GetValue(CloseWhenBackgroundIsClickedProperty);
+            set => SetValue(CloseWhenBackgroundIsClickedProperty, value);
+        }
+
+        public bool BackgroundInputTransparent
+        {
+            get => (bool)GetValue(BackgroundInputTransparentProperty);
+            set => SetValue(BackgroundInputTransparentProperty, value);
+        }
+
+        public IPopupAnimation Animation
+        {
+            get => (IPopupAnimation)GetValue(AnimationProperty);
+            set => SetValue(AnimationProperty, value);
+        }
+
+        /// <summary>For a host simulating a tap outside the popup; closes it when CloseWhenBackgroundIsClicked.</summary>
+        public bool SendBackgroundClick()
+        {
+            if (!CloseWhenBackgroundIsClicked || !PopupNavigation.Instance.PopupStack.Contains(this))
+                return false;
+            PopupNavigation.Instance.RemovePageAsync(this);
+            return true;
+        }
+    }
+}
