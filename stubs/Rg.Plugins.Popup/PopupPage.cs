@@ -17,6 +17,9 @@ namespace Rg.Plugins.Popup.Pages
         public static readonly BindableProperty AnimationProperty =
             BindableProperty.Create(nameof(Animation), typeof(IPopupAnimation), typeof(PopupPage), null);
 
+        /// <summary>Back is not handled by a popup unless the page says so.</summary>
+        protected override bool OnBackButtonPressed() => false;
+
         public PopupPage()
         {
             Animation = new ScaleAnimation();

@@ -7,6 +7,8 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using Image = Xamarin.Forms.Image;
 
+[assembly: ExportRenderer(typeof(Brimelio.MobileApp.Beauty.Controls.ImageCircle), typeof(ImageCircleRenderer))]
+
 namespace Brimelio.MobileApp.Beauty.iOS.Renderers
 {
     /// <summary>
