@@ -20,11 +20,11 @@ namespace Brimelio.MobileApp.Beauty.Droid.Services
     public class RestDataService : IDataService
     {
         readonly HttpClient client;
-        readonly string serviceUri;
+
+        static string serviceUri => (Environment.GetEnvironmentVariable("BRIMELIO_SERVICE_URI") ?? SharedStatic.ServiceUriString).TrimEnd('/');
 
         public RestDataService()
         {
-            serviceUri = (Environment.GetEnvironmentVariable("BRIMELIO_SERVICE_URI") ?? SharedStatic.ServiceUriString).TrimEnd('/');
             client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
             client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Basic",
                 Convert.ToBase64String(Encoding.UTF8.GetBytes(SharedStatic.UserName + ":" + SharedStatic.Password)));
