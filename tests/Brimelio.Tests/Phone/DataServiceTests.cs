@@ -14,21 +14,18 @@ namespace Brimelio.Tests.Phone
     /// The app's data service against the web API stand-in, with the app running on the phone.
     /// </summary>
     [Collection("phone")]
-    public class DataServiceTests
+    public class DataServiceTests : IDisposable
     {
-        readonly Backend backend;
+        readonly Backend backend = new Backend();
 
-        public DataServiceTests(Backend backend)
-        {
-            this.backend = backend;
-        }
+        public void Dispose() => backend.Dispose();
 
         static T OnMain<T>(Func<Task<T>> call) => PhoneDevice.MainThread.Invoke(call).Result.Result;
 
         [Fact]
         public void Registration_with_a_taken_email_is_refused_with_the_servers_message()
         {
-            using var phone = PhoneSession.Start();
+            using var phone = PhoneSession.Start(backend);
             var taken = new ContactDto { FirstName = "Ana", LastName = "Noua", Email = "ana.popescu@example.com", MobilePhone = "0799 888 777", BirthDate = new DateTime(1991, 1, 2), Gender = 1 };
             var response = PhoneDevice.MainThread.Invoke(() => DataService.AccountRegistrationPost(taken)).Result;
             Assert.Contains("Adresa de e-mail este deja folosita.", phone.WaitFor("Adresa", PhoneSession.Wait));
@@ -40,8 +37,8 @@ namespace Brimelio.Tests.Phone
         [Fact]
         public void Message_history_is_paged()
         {
-            using var phone = PhoneSession.Start();
-            LocalApplicationSettings.Instance.ContactKey = "c1000000-0000-4000-8000-000000000001";
+            using var phone = PhoneSession.Start(backend);
+            LocalApplicationSettings.Instance.ContactKey = PhoneSession.CustomerKey;
             var first = OnMain(() => DataService.GetMessageHistory(0, 10));
             var rest = OnMain(() => DataService.GetMessageHistory(10, 10));
             Assert.Equal(10, first.Length);
@@ -53,7 +50,7 @@ namespace Brimelio.Tests.Phone
         [Fact]
         public void Sms_code_is_sent_only_to_a_known_number()
         {
-            using var phone = PhoneSession.Start();
+            using var phone = PhoneSession.Start(backend);
             Assert.Equal((short)SharedStatic.SendCodeSMSResponse.SmsSended, OnMain(() => DataService.SendCodeSMS("0721234567")));
             Assert.Equal((short)SharedStatic.SendCodeSMSResponse.NumberNotExist, OnMain(() => DataService.SendCodeSMS("0700000000")));
             Assert.Contains("SMS to 0721234567: Codul tau de activare este CLIENT1", backend.Printed());

@@ -8,6 +8,7 @@ using System.Net.Http.Headers;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
+using System.Text.Json.Nodes;
 using System.Threading;
 using Brimelio.MobileApp.Beauty;
 using Brimelio.MobileApp.Beauty.Models;
@@ -17,12 +18,12 @@ using Xunit;
 namespace Brimelio.Tests.Phone
 {
     [CollectionDefinition("phone", DisableParallelization = true)]
-    public class PhoneCollection : ICollectionFixture<Backend>
+    public class PhoneCollection
     {
     }
 
     /// <summary>
-    /// The salon's web API stand-in, started once for the phone tests on a free local port with a copy of its seed.
+    /// The salon's web API stand-in on a free local port, seeded from its data file as the test edits it.
     /// </summary>
     public class Backend : IDisposable
     {
@@ -31,7 +32,7 @@ namespace Brimelio.Tests.Phone
         public string ServiceUri => Address + "/Brimelio.MobileApp.DataService";
         public StringBuilder Console { get; } = new StringBuilder();
 
-        public Backend()
+        public Backend(Action<JsonObject> edit = null)
         {
             var root = new DirectoryInfo(AppContext.BaseDirectory);
             while (!File.Exists(Path.Combine(root.FullName, "Brimelio.sln")))
@@ -39,7 +40,9 @@ namespace Brimelio.Tests.Phone
             var server = Directory.GetFiles(Path.Combine(root.FullName, "stubs/BackendServer/bin"), "BackendServer.dll", SearchOption.AllDirectories)
                 .OrderByDescending(File.GetLastWriteTimeUtc).First();
             var seed = Path.Combine(Path.GetTempPath(), "seed-" + Guid.NewGuid().ToString("N") + ".json");
-            File.Copy(Path.Combine(Path.GetDirectoryName(server), "seed.json"), seed);
+            var data = JsonNode.Parse(File.ReadAllText(Path.Combine(Path.GetDirectoryName(server), "seed.json"))).AsObject();
+            edit?.Invoke(data);
+            File.WriteAllText(seed, data.ToJsonString());
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             var port = ((IPEndPoint)listener.LocalEndpoint).Port;
@@ -103,8 +106,11 @@ namespace Brimelio.Tests.Phone
         /// <summary>
         /// A phone whose user already allowed every permission, with a new storage folder unless one is given.
         /// </summary>
-        public static PhoneDriver Start(string storage = null, bool grantAll = true, Action device = null)
+        public const string CustomerKey = "c1000000-0000-4000-8000-000000000001";
+
+        public static PhoneDriver Start(Backend backend, string storage = null, bool grantAll = true, Action device = null)
         {
+            Environment.SetEnvironmentVariable("BRIMELIO_SERVICE_URI", backend.ServiceUri);
             Static.CurrentUser = null;
             App.LastUnreadMessageShowed = false;
             typeof(LocalApplicationSettings).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
@@ -124,5 +130,34 @@ namespace Brimelio.Tests.Phone
         }
 
         public static readonly TimeSpan Wait = TimeSpan.FromSeconds(15);
+
+        /// <summary>
+        /// A storage folder of a phone on which the account was signed in before.
+        /// </summary>
+        public static string SignedIn(string keyCode, string contactKey, bool firstRun = false)
+        {
+            var storage = Path.Combine(Path.GetTempPath(), "phone-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(storage);
+            File.WriteAllText(Path.Combine(storage, "settings.json"), new JsonObject
+            {
+                ["keyCode_key"] = keyCode,
+                ["contactKey_key"] = contactKey,
+                ["isFirstRunK_key"] = firstRun ? "1" : "0"
+            }.ToJsonString());
+            return storage;
+        }
+
+        /// <summary>
+        /// Nothing waits for the customer at the start: survey and messages read, visits rated, no contest chances.
+        /// </summary>
+        public static void Quiet(JsonObject seed)
+        {
+            foreach (var list in new[] { "Surveys", "Messages" })
+                foreach (var item in seed[list].AsArray())
+                    item["IsRead"] = true;
+            foreach (var visit in seed["Visits"].AsArray())
+                visit["IsEvaluated"] = true;
+            seed["Contacts"][0]["LastTransactionChances"] = 0;
+        }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using Xunit;
 
 namespace Brimelio.Tests.Phone
@@ -9,7 +8,8 @@ namespace Brimelio.Tests.Phone
         [Fact]
         public void Start_shows_the_main_menu_and_back_asks_to_exit()
         {
-            using var phone = PhoneSession.Start();
+            using var backend = new Backend();
+            using var phone = PhoneSession.Start(backend);
             var screen = phone.WaitFor("CADOU", PhoneSession.Wait);
             foreach (var item in new[] { "PROGRAMARI", "OFERTE", "LIFESTYLE", "MAGAZIN", "Contul meu", "Contact", "Chat" })
                 Assert.Contains(item, screen);
@@ -25,6 +25,7 @@ namespace Brimelio.Tests.Phone
             phone.Back();
             phone.WaitFor("Doriti sa iesiti din aplicatie?", PhoneSession.Wait);
             phone.Tap("Da");
+            phone.WaitFor("[app] closed", PhoneSession.Wait);
             Assert.True(phone.Closed);
         }
     
@@ -32,19 +33,12 @@ namespace Brimelio.Tests.Phone
         [Fact]
         public void Start_without_the_web_api_says_the_connection_is_not_valid()
         {
-            var serviceUri = Environment.GetEnvironmentVariable("BRIMELIO_SERVICE_URI");
-            Environment.SetEnvironmentVariable("BRIMELIO_SERVICE_URI", "http://127.0.0.1:9/Brimelio.MobileApp.DataService");
-            try
-            {
-                using var phone = PhoneSession.Start();
-                Assert.Contains("Conexiunea la internet nu este valida.", phone.WaitFor("Conexiune", PhoneSession.Wait));
-                phone.Tap("Accepta");
-                Assert.Contains("PROGRAMARI", phone.Screen());
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("BRIMELIO_SERVICE_URI", serviceUri);
-            }
+            var backend = new Backend();
+            backend.Dispose();
+            using var phone = PhoneSession.Start(backend);
+            Assert.Contains("Conexiunea la internet nu este valida.", phone.WaitFor("Conexiune", PhoneSession.Wait));
+            phone.Tap("Accepta");
+            Assert.Contains("PROGRAMARI", phone.Screen());
         }
     }
 }
