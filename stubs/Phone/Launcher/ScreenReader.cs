@@ -99,7 +99,7 @@ namespace Phone
                 var text = OwnText(element) ?? string.Join(" ", Texts(Children(element)));
                 if (string.IsNullOrEmpty(text) && element is Image tapImage)
                     text = FileOf(tapImage.Source);
-                Add("Tappable", text, "[" + text + "]", () => taps.ForEach(tap => sendTapped.Invoke(tap, new object[] { element })), element, enabled);
+                Add("Tappable", text, "[" + text + "]" + (element is VisualElement drawable ? Drawn(drawable) : ""), () => taps.ForEach(tap => sendTapped.Invoke(tap, new object[] { element })), element, enabled);
                 if (element is Label || element is Image)
                     return;
                 insideTappable = true; // its labels are in its text already
@@ -116,7 +116,7 @@ namespace Phone
                 if (barcode != null)
                     Add("Image", barcode, "Barcode: " + barcode, null, image);
                 else if (!insideTappable && image.Source != null)
-                    Add("Image", FileOf(image.Source), "Image: " + FileOf(image.Source), null, image);
+                    Add("Image", FileOf(image.Source), "Image: " + FileOf(image.Source) + Drawn(image), null, image);
                 return;
             }
             foreach (var child in Children(element))
@@ -156,6 +156,21 @@ namespace Phone
         }
 
         static string TextOf(Label label) => label.FormattedText != null ? string.Concat(label.FormattedText.Spans.Select(s => s.Text)) : label.Text;
+
+        /// <summary>
+        /// An element with a renderer of the app's own is drawn by it, at its requested size, on a
+        /// canvas that records what was drawn.
+        /// </summary>
+        static string Drawn(VisualElement element)
+        {
+            var renderer = Xamarin.Forms.Platform.Android.Platform.CreateRendererWithContext(element, global::Android.App.Application.Instance) as global::Android.Views.View;
+            if (renderer == null || renderer.GetType().Assembly == typeof(Xamarin.Forms.Platform.Android.ImageRenderer).Assembly)
+                return "";
+            renderer.Layout(0, 0, (int)Math.Max(element.WidthRequest, 1), (int)Math.Max(element.HeightRequest, 1));
+            var canvas = new global::Android.Graphics.Canvas();
+            renderer.Draw(canvas);
+            return " (drawn: " + string.Join("; ", canvas.Operations) + ")";
+        }
 
         static string FileOf(ImageSource source) => source switch
         {

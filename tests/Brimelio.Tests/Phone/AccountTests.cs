@@ -127,5 +127,50 @@ namespace Brimelio.Tests.Phone
             phone.Tap("menu.png");
             Assert.Contains("Vreau cont", phone.WaitFor("Am cont", Wait));
         }
+    
+
+        [Fact]
+        public void My_account_shows_the_profile_and_changes_birth_date_and_photo()
+        {
+            using var backend = new Backend(PhoneSession.Quiet);
+            using var phone = PhoneSession.Start(backend, PhoneSession.SignedIn("CLIENT1", PhoneSession.CustomerKey));
+            phone.WaitFor("CADOU", Wait);
+            phone.Tap("Contul meu");
+            var screen = phone.WaitFor("Garantie Servicii", Wait);
+            foreach (var shown in new[] { "Ana Popescu", "Gold", "5", "Tratament keratina", "90", "butterfly_selected.png", "silver_selected.png", "gold_active.png", "diamond_inactive.png", "vip_inactive.png", "DatePicker: 07.03.1990" })
+                Assert.Contains(shown, screen);
+
+            phone.SetDate("07.03.1990", new DateTime(1990, 4, 8));
+            Assert.Contains("1990-04-08", backend.Get("/api/applicationuser/GetApplicationUser?uniqueCode=CLIENT1"));
+
+            var picture = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".png");
+            File.WriteAllBytes(picture, new byte[] { 0x89, 0x50, 0x4E, 0x47, 1, 2, 3 });
+            phone.Tap("(StreamImageSource)");
+            phone.WaitFor("[gallery]", Wait);
+            phone.PickPicture(picture);
+            Assert.Contains("clipPath circle", phone.WaitFor("drawn", Wait));
+            Assert.Equal("\"" + Convert.ToBase64String(File.ReadAllBytes(picture)) + "\"", backend.Get("/api/applicationuser/GetApplicationUserPhoto?contactBaseKey=" + PhoneSession.CustomerKey));
+
+            phone.Tap("info.png");
+            Assert.Contains("Bonusul nivelului tau", phone.WaitFor("OK", Wait));
+            phone.Tap("OK");
+            phone.Tap("qrcode.png");
+            Assert.Contains("Barcode: CLIENT1", phone.WaitFor("Barcode", Wait));
+            phone.Back();
+            phone.Tap("Cardurile mele");
+            Assert.Contains("&token=", phone.WaitFor("cards?", Wait));
+        }
+
+        [Theory]
+        [InlineData("ANGAJAT1", "e1000000-0000-4000-8000-000000000001", "interactive.app-portal.example/angajat/")]
+        [InlineData("ANGAJAT2", "e2000000-0000-4000-8000-000000000002", "CNP-ul nu este completat in sistem!")]
+        public void My_account_of_an_employee_is_the_web_account_page(string keyCode, string contactKey, string shown)
+        {
+            using var backend = new Backend(PhoneSession.Quiet);
+            using var phone = PhoneSession.Start(backend, PhoneSession.SignedIn(keyCode, contactKey));
+            phone.WaitFor("CADOU", Wait);
+            phone.Tap("Contul meu");
+            Assert.Contains(shown, phone.WaitFor(shown, Wait));
+        }
     }
 }
