@@ -1,5 +1,4 @@
 using Android.Runtime;
-using Android.Telecom;
 using Galvorio.Hms.Common.Api;
 using Java.Interop;
 using System;

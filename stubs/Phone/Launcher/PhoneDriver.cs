@@ -225,6 +225,27 @@ namespace Phone
             });
         }
 
+        /// <summary>The user scrolls each list on the screen to its end, so its last row appears.</summary>
+        public void Scroll() => Post(() =>
+        {
+            foreach (var list in Read().Lists)
+            {
+                var rows = (ITemplatedItemsList<Cell>)list.TemplatedItems;
+                if (rows.Count > 0)
+                    list.SendCellAppearing(rows[rows.Count - 1]);
+            }
+        });
+
+        /// <summary>The user follows a link in the web page shown; the page may cancel it, else it loads.</summary>
+        public void Follow(string url) => Post(() =>
+        {
+            var web = Read().Nodes.Select(n => n.Element).OfType<WebView>().FirstOrDefault() ?? throw new InvalidOperationException("No web page is shown.");
+            var navigating = new WebNavigatingEventArgs(WebNavigationEvent.NewPage, web.Source, url);
+            web.SendNavigating(navigating);
+            if (!navigating.Cancel)
+                web.Source = url;
+        });
+
         /// <summary>The phone's back button: cancels the open dialog (its last button), else goes to the activity.</summary>
         public void Back()
         {

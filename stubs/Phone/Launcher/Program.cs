@@ -47,6 +47,8 @@ namespace Phone
                         case "date": phone.SetDate(field ?? throw new FormatException("date FIELD = dd.MM.yyyy"), DateTime.ParseExact(value, "dd.MM.yyyy", CultureInfo.InvariantCulture)); break;
                         case "toggle": phone.Toggle(rest); break;
                         case "back": phone.Back(); break;
+                        case "scroll": phone.Scroll(); break;
+                        case "link": phone.Follow(rest); break;
                         case "pick": phone.PickPicture(rest); break;
                         case "wait": phone.WaitFor(rest, TimeSpan.FromSeconds(10)); break;
                         default: throw new FormatException("commands: tap TEXT, type FIELD = TEXT, date FIELD = dd.MM.yyyy, toggle TEXT, back, pick FILE, wait TEXT, screen, quit");

@@ -28,6 +28,7 @@ namespace Phone
     {
         static readonly MethodInfo sendTapped = typeof(TapGestureRecognizer).GetMethod("SendTapped", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
         public readonly List<ScreenNode> Nodes = new List<ScreenNode>();
+        public readonly List<ListView> Lists = new List<ListView>();
         public string Title;
         string caption; // the last label: what a field, switch or date picker below it is called
 
@@ -209,6 +210,7 @@ namespace Phone
 
         void ListRows(ListView list)
         {
+            Lists.Add(list);
             if (list.Header is Element header) Walk(header, false);
             ITemplatedItemsList<Cell> cells = list.TemplatedItems;
             for (var group = 0; group < (list.IsGroupingEnabled ? cells.Count : 1); group++)

@@ -120,10 +120,13 @@ namespace Brimelio.Tests.Phone
                 foreach (var permission in AllPermissions)
                     PhoneDevice.Permissions[permission] = true;
             PhoneDevice.Location = new[] { 44.4268, 26.1025 };
+            PhoneDevice.LocationEnabled = true;
             PhoneDevice.StoreVersion = null;
             PhoneDevice.InstalledPackages.Clear();
             PhoneDevice.AddressBook.Clear();
             device?.Invoke();
+            while (Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.Count > 0)
+                Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAsync(false).Wait();
             var phone = new PhoneDriver();
             phone.Start();
             return phone;
@@ -142,7 +145,8 @@ namespace Brimelio.Tests.Phone
             {
                 ["keyCode_key"] = keyCode,
                 ["contactKey_key"] = contactKey,
-                ["isFirstRunK_key"] = firstRun ? "1" : "0"
+                ["isFirstRunK_key"] = firstRun ? "1" : "0",
+                ["currentVersion_key"] = "1.0.0"
             }.ToJsonString());
             return storage;
         }

@@ -53,8 +53,8 @@ namespace Brimelio.MobileApp.Beauty.ViewModels
 
 		private async void OnLoadNextCommandExecute()
 		{
-			// The offset is one less than the count already loaded, e.g. 10 loaded gives offset 9.
-			var items = await DataService.GetMessageHistory(Messages.Count() - 1, 10);
+			// The offset is the count already loaded, e.g. 10 loaded gives offset 10.
+			var items = await DataService.GetMessageHistory(Messages.Count(), 10);
 
 			if (items != null)
 			{

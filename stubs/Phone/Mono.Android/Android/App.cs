@@ -158,20 +158,11 @@ namespace Android.App
 
 namespace Android.OS
 {
-    public class Bundle : Java.Lang.Object
+    public partial class Bundle : Java.Lang.Object
     {
         readonly System.Collections.Generic.Dictionary<string, string> values = new System.Collections.Generic.Dictionary<string, string>();
 
         public void PutString(string key, string value) => values[key] = value;
         public string GetString(string key) => values.TryGetValue(key, out var value) ? value : null;
-    }
-}
-
-namespace Java.Lang
-{
-    /// <summary>Base of every Java-side object.</summary>
-    public class Object : IDisposable
-    {
-        public virtual void Dispose() { }
     }
 }

@@ -1,7 +1,7 @@
 // Stand-in for Mono.Android (no Android here): Intent and Uri, as the app and the phone use them.
 namespace Android.Content
 {
-    public class Intent : Java.Lang.Object
+    public partial class Intent : Java.Lang.Object
     {
         public const string ActionGetContent = "android.intent.action.GET_CONTENT";
 

@@ -47,7 +47,7 @@ namespace Galvorio.Hms.Support.Api.Location.Common
 		protected PermissionUtil (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) {}
 
 		[global::Android.Runtime.Register (".ctor", "()V", "")]
-		public PermissionUtil () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
+		public unsafe PermissionUtil () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
 		{
 			// A managed subclass may already have created the Java peer before this body runs.
 			// Returning here keeps a second Java instance from being made.

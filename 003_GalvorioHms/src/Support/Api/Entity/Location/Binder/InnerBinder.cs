@@ -43,7 +43,7 @@ namespace Galvorio.Hms.Support.Api.Entity.Location.Binder
 		protected InnerBinder (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) {}
 
 		[global::Android.Runtime.Register (".ctor", "()V", "")]
-		public InnerBinder () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
+		public unsafe InnerBinder () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
 		{
 			// A managed subclass may already have created the Java peer, and this early return
 			// avoids making a second one.

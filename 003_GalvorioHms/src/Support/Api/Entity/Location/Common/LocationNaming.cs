@@ -164,7 +164,7 @@ namespace Galvorio.Hms.Support.Api.Entity.Location.Common
 		protected LocationNaming (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) {}
 
 		[global::Android.Runtime.Register (".ctor", "()V", "")]
-		public LocationNaming () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
+		public unsafe LocationNaming () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
 		{
 			// If a managed subclass has already created the Java peer, this returns early, so no
 			// second Java object is made.

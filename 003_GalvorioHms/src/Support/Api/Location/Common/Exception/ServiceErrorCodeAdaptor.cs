@@ -54,7 +54,7 @@ namespace Galvorio.Hms.Support.Api.Location.Common.Exception
 		protected ServiceErrorCodeAdaptor (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) {}
 
 		[global::Android.Runtime.Register (".ctor", "()V", "")]
-		public ServiceErrorCodeAdaptor () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
+		public unsafe ServiceErrorCodeAdaptor () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
 		{
 			// A managed subclass may already have created the Java peer. Returning here prevents a
 			// second Java instance.
