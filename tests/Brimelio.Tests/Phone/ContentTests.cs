@@ -60,7 +60,9 @@ namespace Brimelio.Tests.Phone
                 phone.Back();
                 phone.WaitFor("CADOU", Wait);
             }
-            Assert.Contains("[analytics] event programari_click", phone.Screen());
+            var events = phone.Screen();
+            foreach (var name in new[] { "programari_click", "oferte_click", "ponturi_click", "magazin_click" })
+                Assert.Contains("[analytics] event " + name, events);
 
             phone.Tap("Contact");
             phone.WaitFor("WebView: http", Wait);
@@ -146,6 +148,9 @@ namespace Brimelio.Tests.Phone
                 PhoneDevice.AddressBook.Add(new PhoneBookEntry { Name = "Mihai & Co", Number = "+40722000002" });
             });
             phone.Tap("CADOU");
+            phone.Tap("info_button.png");
+            Assert.Contains("youtube.com/embed", phone.WaitFor("WebView: http", Wait));
+            phone.Back();
             phone.Tap("Sa incepem!");
             phone.WaitFor("Alege un contact", Wait);
             phone.Type("Alege un contact", "mihai");
@@ -155,6 +160,18 @@ namespace Brimelio.Tests.Phone
             phone.Tap("OK");
             Assert.Contains("cadou-app?email=ana.popescu%40example.com&phone=0721234567&name=Ana%20Popescu&contact-name=Mihai%20%26%20Co&contact-phone=%2B40722000002",
                 phone.WaitFor("WebView: http", Wait));
+        }
+
+        [Fact]
+        public void Gift_without_the_contacts_permission_shows_the_settings_hint()
+        {
+            using var backend = new Backend(PhoneSession.Quiet);
+            using var phone = SignedIn(backend, () => PhoneDevice.Permissions["android.permission.READ_CONTACTS"] = false);
+            phone.Tap("CADOU");
+            phone.Tap("Sa incepem!");
+            Assert.Contains("Te rog sa modifici permisiunea pentru contacte din setarile aplicatiei.", phone.WaitFor("Permisiune", Wait));
+            phone.Tap("Accepta");
+            Assert.Contains("[settings] app settings", phone.WaitFor("[settings]", Wait));
         }
 
         [Fact]
@@ -175,6 +192,10 @@ namespace Brimelio.Tests.Phone
         {
             using var backend = new Backend(QuietBut(seed => { foreach (var visit in seed["Visits"].AsArray().Take(2)) visit["IsEvaluated"] = false; }));
             using var phone = PhoneSession.Start(backend, PhoneSession.SignedIn("CLIENT1", PhoneSession.CustomerKey));
+            phone.WaitFor("Ajuta-ne sa fim mai buni!", Wait);
+            phone.Tap("user.png");
+            phone.WaitFor("Modal", Wait);
+            phone.Back();
             phone.WaitFor("Ajuta-ne sa fim mai buni!", Wait);
             phone.Tap("next.png");
             phone.WaitFor("Va rugam sa atribuiti un numar de stele pentru fiecare aptitudine.", Wait);
