@@ -1,4 +1,4 @@
-// Stand-in for Microsoft.AppCenter (not served by NuGet): records Start, events and errors in lists and echoes them to Console.
+// Stand-in for Microsoft.AppCenter (not served by NuGet): echoes Start and errors to Console and records errors in a list.
 using System;
 using System.Collections.Generic;
 
@@ -6,36 +6,16 @@ namespace Microsoft.AppCenter
 {
     public static class AppCenter
     {
-        static readonly List<Type> started = new List<Type>();
-
-        public static string AppSecret { get; private set; }
-        public static IReadOnlyList<Type> Started => started;
-
-        public static void Start(string appSecret, params Type[] services)
-        {
-            lock (started)
-            {
-                AppSecret = appSecret;
-                started.AddRange(services ?? new Type[0]);
-            }
+        public static void Start(string appSecret, params Type[] services) =>
             Console.WriteLine("[AppCenter] start " + string.Join(", ", Array.ConvertAll(services ?? new Type[0], t => t.Name)));
-        }
     }
 }
 
 namespace Microsoft.AppCenter.Analytics
 {
+    /// <summary>Named in AppCenter.Start; nothing tracks events here.</summary>
     public static class Analytics
     {
-        static readonly List<(string Name, IDictionary<string, string> Properties)> events = new List<(string, IDictionary<string, string>)>();
-
-        public static IReadOnlyList<(string Name, IDictionary<string, string> Properties)> Events => events;
-
-        public static void TrackEvent(string name, IDictionary<string, string> properties = null)
-        {
-            lock (events) events.Add((name, properties));
-            Console.WriteLine("[AppCenter] event " + name);
-        }
     }
 }
 

@@ -8,8 +8,8 @@ namespace Plugin.Settings.Abstractions
 {
     public interface ISettings
     {
-        string GetValueOrDefault(string key, string defaultValue, string fileName = null);
-        bool AddOrUpdateValue(string key, string value, string fileName = null);
+        string GetValueOrDefault(string key, string defaultValue);
+        bool AddOrUpdateValue(string key, string value);
     }
 }
 
@@ -46,14 +46,13 @@ namespace Plugin.Settings
                 }
             }
 
-            // fileName (a separate preferences file in the real plugin) is ignored: one store.
-            public string GetValueOrDefault(string key, string defaultValue, string fileName = null)
+            public string GetValueOrDefault(string key, string defaultValue)
             {
                 lock (gate)
                     return values.TryGetValue(key, out var value) ? value : defaultValue;
             }
 
-            public bool AddOrUpdateValue(string key, string value, string fileName = null)
+            public bool AddOrUpdateValue(string key, string value)
             {
                 lock (gate)
                 {

@@ -3,8 +3,6 @@ namespace DLToolkit.Forms.Controls
 {
     public static class FlowListView
     {
-        public static bool IsInitialized { get; private set; }
-
-        public static void Init() => IsInitialized = true;
+        public static void Init() { }
     }
 }

@@ -1,17 +1,8 @@
-// Stand-in for Rg.Plugins.Popup (not served by NuGet): INavigation extensions, forwarding to PopupNavigation.Instance.
-using System.Threading.Tasks;
-using Rg.Plugins.Popup.Pages;
-using Rg.Plugins.Popup.Services;
-using Xamarin.Forms;
-
+// Stand-in for Rg.Plugins.Popup (not served by NuGet): the INavigation extensions type, whose namespace the app names.
 namespace Rg.Plugins.Popup.Extensions
 {
+    /// <summary>The app only names the namespace (a using); it calls no extension.</summary>
     public static class NavigationExtensions
     {
-        public static Task PushPopupAsync(this INavigation navigation, PopupPage page, bool animate = true)
-            => PopupNavigation.Instance.PushAsync(page, animate);
-
-        public static Task PopPopupAsync(this INavigation navigation, bool animate = true)
-            => PopupNavigation.Instance.PopAsync(animate);
     }
 }

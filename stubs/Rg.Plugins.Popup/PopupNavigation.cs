@@ -12,7 +12,6 @@ namespace Rg.Plugins.Popup.Contracts
     {
         IReadOnlyList<PopupPage> PopupStack { get; }
         event EventHandler<PopupPage> Pushed;
-        event EventHandler<PopupPage> Popped;
         Task PushAsync(PopupPage page, bool animate = true);
         Task PopAsync(bool animate = true);
         Task RemovePageAsync(PopupPage page, bool animate = true);
@@ -31,7 +30,6 @@ namespace Rg.Plugins.Popup.Services
 
             public IReadOnlyList<PopupPage> PopupStack => stack.ToArray();
             public event EventHandler<PopupPage> Pushed;
-            public event EventHandler<PopupPage> Popped;
 
             public async Task PushAsync(PopupPage page, bool animate = true)
             {
@@ -55,7 +53,6 @@ namespace Rg.Plugins.Popup.Services
                 if (!stack.Remove(page)) throw new InvalidOperationException("The page has not been pushed yet or has been removed already");
                 page.SendDisappearing();
                 try { if (page.Parent == Application.Current) page.Parent = null; } catch { }
-                Popped?.Invoke(this, page);
             }
         }
     }

@@ -1,7 +1,5 @@
 // Stand-in for Rg.Plugins.Popup (not served by NuGet): the popup page type, only the members this app calls.
-using System.Linq;
 using Rg.Plugins.Popup.Animations;
-using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 
 namespace Rg.Plugins.Popup.Pages
@@ -41,15 +39,6 @@ namespace Rg.Plugins.Popup.Pages
         {
             get => (IPopupAnimation)GetValue(AnimationProperty);
             set => SetValue(AnimationProperty, value);
-        }
-
-        /// <summary>For a host simulating a tap outside the popup; closes it when CloseWhenBackgroundIsClicked.</summary>
-        public bool SendBackgroundClick()
-        {
-            if (!CloseWhenBackgroundIsClicked || !PopupNavigation.Instance.PopupStack.Contains(this))
-                return false;
-            PopupNavigation.Instance.RemovePageAsync(this);
-            return true;
         }
     }
 }

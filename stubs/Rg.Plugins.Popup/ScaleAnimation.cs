@@ -5,7 +5,7 @@ namespace Rg.Plugins.Popup.Animations
 {
     public interface IPopupAnimation { }
 
-    public enum MoveAnimationOptions { Center, Left, Right, Top, Bottom }
+    public enum MoveAnimationOptions { Center, Top }
 
     public class ScaleAnimation : IPopupAnimation
     {

@@ -113,9 +113,8 @@ namespace Phone
             }
             else if (element is Image image)
             {
-                var barcode = element.GetType().GetProperty("BarcodeValue")?.GetValue(element) as string; // ZXingBarcodeImageView
-                if (barcode != null)
-                    Add("Image", barcode, "Barcode: " + barcode, null, image);
+                if (element is ZXing.Net.Mobile.Forms.ZXingBarcodeImageView barcode && barcode.Matrix != null)
+                    Add("Image", barcode.BarcodeValue, $"Barcode: {barcode.BarcodeValue} ({barcode.BarcodeFormat} {barcode.Matrix.Width}x{barcode.Matrix.Height})", null, image);
                 else if (!insideTappable && image.Source != null)
                     Add("Image", FileOf(image.Source), "Image: " + FileOf(image.Source) + Drawn(image), null, image);
                 return;

@@ -57,7 +57,6 @@ namespace Phone
 
         /// <summary>What the phone shows of other apps and services, in order (browser, maps, store, badge, ...).</summary>
         public static List<string> Journal { get; } = new List<string>();
-        public static event Action<string> Shown;
         public static event Action Closed;
 
         static readonly List<PhoneDialog> dialogs = new List<PhoneDialog>();
@@ -68,7 +67,6 @@ namespace Phone
         public static void Show(string what)
         {
             lock (sync) Journal.Add(what);
-            Shown?.Invoke(what);
         }
 
         /// <summary>Shows a dialog and completes with the text of the button the user taps.</summary>

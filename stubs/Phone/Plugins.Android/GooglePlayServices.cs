@@ -7,9 +7,6 @@ namespace Android.Gms.Common
     public class ConnectionResult : Java.Lang.Object
     {
         public const int Success = 0;
-        public const int ServiceMissing = 1;
-        public const int ServiceVersionUpdateRequired = 2;
-        public const int ServiceDisabled = 3;
     }
 
     public class GoogleApiAvailability : Java.Lang.Object

@@ -17,8 +17,6 @@ namespace Plugin.Media
     {
         static readonly IMedia s_current = new MediaImplementation();
 
-        public static bool IsSupported => true;
-
         public static IMedia Current => s_current;
 
         sealed class MediaImplementation : IMedia

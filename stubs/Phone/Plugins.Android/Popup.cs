@@ -20,13 +20,8 @@ namespace Rg.Plugins.Popup
         static bool s_initialized;
         static readonly ConditionalWeakTable<PopupPage, object> s_watched = new ConditionalWeakTable<PopupPage, object>();
 
-        public static Context Context { get; private set; }
-
-        public static bool IsInitialized => s_initialized;
-
         public static void Init(Context context)
         {
-            Context = context;
             if (s_initialized)
                 return;
             s_initialized = true;
@@ -35,15 +30,12 @@ namespace Rg.Plugins.Popup
         }
 
         /// <summary>The back button with a popup open: the newest popup gets it and is removed unless it handled it;
-        /// true (handled) whenever a popup was open. Without popups, runs backPressedHandler and returns false.</summary>
-        public static bool SendBackPressed(Action backPressedHandler = null)
+        /// true (handled) whenever a popup was open, false without popups.</summary>
+        static bool SendBackPressed()
         {
             var popup = PopupNavigation.Instance.PopupStack.LastOrDefault();
             if (popup == null)
-            {
-                backPressedHandler?.Invoke();
                 return false;
-            }
             if (!SendBackButtonPressed(popup))
                 Device.BeginInvokeOnMainThread(async () =>
                 {

@@ -12,7 +12,5 @@ namespace ME.Leolin.Shortcutbadger
             PhoneDevice.Show(badgeCount <= 0 ? "[badge] cleared" : "[badge] " + badgeCount);
             return true;
         }
-
-        public static bool RemoveCount(Context context) => ApplyCount(context, 0);
     }
 }

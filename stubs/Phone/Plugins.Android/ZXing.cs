@@ -6,9 +6,7 @@ namespace ZXing.Net.Mobile.Forms.Android
 {
     public static class Platform
     {
-        public static bool IsInitialized { get; private set; }
-
-        public static void Init() => IsInitialized = true;
+        public static void Init() { }
     }
 }
 

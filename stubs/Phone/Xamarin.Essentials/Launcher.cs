@@ -7,26 +7,19 @@ namespace Xamarin.Essentials
 {
     public static class Launcher
     {
-        public static Task<bool> CanOpenAsync(string uri) => CanOpenAsync(Parse(uri));
-
-        public static Task<bool> CanOpenAsync(Uri uri) => Task.FromResult(Handled(Check(uri)));
-
-        public static Task OpenAsync(string uri) => OpenAsync(Parse(uri));
-
         // As on Android, a scheme no app handles fails at once (there with ActivityNotFoundException).
         public static Task OpenAsync(Uri uri)
         {
-            Open(Check(uri));
+            Open(uri ?? throw new ArgumentNullException(nameof(uri)));
             return Task.CompletedTask;
         }
 
-        public static Task<bool> TryOpenAsync(string uri) => TryOpenAsync(Parse(uri));
-
-        public static Task<bool> TryOpenAsync(Uri uri)
+        public static Task<bool> TryOpenAsync(string uri)
         {
-            if (!Handled(Check(uri)))
+            var parsed = Parse(uri);
+            if (!Handled(parsed))
                 return Task.FromResult(false);
-            Open(uri);
+            Open(parsed);
             return Task.FromResult(true);
         }
 
@@ -36,8 +29,6 @@ namespace Xamarin.Essentials
                 throw new ArgumentNullException(nameof(uri));
             return new Uri(uri);
         }
-
-        static Uri Check(Uri uri) => uri ?? throw new ArgumentNullException(nameof(uri));
 
         // Schemes an app on the phone handles: the browser, the dialer, mail, maps and messages.
         static bool Handled(Uri uri) => uri.Scheme switch
@@ -56,11 +47,9 @@ namespace Xamarin.Essentials
 
     public static class Browser
     {
-        public static Task OpenAsync(string uri) => OpenAsync(Launcher.Parse(uri));
-
-        public static Task OpenAsync(Uri uri)
+        public static Task OpenAsync(string uri)
         {
-            Launcher.Open(uri ?? throw new ArgumentNullException(nameof(uri)));
+            Launcher.Open(Launcher.Parse(uri));
             return Task.CompletedTask;
         }
     }

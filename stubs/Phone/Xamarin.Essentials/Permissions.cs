@@ -10,9 +10,7 @@ namespace Xamarin.Essentials
     {
         Unknown = 0,
         Denied = 1,
-        Disabled = 2,
-        Granted = 3,
-        Restricted = 4
+        Granted = 3
     }
 
     public class PermissionException : UnauthorizedAccessException
@@ -28,16 +26,11 @@ namespace Xamarin.Essentials
         public static Task<PermissionStatus> RequestAsync<TPermission>() where TPermission : BasePermission, new()
             => new TPermission().RequestAsync();
 
-        public static bool ShouldShowRationale<TPermission>() where TPermission : BasePermission, new()
-            => new TPermission().ShouldShowRationale();
-
         public abstract class BasePermission
         {
             public BasePermission() { }
             public abstract Task<PermissionStatus> CheckStatusAsync();
             public abstract Task<PermissionStatus> RequestAsync();
-            public abstract void EnsureDeclared();
-            public abstract bool ShouldShowRationale();
         }
 
         /// <summary>A permission made of Android permissions; only the runtime ones are asked for.</summary>
@@ -69,19 +62,11 @@ namespace Xamarin.Essentials
             {
                 if (await CheckStatusAsync() == PermissionStatus.Granted)
                     return PermissionStatus.Granted;
-                EnsureDeclared();
                 var granted = true;
                 foreach (var name in RuntimePermissions())
                     granted &= await PhoneDevice.RequestPermission(name, "Permiteti aplicatiei accesul la " + Describe(name) + "?");
                 return granted ? PermissionStatus.Granted : PermissionStatus.Denied;
             }
-
-            // The real one checks the app's manifest; the phone does not.
-            public override void EnsureDeclared() { }
-
-            // As on Android: true after a refusal, so the app may explain why it asks again.
-            public override bool ShouldShowRationale()
-                => RuntimePermissions().Any(name => PhoneDevice.Permissions.ContainsKey(name) && !PhoneDevice.HasPermission(name));
 
             static string Describe(string androidPermission) => androidPermission switch
             {

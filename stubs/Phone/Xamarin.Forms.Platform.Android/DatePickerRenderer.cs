@@ -20,11 +20,7 @@ namespace Xamarin.Forms.Platform.Android
 
         public string Text { get; set; }
 
-        public string Hint { get; set; }
-
         public AColor TextColor { get; private set; } = DefaultTextColor;
-
-        public int CurrentTextColor => TextColor.ToArgb();
 
         public void SetTextColor(AColor color) => TextColor = color;
 

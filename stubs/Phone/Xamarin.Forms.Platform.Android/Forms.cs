@@ -19,10 +19,6 @@ namespace Xamarin.Forms
         static bool s_flagsSet;
         static MainThread s_hookedThread;
 
-        [Obsolete("Context is obsolete as of version 2.5. Please use a local context instead.")]
-        [EditorBrowsable(EditorBrowsableState.Never)]
-        public static Context Context { get; internal set; }
-
         public static bool IsInitialized { get; private set; }
 
         public static IReadOnlyList<string> Flags => s_flags ?? (s_flags = new List<string>().AsReadOnly());
@@ -40,14 +36,10 @@ namespace Xamarin.Forms
 
         public static void Init(Context activity, Bundle bundle) => Init(activity, bundle, Assembly.GetCallingAssembly());
 
-        public static void Init(Context activity, Bundle bundle, Assembly resourceAssembly)
+        static void Init(Context activity, Bundle bundle, Assembly resourceAssembly)
         {
             if (activity == null)
                 throw new ArgumentNullException(nameof(activity));
-
-#pragma warning disable 618
-            Context = activity;
-#pragma warning restore 618
 
             if (!IsInitialized)
             {

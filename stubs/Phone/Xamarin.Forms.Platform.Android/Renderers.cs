@@ -250,9 +250,6 @@ namespace Xamarin.Forms.Platform.Android
             return new global::Android.Graphics.Color(unchecked((int)((uint)a << 24 | (uint)r << 16 | (uint)g << 8 | (uint)b)));
         }
 
-        public static global::Android.Graphics.Color ToAndroid(this Color self, Color defaultColor) =>
-            self.IsDefault ? defaultColor.ToAndroid() : self.ToAndroid();
-
         static int Channel(double value) => (int)Math.Round(Math.Max(0, Math.Min(1, value)) * 255);
     }
 }

@@ -57,7 +57,7 @@ namespace Brimelio.Tests.Phone
         public void Sign_in_sends_the_code_loads_the_account_and_keeps_it_across_restarts()
         {
             using var backend = new Backend(PhoneSession.Quiet);
-            var storage = Path.Combine(Path.GetTempPath(), "phone-" + Guid.NewGuid().ToString("N"));
+            var storage = PhoneSession.NewStorage();
             using (var phone = PhoneSession.Start(backend, storage))
             {
                 phone.WaitFor("CADOU", Wait);

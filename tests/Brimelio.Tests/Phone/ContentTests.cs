@@ -235,7 +235,7 @@ namespace Brimelio.Tests.Phone
         public void Permissions_of_a_new_version_are_asked_one_page_each_then_the_version_is_kept()
         {
             using var backend = new Backend();
-            var storage = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "phone-" + Guid.NewGuid().ToString("N"));
+            var storage = PhoneSession.NewStorage();
             using (var phone = PhoneSession.Start(backend, storage, grantAll: false))
             {
                 foreach (var page in new[] { "Notificari", "Contacte", "Locatii", "Galerie foto" })

@@ -114,7 +114,7 @@ namespace Brimelio.Tests.Phone
             Static.CurrentUser = null;
             App.LastUnreadMessageShowed = false;
             typeof(LocalApplicationSettings).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            PhoneDevice.StorageFolder = storage ?? Path.Combine(Path.GetTempPath(), "phone-" + Guid.NewGuid().ToString("N"));
+            PhoneDevice.StorageFolder = storage ?? NewStorage();
             PhoneDevice.Permissions.Clear();
             if (grantAll)
                 foreach (var permission in AllPermissions)
@@ -134,12 +134,15 @@ namespace Brimelio.Tests.Phone
 
         public static readonly TimeSpan Wait = TimeSpan.FromSeconds(15);
 
+        /// <summary>A storage folder no start has used yet.</summary>
+        public static string NewStorage() => Path.Combine(Path.GetTempPath(), "phone-" + Guid.NewGuid().ToString("N"));
+
         /// <summary>
         /// A storage folder of a phone on which the account was signed in before.
         /// </summary>
         public static string SignedIn(string keyCode, string contactKey, bool firstRun = false)
         {
-            var storage = Path.Combine(Path.GetTempPath(), "phone-" + Guid.NewGuid().ToString("N"));
+            var storage = NewStorage();
             Directory.CreateDirectory(storage);
             File.WriteAllText(Path.Combine(storage, "settings.json"), new JsonObject
             {

@@ -7,26 +7,13 @@ namespace Brimelio.MobileApp.Beauty.Helpers
     /// </summary>
     public class AnimationTriggerAction : TriggerAction<VisualElement>
     {
-        private BaseAnimation animation;
-
-        public BaseAnimation Animation
-        {
-            get
-            {
-                return animation;
-            }
-
-            set
-            {
-                animation = value;
-            }
-        }
+        public BaseAnimation Animation { get; set; }
 
         protected override async void Invoke(VisualElement sender)
         {
-            if (animation != null)
+            if (Animation != null)
             {
-                await animation.Begin(sender);
+                await Animation.Begin(sender);
             }
         }
     }

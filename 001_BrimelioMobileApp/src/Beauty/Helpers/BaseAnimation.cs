@@ -8,40 +8,15 @@ namespace Brimelio.MobileApp.Beauty.Helpers
     /// </summary>
     public abstract class BaseAnimation
     {
-        private uint duration = 1000;
-        private EasingType easing = EasingType.Linear;
+        public uint Duration { get; set; } = 1000;
 
-        public uint Duration
-        {
-            get
-            {
-                return duration;
-            }
-
-            set
-            {
-                duration = value;
-            }
-        }
-
-        public EasingType Easing
-        {
-            get
-            {
-                return easing;
-            }
-
-            set
-            {
-                easing = value;
-            }
-        }
+        public EasingType Easing { get; set; } = EasingType.Linear;
 
         public abstract Task Begin(VisualElement element);
 
         protected Easing GetEasing()
         {
-            switch (easing)
+            switch (Easing)
             {
                 case EasingType.BounceIn:
                     return Xamarin.Forms.Easing.BounceIn;

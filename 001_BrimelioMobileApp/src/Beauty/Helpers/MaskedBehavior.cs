@@ -9,20 +9,7 @@ namespace Brimelio.MobileApp.Beauty.Helpers
     /// </summary>
     public class MaskedBehavior : Behavior<Entry>
     {
-        private string mask;
-
-        public string Mask
-        {
-            get
-            {
-                return mask;
-            }
-
-            set
-            {
-                mask = value;
-            }
-        }
+        public string Mask { get; set; }
 
         protected override void OnAttachedTo(Entry entry)
         {
@@ -41,7 +28,7 @@ namespace Brimelio.MobileApp.Beauty.Helpers
             var entry = sender as Entry;
             var text = entry?.Text;
 
-            if (string.IsNullOrEmpty(mask) || string.IsNullOrEmpty(text))
+            if (string.IsNullOrEmpty(Mask) || string.IsNullOrEmpty(text))
             {
                 return;
             }
@@ -64,7 +51,7 @@ namespace Brimelio.MobileApp.Beauty.Helpers
             var input = new StringBuilder();
             foreach (char c in text)
             {
-                if (mask.IndexOf(c) < 0 || c == 'X')
+                if (Mask.IndexOf(c) < 0 || c == 'X')
                 {
                     input.Append(c);
                 }
@@ -72,16 +59,16 @@ namespace Brimelio.MobileApp.Beauty.Helpers
 
             var result = new StringBuilder();
             int inputIndex = 0;
-            for (int i = 0; i < mask.Length && inputIndex < input.Length; i++)
+            for (int i = 0; i < Mask.Length && inputIndex < input.Length; i++)
             {
-                if (mask[i] == 'X')
+                if (Mask[i] == 'X')
                 {
                     result.Append(input[inputIndex]);
                     inputIndex++;
                 }
                 else
                 {
-                    result.Append(mask[i]);
+                    result.Append(Mask[i]);
                 }
             }
 

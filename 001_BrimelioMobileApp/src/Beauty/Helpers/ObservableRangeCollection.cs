@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
@@ -23,21 +22,11 @@ namespace Brimelio.MobileApp.Beauty.Helpers
         }
 
         /// <summary>
-        /// Adds every item, then raises one CollectionChanged: Add carries the new items and their
-        /// start index, Reset carries nothing. Other modes are rejected.
+        /// Adds every item, then raises one CollectionChanged that carries the new items and their
+        /// start index.
         /// </summary>
         public void AddRange(IEnumerable<T> collection, NotifyCollectionChangedAction notificationMode = NotifyCollectionChangedAction.Add)
         {
-            if (notificationMode != NotifyCollectionChangedAction.Add && notificationMode != NotifyCollectionChangedAction.Reset)
-            {
-                throw new ArgumentException("Mode must be either Add or Reset for AddRange.", nameof(notificationMode));
-            }
-
-            if (collection == null)
-            {
-                throw new ArgumentNullException(nameof(collection));
-            }
-
             CheckReentrancy();
 
             int startIndex = Count;
@@ -58,14 +47,7 @@ namespace Brimelio.MobileApp.Beauty.Helpers
             OnPropertyChanged(new PropertyChangedEventArgs("Count"));
             OnPropertyChanged(new PropertyChangedEventArgs("Item[]"));
 
-            if (notificationMode == NotifyCollectionChangedAction.Reset)
-            {
-                OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
-            }
-            else
-            {
-                OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, newItems, startIndex));
-            }
+            OnCollectionChanged(new NotifyCollectionChangedEventArgs(notificationMode, newItems, startIndex));
         }
     }
 }

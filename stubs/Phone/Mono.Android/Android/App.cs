@@ -105,8 +105,6 @@ namespace Android.App
 
     public enum Result
     {
-        Canceled = 0,
-        FirstUser = 1,
         Ok = -1
     }
 
@@ -120,8 +118,6 @@ namespace Android.App
 
         public Application Application => Application.Instance;
 
-        public bool IsFinishing { get; private set; }
-
         protected virtual void OnCreate(Bundle savedInstanceState) { }
         protected virtual void OnResume() { }
         protected virtual void OnPause() { }
@@ -129,30 +125,21 @@ namespace Android.App
         public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, Android.Content.PM.Permission[] grantResults) { }
         public virtual void OnBackPressed() { Finish(); }
 
-        /// <summary>Request code of the activity started for a result, until its result comes back (-1: none).</summary>
-        public int PendingRequestCode { get; private set; } = -1;
-
         /// <summary>Starts another app's activity; the phone shows it and the user's answer comes back through OnActivityResult.</summary>
         public void StartActivityForResult(Intent intent, int requestCode)
         {
-            PendingRequestCode = requestCode;
             Phone.PhoneDevice.Show($"[gallery] {intent.Title ?? intent.Action} ({intent.Type})");
         }
 
         public virtual void Finish()
         {
-            IsFinishing = true;
             Phone.PhoneDevice.Close();
         }
 
         public void PerformCreate(Bundle bundle) => OnCreate(bundle);
         public void PerformResume() => OnResume();
         public void PerformPause() => OnPause();
-        public void PerformActivityResult(int requestCode, Result resultCode, Intent data)
-        {
-            PendingRequestCode = -1;
-            OnActivityResult(requestCode, resultCode, data);
-        }
+        public void PerformActivityResult(int requestCode, Result resultCode, Intent data) => OnActivityResult(requestCode, resultCode, data);
     }
 }
 

@@ -16,7 +16,6 @@ namespace Android.Graphics
         public static Color White => new Color(unchecked((int)0xFFFFFFFF));
         public static Color LightGray => new Color(unchecked((int)0xFFD3D3D3));
 
-        public int ToArgb() => argb;
         public override string ToString() =>
             argb == White.argb ? "White" : argb == LightGray.argb ? "LightGray" : "#" + argb.ToString("X8");
     }
@@ -101,7 +100,7 @@ namespace Android.Graphics
 
     public class Bitmap : Java.Lang.Object
     {
-        public enum CompressFormat { Jpeg, Png, Webp }
+        public enum CompressFormat { Png }
 
         readonly byte[] data;
 

@@ -43,7 +43,6 @@ namespace Android.OS
         Looper() { }
 
         public static Looper MainLooper { get; } = new Looper();
-        public static Looper MyLooper() => Phone.PhoneDevice.MainThread.IsCurrent ? MainLooper : null;
 
         /// <summary>Runs the action on the looper's thread (Android does this through a Handler).</summary>
         public void Post(Action action) => Phone.PhoneDevice.MainThread.Post(action);
@@ -97,7 +96,6 @@ namespace Android.App
     [Flags]
     public enum PendingIntentFlags
     {
-        Immutable = 67108864,
         UpdateCurrent = 134217728
     }
 

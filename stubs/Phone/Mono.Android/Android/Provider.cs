@@ -1,5 +1,4 @@
-// Stand-in for Mono.Android (no Android here): Android.Provider.Settings.Secure, read from a table a test may fill.
-using System.Collections.Generic;
+// Stand-in for Mono.Android (no Android here): Android.Provider.Settings.Secure; the phone sets no secure setting.
 using Android.Content;
 
 namespace Android.Provider
@@ -8,12 +7,8 @@ namespace Android.Provider
     {
         public static class Secure
         {
-            /// <summary>The phone's secure settings by name (empty: no setting is set).</summary>
-            public static Dictionary<string, string> Values { get; } = new Dictionary<string, string>();
-
-            /// <summary>The setting's value; null for a name that is not set.</summary>
-            public static string GetString(ContentResolver resolver, string name) =>
-                name != null && Values.TryGetValue(name, out var value) ? value : null;
+            /// <summary>The setting's value; null, as for any name not set: the phone sets no secure setting.</summary>
+            public static string GetString(ContentResolver resolver, string name) => null;
         }
     }
 }

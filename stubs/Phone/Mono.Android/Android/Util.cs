@@ -1,11 +1,9 @@
 // Stand-in for Mono.Android (no Android here): Android.Util display metrics; the phone's screen is 420 dpi.
 namespace Android.Util
 {
+    /// <summary>A density in dpi; the app only casts dpi numbers to it, so no named value is needed.</summary>
     public enum DisplayMetricsDensity
     {
-        Low = 120, Medium = 160, Default = 160, Tv = 213, High = 240, D260 = 260, D280 = 280, D300 = 300,
-        Xhigh = 320, D340 = 340, D360 = 360, D400 = 400, D420 = 420, D440 = 440, D450 = 450, Xxhigh = 480,
-        D560 = 560, D600 = 600, Xxxhigh = 640
     }
 
     public class DisplayMetrics : Java.Lang.Object

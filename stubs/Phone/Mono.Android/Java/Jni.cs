@@ -218,7 +218,6 @@ namespace Java.Interop
         public JniObjectReference InvokeVirtualObjectMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) =>
             new JniObjectReference(Jvm.HandleOf(Virtual(encodedMember, self, parameters)));
         public void InvokeVirtualVoidMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => Virtual(encodedMember, self, parameters);
-        public bool InvokeVirtualBooleanMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => (bool)Virtual(encodedMember, self, parameters);
 
         public JniObjectReference InvokeNonvirtualObjectMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) =>
             new JniObjectReference(Jvm.HandleOf(Nonvirtual(encodedMember, self, parameters)));

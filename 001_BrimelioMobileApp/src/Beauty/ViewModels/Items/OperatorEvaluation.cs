@@ -76,7 +76,7 @@ namespace Brimelio.MobileApp.Beauty.ViewModels.Items
                     RoleType = x.UserEvaluationRoleTypeId
                 });
 
-            SkillList = SkillList.Concat(skills).ToArray();
+            SkillList = skills.ToArray();
         }
     }
 }
