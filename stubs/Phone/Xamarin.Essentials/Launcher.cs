@@ -1,13 +1,14 @@
-// Stand-in for Xamarin.Essentials on the phone: Launcher and Browser, which show what opened through Phone.PhoneDevice.Show.
+// Stand-in for Xamarin.Essentials on the phone: Launcher and Browser, which open a view intent as the Android one does.
 using System;
 using System.Threading.Tasks;
-using Phone;
+using Android.App;
+using Android.Content;
 
 namespace Xamarin.Essentials
 {
     public static class Launcher
     {
-        // As on Android, a scheme no app handles fails at once (there with ActivityNotFoundException).
+        // As on Android, a scheme no app handles fails at once with ActivityNotFoundException.
         public static Task OpenAsync(Uri uri)
         {
             Open(uri ?? throw new ArgumentNullException(nameof(uri)));
@@ -16,11 +17,15 @@ namespace Xamarin.Essentials
 
         public static Task<bool> TryOpenAsync(string uri)
         {
-            var parsed = Parse(uri);
-            if (!Handled(parsed))
+            try
+            {
+                Open(Parse(uri));
+                return Task.FromResult(true);
+            }
+            catch (ActivityNotFoundException)
+            {
                 return Task.FromResult(false);
-            Open(parsed);
-            return Task.FromResult(true);
+            }
         }
 
         internal static Uri Parse(string uri)
@@ -30,19 +35,9 @@ namespace Xamarin.Essentials
             return new Uri(uri);
         }
 
-        // Schemes an app on the phone handles: the browser, the dialer, mail, maps and messages.
-        static bool Handled(Uri uri) => uri.Scheme switch
-        {
-            "http" or "https" or "tel" or "mailto" or "geo" or "sms" => true,
-            _ => false
-        };
-
-        internal static void Open(Uri uri)
-        {
-            if (!Handled(uri))
-                throw new InvalidOperationException($"No Activity found to handle Intent {{ act=android.intent.action.VIEW dat={uri.OriginalString} }}");
-            PhoneDevice.Show(uri.Scheme == "http" || uri.Scheme == "https" ? "[browser] " + uri.OriginalString : "[app] " + uri.OriginalString);
-        }
+        // A view intent started from the application's context, which the phone resolves to one of its apps.
+        internal static void Open(Uri uri) =>
+            Application.Instance.StartActivity(new Intent(Intent.ActionView, Android.Net.Uri.Parse(uri.OriginalString)).AddFlags(ActivityFlags.NewTask));
     }
 
     public static class Browser

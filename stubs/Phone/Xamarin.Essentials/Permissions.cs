@@ -70,6 +70,7 @@ namespace Xamarin.Essentials
 
             static string Describe(string androidPermission) => androidPermission switch
             {
+                "android.permission.POST_NOTIFICATIONS" => "notificari",
                 "android.permission.ACCESS_FINE_LOCATION" => "locatie",
                 "android.permission.READ_CONTACTS" => "contacte",
                 "android.permission.READ_EXTERNAL_STORAGE" => "fisiere",

@@ -1,47 +1,63 @@
-using System;
 using System.Threading.Tasks;
+using Android.Content;
+using Brimelio.MobileApp.Beauty.Droid.Resources.helpers;
 using Brimelio.MobileApp.Beauty.Droid.Services;
 using Brimelio.MobileApp.Beauty.Interfaces;
-using Phone;
+using Xamarin.Essentials;
 using Xamarin.Forms;
 
 [assembly: Dependency(typeof(AppShare))]
 namespace Brimelio.MobileApp.Beauty.Droid.Services
 {
     /// <summary>
-    /// Maps, other apps, the notifications permission and the app's version, through the phone.
+    /// Maps, other apps, the notifications permission and the app's version.
     /// </summary>
     public class AppShare : IAppShare
     {
-        const string NotificationsPermission = "android.permission.POST_NOTIFICATIONS";
-
-        public void OpenMap(string destinationAddress)
+        /// <summary>
+        /// Android 13's runtime permission for notifications.
+        /// </summary>
+        public class PostNotifications : Permissions.BasePlatformPermission
         {
-            PhoneDevice.Show("[maps] " + Uri.UnescapeDataString(destinationAddress ?? ""));
+            public override (string androidPermission, bool isRuntime)[] RequiredPermissions =>
+                new[] { ("android.permission.POST_NOTIFICATIONS", true) };
         }
 
         /// <summary>
-        /// Starts the app by its package name; false when the phone does not have it.
+        /// The address (already escaped) in the maps app.
+        /// </summary>
+        public void OpenMap(string destinationAddress)
+        {
+            StartActivity(new Intent(Intent.ActionView, Android.Net.Uri.Parse("geo:0,0?q=" + destinationAddress)));
+        }
+
+        /// <summary>
+        /// Opens the url in the app of the package; false when the phone does not have it.
         /// </summary>
         public bool OpenApp(string url, string failureMessage, string packageName)
         {
-            if (!PhoneDevice.InstalledPackages.Contains(packageName))
+            try
+            {
+                StartActivity(new Intent(Intent.ActionView, Android.Net.Uri.Parse(url)).SetPackage(packageName));
+                return true;
+            }
+            catch (ActivityNotFoundException)
             {
                 return false;
             }
-
-            PhoneDevice.Show($"[app] {packageName} {url}");
-            return true;
         }
 
         public bool NotificationsPermissionEnabled()
         {
-            return PhoneDevice.HasPermission(NotificationsPermission);
+            return new PostNotifications().CheckStatusAsync().Result == PermissionStatus.Granted;
         }
 
-        public Task<bool> RequestNotificationPermission(string message)
+        /// <summary>
+        /// The system's dialog asks; the message is the app's own text, shown by the caller when refused.
+        /// </summary>
+        public async Task<bool> RequestNotificationPermission(string message)
         {
-            return PhoneDevice.RequestPermission(NotificationsPermission, message);
+            return await Permissions.RequestAsync<PostNotifications>() == PermissionStatus.Granted;
         }
 
         public string BaseUrl()
@@ -51,7 +67,12 @@ namespace Brimelio.MobileApp.Beauty.Droid.Services
 
         public string CurrentVersion()
         {
-            return Xamarin.Essentials.AppInfo.VersionString;
+            return AppInfo.VersionString;
+        }
+
+        static void StartActivity(Intent intent)
+        {
+            Core.MainContext.StartActivity(intent.AddFlags(ActivityFlags.NewTask));
         }
     }
 }

@@ -1,18 +1,18 @@
 using System.IO;
 using Brimelio.MobileApp.Beauty.Droid.Services;
 using Brimelio.MobileApp.Beauty.Interfaces;
-using Phone;
+using Xamarin.Essentials;
 using Xamarin.Forms;
 
 [assembly: Dependency(typeof(CacheManager))]
 namespace Brimelio.MobileApp.Beauty.Droid.Services
 {
     /// <summary>
-    /// Files in the app's storage folder; a missing file reads as null.
+    /// Files in the app's data folder; a missing file reads as null.
     /// </summary>
     public class CacheManager : ICacheManager
     {
-        static string PathOf(string fileName) => Path.Combine(PhoneDevice.StorageFolder, fileName);
+        static string PathOf(string fileName) => Path.Combine(FileSystem.AppDataDirectory, fileName);
 
         public string ReadString(string fileName)
         {

@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Brimelio.MobileApp.Beauty.Droid.Services;
 using Brimelio.MobileApp.Beauty.Interfaces;
 using Brimelio.MobileApp.Beauty.Models;
-using Phone;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 
@@ -35,14 +35,14 @@ namespace Brimelio.MobileApp.Beauty.Droid.Services
             }
 
             IsLoading = true;
-            foreach (var entry in PhoneDevice.AddressBook)
+            foreach (var entry in await Contacts.GetAllAsync(token ?? CancellationToken.None))
             {
                 if (token.HasValue && token.Value.IsCancellationRequested)
                 {
                     break;
                 }
 
-                var contact = new PhoneContact { Name = entry.Name, PhoneNumber = entry.Number };
+                var contact = new PhoneContact { Name = entry.DisplayName, PhoneNumber = entry.Phones.FirstOrDefault()?.PhoneNumber };
                 contacts.Add(contact);
                 OnContactLoaded?.Invoke(this, new ContactEventArgs(contact));
             }

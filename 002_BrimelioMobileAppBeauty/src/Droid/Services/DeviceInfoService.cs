@@ -1,6 +1,6 @@
 using Brimelio.MobileApp.Beauty.Droid.Services;
 using Brimelio.MobileApp.Beauty.Interfaces;
-using Phone;
+using Xamarin.Essentials;
 using Xamarin.Forms;
 
 [assembly: Dependency(typeof(DeviceInfoService))]
@@ -8,9 +8,9 @@ namespace Brimelio.MobileApp.Beauty.Droid.Services
 {
     public class DeviceInfoService : IDeviceInfo
     {
-        public string Name => PhoneDevice.Model;
-        public string OSVersion => PhoneDevice.OSVersion;
-        public string ApplicationVersion => Xamarin.Essentials.AppInfo.VersionString;
-        public bool IsSimulator => false;
+        public string Name => DeviceInfo.Model;
+        public string OSVersion => DeviceInfo.VersionString;
+        public string ApplicationVersion => AppInfo.VersionString;
+        public bool IsSimulator => DeviceInfo.DeviceType == DeviceType.Virtual;
     }
 }

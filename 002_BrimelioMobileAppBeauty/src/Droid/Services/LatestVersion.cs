@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using Brimelio.MobileApp.Beauty.Droid.Services;
 using Brimelio.MobileApp.Beauty.Interfaces;
-using Phone;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 
@@ -10,7 +9,7 @@ using Xamarin.Forms;
 namespace Brimelio.MobileApp.Beauty.Droid.Services
 {
     /// <summary>
-    /// The installed version against the store's latest one; the store is the phone's stand-in.
+    /// The installed version against the store's latest one, which the store's lookup gives.
     /// </summary>
     public class LatestVersion : ILatestVersion
     {
@@ -29,7 +28,7 @@ namespace Brimelio.MobileApp.Beauty.Droid.Services
 
         public Task<string> GetLatestVersionNumber(string appName)
         {
-            return Task.FromResult(PhoneDevice.StoreVersion);
+            return Plugin.LatestVersion.CrossLatestVersion.Current.GetLatestVersionNumber(appName);
         }
 
         public Task OpenAppInStore()
@@ -39,8 +38,7 @@ namespace Brimelio.MobileApp.Beauty.Droid.Services
 
         public Task OpenAppInStore(string appName, string appId)
         {
-            PhoneDevice.Show("[store] " + appId);
-            return Task.CompletedTask;
+            return Launcher.OpenAsync(new Uri("market://details?id=" + appId));
         }
     }
 }

@@ -20,6 +20,26 @@ namespace Android.Content
         public virtual Context CreateConfigurationContext(Configuration overrideConfiguration) =>
             new Configured(this, new Resources(overrideConfiguration, Resources.DisplayMetrics));
 
+        /// <summary>
+        /// Starts the app that handles the intent, as the phone shows it: the package named, else the browser, maps,
+        /// store, dialer, mail or messages by the data's scheme. ActivityNotFoundException when no app on the phone does.
+        /// </summary>
+        public void StartActivity(Intent intent)
+        {
+            var data = intent.Data?.ToString() ?? "";
+            var scheme = data.Split(':')[0];
+            string Query(string key) => System.Uri.UnescapeDataString(data.Substring(data.IndexOf(key + "=") + key.Length + 1));
+            string shown = intent.Package != null ? (Phone.PhoneDevice.InstalledPackages.Contains(intent.Package) ? $"[app] {intent.Package} {data}" : null)
+                : scheme == "http" || scheme == "https" ? "[browser] " + data
+                : scheme == "geo" && data.Contains("q=") ? "[maps] " + Query("q")
+                : scheme == "market" && data.Contains("id=") ? "[store] " + Query("id")
+                : scheme == "tel" || scheme == "mailto" || scheme == "sms" ? "[app] " + data
+                : null;
+            if (shown == null)
+                throw new ActivityNotFoundException($"No Activity found to handle Intent {{ act={intent.Action} dat={data} pkg={intent.Package} }}");
+            Phone.PhoneDevice.Show(shown);
+        }
+
         class Configured : ContextWrapper
         {
             readonly Resources resources;

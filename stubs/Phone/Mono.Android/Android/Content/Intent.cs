@@ -4,14 +4,22 @@ namespace Android.Content
     public partial class Intent : Java.Lang.Object
     {
         public const string ActionGetContent = "android.intent.action.GET_CONTENT";
+        public const string ActionView = "android.intent.action.VIEW";
+
+        public Intent() { }
+        public Intent(string action, Android.Net.Uri uri) { Action = action; Data = uri; }
 
         public Android.Net.Uri Data { get; set; }
         public string Action { get; private set; }
         public string Type { get; private set; }
         public string Title { get; private set; }
+        public string Package { get; private set; }
+        public ActivityFlags Flags { get; private set; }
 
         public Intent SetType(string type) { Type = type; return this; }
         public Intent SetAction(string action) { Action = action; return this; }
+        public Intent SetPackage(string packageName) { Package = packageName; return this; }
+        public Intent AddFlags(ActivityFlags flags) { Flags |= flags; return this; }
 
         /// <summary>The chooser shows the intent's apps under the title; the phone keeps the intent itself.</summary>
         public static Intent CreateChooser(Intent target, string title)
@@ -19,6 +27,17 @@ namespace Android.Content
             target.Title = title;
             return target;
         }
+    }
+
+    [System.Flags]
+    public enum ActivityFlags
+    {
+        NewTask = 0x10000000
+    }
+
+    public class ActivityNotFoundException : System.Exception
+    {
+        public ActivityNotFoundException(string message) : base(message) { }
     }
 }
 
