@@ -1,12 +1,18 @@
-// Stand-in for OneSignalSDK.Xamarin (not served by NuGet): a push client the host drives with Subscribe/OpenNotification, only the members this app calls.
+// Stand-in for OneSignalSDK.Xamarin (not served by NuGet): the push client, only the members this app calls. Initialized
+// (which the app does only once notifications are allowed), it subscribes the device with an id it makes once and keeps
+// in the app's settings, as the service's SDK keeps it in the app's preferences; the host opens notifications.
 using System;
 using OneSignalSDK.Xamarin.Core;
+using Plugin.Settings;
 
 namespace OneSignalSDK.Xamarin
 {
     public static class OneSignal
     {
-        public static OneSignalClient Default { get; } = new OneSignalClient();
+        public static OneSignalClient Default { get; private set; } = new OneSignalClient();
+
+        /// <summary>Host side: the client of a new process of the app.</summary>
+        public static void Reset() => Default = new OneSignalClient();
     }
 }
 
@@ -39,19 +45,14 @@ namespace OneSignalSDK.Xamarin.Core
         {
             AppId = appId;
             Console.WriteLine("[OneSignal] initialize " + appId);
+            var userId = CrossSettings.Current.GetValueOrDefault("onesignal_user_id", null) ?? Guid.NewGuid().ToString();
+            CrossSettings.Current.AddOrUpdateValue("onesignal_user_id", userId);
+            PushSubscriptionState = new PushSubscriptionState { isSubscribed = true, userId = userId };
         }
 
         public void SetExternalUserId(string externalUserId) => ExternalUserId = externalUserId;
 
-        /// <summary>Host side: the device becomes subscribed with this id.</summary>
-        public void Subscribe(string userId)
-        {
-            var previous = PushSubscriptionState;
-            PushSubscriptionState = new PushSubscriptionState { isSubscribed = true, userId = userId };
-            PushSubscriptionStateChanged?.Invoke(PushSubscriptionState, previous);
-        }
-
         /// <summary>Host side: the user opens a notification.</summary>
-        public void OpenNotification(NotificationOpenedResult result) => NotificationOpened?.Invoke(result ?? new NotificationOpenedResult());
+        public void OpenNotification() => NotificationOpened?.Invoke(new NotificationOpenedResult());
     }
 }

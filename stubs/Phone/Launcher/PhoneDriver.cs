@@ -57,6 +57,8 @@ namespace Phone
             // The app's settings live in its storage folder, as Android keeps an app's preferences.
             Directory.CreateDirectory(PhoneDevice.StorageFolder);
             Plugin.Settings.CrossSettings.StorageFolder = PhoneDevice.StorageFolder;
+            PhoneDevice.LoadPermissions();
+            OneSignalSDK.Xamarin.OneSignal.Reset();
             var type = FindMainLauncher();
             Activity = Run(() =>
             {
@@ -242,9 +244,14 @@ namespace Phone
             var web = Read().Nodes.Select(n => n.Element).OfType<WebView>().FirstOrDefault() ?? throw new InvalidOperationException("No web page is shown.");
             var navigating = new WebNavigatingEventArgs(WebNavigationEvent.NewPage, web.Source, url);
             web.SendNavigating(navigating);
-            if (!navigating.Cancel)
-                web.Source = url;
+            if (navigating.Cancel)
+                return;
+            web.Source = url;
+            web.SendNavigated(new WebNavigatedEventArgs(WebNavigationEvent.NewPage, web.Source, url, WebNavigationResult.Success));
         });
+
+        /// <summary>The user opens a push notification of the app.</summary>
+        public void OpenNotification() => Post(() => OneSignalSDK.Xamarin.OneSignal.Default.OpenNotification());
 
         /// <summary>The phone's back button: cancels the open dialog (its last button), else goes to the activity.</summary>
         public void Back()

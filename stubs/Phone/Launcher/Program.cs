@@ -1,6 +1,7 @@
 // Part of the stand-in phone (no Android here): the phone's launcher. Reads the device settings (phone.json beside it, or
 // --settings FILE), starts the app, prints the screen, then runs the user's commands from stdin, printing the screen after each:
-//   tap TEXT | type FIELD = TEXT | date FIELD = dd.MM.yyyy | toggle TEXT | back | pick FILE | wait TEXT | screen | quit
+//   tap TEXT | type FIELD = TEXT | date FIELD = dd.MM.yyyy | toggle TEXT | back | scroll | link URL | pick FILE | notification
+//   | wait TEXT | screen | quit
 using System;
 using System.Globalization;
 using System.IO;
@@ -50,8 +51,9 @@ namespace Phone
                         case "scroll": phone.Scroll(); break;
                         case "link": phone.Follow(rest); break;
                         case "pick": phone.PickPicture(rest); break;
+                        case "notification": phone.OpenNotification(); break;
                         case "wait": phone.WaitFor(rest, TimeSpan.FromSeconds(10)); break;
-                        default: throw new FormatException("commands: tap TEXT, type FIELD = TEXT, date FIELD = dd.MM.yyyy, toggle TEXT, back, pick FILE, wait TEXT, screen, quit");
+                        default: throw new FormatException("commands: tap TEXT, type FIELD = TEXT, date FIELD = dd.MM.yyyy, toggle TEXT, back, scroll, link URL, pick FILE, notification, wait TEXT, screen, quit");
                     }
                 }
                 catch (Exception ex)

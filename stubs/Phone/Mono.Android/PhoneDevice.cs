@@ -99,8 +99,24 @@ namespace Phone
                 if (Permissions.TryGetValue(permission, out var decided))
                     return decided;
             var answer = await ShowDialog("Permisiune", text, "Allow", "Deny");
-            lock (sync) Permissions[permission] = answer == "Allow";
+            lock (sync)
+            {
+                Permissions[permission] = answer == "Allow";
+                System.IO.Directory.CreateDirectory(StorageFolder);
+                System.IO.File.WriteAllText(PermissionsFile, System.Text.Json.JsonSerializer.Serialize(Permissions));
+            }
             return answer == "Allow";
+        }
+
+        static string PermissionsFile => System.IO.Path.Combine(StorageFolder, "permissions.json");
+
+        /// <summary>The answers the user gave on this phone before, kept in its storage folder; they stand over the settings' ones.</summary>
+        public static void LoadPermissions()
+        {
+            lock (sync)
+                if (System.IO.File.Exists(PermissionsFile))
+                    foreach (var answer in System.Text.Json.JsonSerializer.Deserialize<Dictionary<string, bool>>(System.IO.File.ReadAllText(PermissionsFile)))
+                        Permissions[answer.Key] = answer.Value;
         }
 
         public static bool HasPermission(string permission)

@@ -72,6 +72,13 @@ namespace Brimelio.Tests.Phone
                 phone.Type("0700 000 000", "0721234567");
                 phone.Tap("Continua");
                 phone.WaitFor("Codul din SMS", Wait);
+                phone.Back();
+                phone.Tap("menu.png");
+                phone.Tap("Am cont");
+                phone.Type("Ex: 07xx xxx xxx", "0721234567");
+                phone.Tap("Continua");
+                phone.WaitFor("Codul din SMS", Wait);
+                Assert.Single(backend.Printed().Split("SMS to 0721234567").Skip(1));
                 phone.Type("Codul din SMS", "GRESIT");
                 Assert.Contains("Codul introdus nu este valid.", phone.WaitFor("nu este valid", Wait));
                 var code = backend.Printed().Split("0721234567: Codul tau de activare este ")[1].Substring(0, 7);

@@ -175,16 +175,18 @@ namespace Brimelio.Tests.Phone
         }
 
         [Fact]
-        public void Survey_opens_once_and_is_marked_read()
+        public void Survey_opens_once_is_marked_read_and_the_next_start_screen_waits_for_the_main_page()
         {
-            using var backend = new Backend(QuietBut(seed => seed["Surveys"][1]["IsRead"] = false));
+            using var backend = new Backend(QuietBut(seed => { seed["Surveys"][1]["IsRead"] = false; seed["Visits"][0]["IsEvaluated"] = false; }));
             using var phone = PhoneSession.Start(backend, PhoneSession.SignedIn("CLIENT1", PhoneSession.CustomerKey));
             phone.WaitFor("Completeaza sondaj", Wait);
             phone.Tap("Completeaza sondaj");
-            Assert.Contains("sondaj/client?email=ana.popescu@example.com", phone.WaitFor("WebView: http", Wait));
+            phone.WaitFor("WebView: http", Wait);
+            phone.Settle();
+            Assert.Contains("sondaj/client?email=ana.popescu@example.com", phone.Screen());
             Assert.Equal("[]", backend.Get("/api/applicationuser/GetSurveyList?contactBaseKey=" + PhoneSession.CustomerKey));
             phone.Back();
-            Assert.DoesNotContain("sondaj", phone.WaitFor("CADOU", Wait));
+            Assert.DoesNotContain("sondaj", phone.WaitFor("Ajuta-ne sa fim mai buni!", Wait));
         }
 
         [Fact]
@@ -246,11 +248,15 @@ namespace Brimelio.Tests.Phone
                         phone.Tap("Allow");
                 }
                 phone.WaitFor("CADOU", Wait);
+                Assert.Equal("<ONESIGNAL_APP_ID>", OneSignalSDK.Xamarin.OneSignal.Default.AppId);
                 Assert.Equal("1.0.0", LocalApplicationSettings.Instance.CurrentVersion);
                 Assert.True(PhoneDevice.HasPermission("android.permission.CAMERA"));
             }
             using (var phone = PhoneSession.Start(backend, storage, grantAll: false))
+            {
                 Assert.Contains("CADOU", phone.WaitFor("CADOU", Wait));
+                Assert.True(PhoneDevice.HasPermission("android.permission.READ_CONTACTS"));
+            }
         }
 
         [Fact]
@@ -258,14 +264,13 @@ namespace Brimelio.Tests.Phone
         {
             using var backend = new Backend(PhoneSession.Quiet);
             using var phone = SignedIn(backend);
-            Assert.Equal("<ONESIGNAL_APP_ID>", OneSignalSDK.Xamarin.OneSignal.Default.AppId);
-            PhoneDevice.MainThread.Invoke(() => OneSignalSDK.Xamarin.OneSignal.Default.Subscribe("push-user-1")).Wait();
-            Assert.Equal("push-user-1", LocalApplicationSettings.Instance.OneSignalUserId);
-            PhoneDevice.MainThread.Invoke(() => Brimelio.MobileApp.Beauty.Services.DataService.SetOneSignalUserId()).Wait();
-            phone.Settle();
-            Assert.Contains("push-user-1", backend.Printed());
+            var push = OneSignalSDK.Xamarin.OneSignal.Default;
+            Assert.Equal("<ONESIGNAL_APP_ID>", push.AppId);
+            Assert.False(string.IsNullOrEmpty(push.PushSubscriptionState.userId));
+            Assert.Equal(push.PushSubscriptionState.userId, LocalApplicationSettings.Instance.OneSignalUserId);
+            Assert.Contains("OneSignal of CLIENT1: " + push.PushSubscriptionState.userId, backend.Printed());
             App.LastUnreadMessageShowed = true;
-            PhoneDevice.MainThread.Invoke(() => OneSignalSDK.Xamarin.OneSignal.Default.OpenNotification(null)).Wait();
+            phone.OpenNotification();
             Assert.False(App.LastUnreadMessageShowed);
         }
 

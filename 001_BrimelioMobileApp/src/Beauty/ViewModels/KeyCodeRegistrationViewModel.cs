@@ -186,7 +186,8 @@ namespace Brimelio.MobileApp.Beauty.ViewModels
         }
 
         /// <summary>
-        /// Asks the server to send the code to the number, at most once in ten minutes.
+        /// Asks the server to send the code to the number, at most once in ten minutes, then leads on
+        /// to the code step.
         /// </summary>
         private async void OnSendCodeAsSmsCommandExecute()
         {
@@ -201,9 +202,12 @@ namespace Brimelio.MobileApp.Beauty.ViewModels
                 return;
             }
 
+            // A code was sent in the last 10 minutes: no new one is sent, the code step takes the
+            // one in hand.
             if (!Static.AllowSmsRequest(false))
             {
-                MessageNumber = "Codul a fost deja trimis. Poti cere un cod nou dupa 10 minute.";
+                MessageNumber = null;
+                IsValidated?.Invoke(true);
                 return;
             }
 

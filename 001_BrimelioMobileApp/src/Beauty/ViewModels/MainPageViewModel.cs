@@ -108,8 +108,22 @@ namespace Brimelio.MobileApp.Beauty.ViewModels
                     }
                 }
 
-                while (startScreen < 3 && !await ShowStartScreen(startScreen++))
+                // The start screens open one at a time, only while the main page itself is shown;
+                // one found while another page covers it waits for the user's return.
+                for (; startScreen < 3; startScreen++)
                 {
+                    var open = await GetStartScreen(startScreen);
+                    if (!MainPageIsShown)
+                    {
+                        return;
+                    }
+
+                    if (open != null)
+                    {
+                        startScreen++;
+                        await open();
+                        return;
+                    }
                 }
             }
             catch (Exception ex)
@@ -118,31 +132,24 @@ namespace Brimelio.MobileApp.Beauty.ViewModels
             }
         }
 
+        private static bool MainPageIsShown => App.Navigation.ModalStack.Count == 0 && App.Navigation.NavigationStack.Count == 1;
+
         /// <summary>
-        /// Returns true when the screen was opened.
+        /// The start screen that waits for the user, ready to open; null when there is none.
         /// </summary>
-        private async Task<bool> ShowStartScreen(int screen)
+        private async Task<Func<Task>> GetStartScreen(int screen)
         {
             var contactKey = Static.CurrentUser.PublicKey;
             switch (screen)
             {
                 case 0:
                     var survey = await DataService.GetSurveyList(contactKey);
-                    if (survey == null)
-                        return false;
-                    await Static.NavigationService.NavigateToSurvey(survey);
-                    return true;
+                    return survey == null ? null : (Func<Task>)(() => Static.NavigationService.NavigateToSurvey(survey));
                 case 1:
                     var visits = await DataService.GetUserEvaluationUnprocessedTransaction(contactKey);
-                    if (visits == null || visits.Length == 0)
-                        return false;
-                    await Static.NavigationService.NavigateToOperatorEvaluation(visits);
-                    return true;
+                    return visits == null || visits.Length == 0 ? null : (Func<Task>)(() => Static.NavigationService.NavigateToOperatorEvaluation(visits));
                 default:
-                    if (Static.CurrentUser.LastTransactionChances <= 0)
-                        return false;
-                    await Static.NavigationService.NavigateToUSAPromotion();
-                    return true;
+                    return Static.CurrentUser.LastTransactionChances <= 0 ? null : (Func<Task>)Static.NavigationService.NavigateToUSAPromotion;
             }
         }
 
