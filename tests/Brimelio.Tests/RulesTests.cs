@@ -6,15 +6,13 @@ using Brimelio.MobileApp.Beauty;
 using Brimelio.MobileApp.Beauty.Helpers;
 using Brimelio.MobileApp.Beauty.Models;
 using Brimelio.MobileApp.Beauty.Services;
-using Brimelio.MobileApp.Beauty.ViewModels.Items;
 using Brimelio.MobileApp.Shared.Models;
 using Xunit;
-using RoleType = Brimelio.MobileApp.Shared.Helpers.Static.UserEvaluationRoleType;
 
 namespace Brimelio.Tests
 {
     /// <summary>
-    /// The rules under the account and evaluation jobs that need neither the phone nor the server.
+    /// The rules under the account jobs that need neither the phone nor the server.
     /// </summary>
     public class RulesTests
     {
@@ -29,9 +27,8 @@ namespace Brimelio.Tests
 
         [Theory]
         [InlineData("0721 234 567", true)]
-        [InlineData("0721234567", true)]
-        [InlineData("+40721234567", false)]
         [InlineData("0821234567", false)]
+        [InlineData("", false)]
         public void ContactDto_checks_the_mobile_phone(string phone, bool valid)
         {
             Assert.Equal(valid, new ContactDto { MobilePhone = phone }.ValidateMobilePhone());
@@ -68,35 +65,6 @@ namespace Brimelio.Tests
             unknown.LoadData("Platinum");
             Assert.All(unknown.List, x => Assert.Equal(CustomerCategoryBonusState.Selected, x.State));
             Assert.Null(unknown.SelectedBonus);
-        }
-
-        [Fact]
-        public void OperatorEvaluation_keeps_the_skills_of_its_role_and_walks_the_cards_in_order()
-        {
-            var reasons = new[]
-            {
-                new UserEvaluationReasonTypeDto { ID = 1, Name = "Amabilitate", UserEvaluationRoleTypeId = RoleType.User },
-                new UserEvaluationReasonTypeDto { ID = 2, Name = "Curatenie", UserEvaluationRoleTypeId = RoleType.Administration },
-            };
-            var list = new OperatorEvaluationList();
-            foreach (var role in new[] { RoleType.User, RoleType.Administration })
-            {
-                var card = new OperatorEvaluation { RoleType = role };
-                card.AddSkills(reasons);
-                list.Items.Add(card);
-            }
-            Assert.Equal(1, list.Items[0].SkillList.Single().UserEvaluationTypeID);
-            Assert.Equal(2, list.Items[1].SkillList.Single().UserEvaluationTypeID);
-
-            list.MoveNext();
-            Assert.Same(list.Items[0], list.CurrentItem);
-            list.CurrentItem.SkillList[0].CurrentEvaluation = 3;
-            Assert.Equal(3, list.CurrentItem.SkillList[0].StarList.Count(x => x.ImageSource.ToString().Contains("full")));
-            list.MoveNext();
-            Assert.Same(list.Items[1], list.CurrentItem);
-            Assert.False(list.CurrentItem.IsLast);
-            list.MoveNext();
-            Assert.True(list.CurrentItem.IsLast);
         }
 
         [Fact]

@@ -1,7 +1,6 @@
 // Part of the stand-in phone (no Android here): reads what the user sees (dialog, popup or page) as lines of text,
 // and the elements a user can tap, type into or toggle. Runs on the main thread only.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -49,8 +48,6 @@ namespace Phone
             page = page ?? Shown(modal ?? main);
             if (page == null) { Title = "(nothing shown)"; return this; }
             Title = kind + (string.IsNullOrEmpty(page.Title) ? "" : page.Title + " ") + "(" + page.GetType().Name + ")";
-            foreach (var item in page.ToolbarItems)
-                Add("Toolbar", item.Text, "[" + item.Text + "]", item.IsEnabled ? () => ((IMenuItemController)item).Activate() : (Action)null);
             Walk(page, false);
             return this;
         }
@@ -93,7 +90,6 @@ namespace Phone
                 case WebView web: Add("WebView", WebText(web.Source), ("WebView: " + WebText(web.Source)).TrimEnd(' ', ':'), null, web); return;
                 case ActivityIndicator indicator: if (indicator.IsRunning) Add("Busy", "", "(loading...)", null, indicator); return;
                 case ListView list: ListRows(list); return;
-                case CollectionView collection: CollectionRows(collection); return;
             }
             if (taps.Count > 0)
             {
@@ -155,7 +151,7 @@ namespace Phone
             return reader.Nodes.Select(n => n.RowPart).Where(t => !string.IsNullOrWhiteSpace(t)).ToList();
         }
 
-        static string TextOf(Label label) => label.FormattedText != null ? string.Concat(label.FormattedText.Spans.Select(s => s.Text)) : label.Text;
+        static string TextOf(Label label) => label.Text;
 
         /// <summary>
         /// An element with a renderer of the app's own is drawn by it, at its requested size, on a
@@ -176,7 +172,6 @@ namespace Phone
         {
             FileImageSource file => Path.GetFileName(file.File),
             UriImageSource uri => uri.Uri?.ToString(),
-            FontImageSource font => font.Glyph,
             null => "",
             _ => "(" + source.GetType().Name + ")"
         };
@@ -210,57 +205,13 @@ namespace Phone
         void ListRows(ListView list)
         {
             Lists.Add(list);
-            if (list.Header is Element header) Walk(header, false);
-            ITemplatedItemsList<Cell> cells = list.TemplatedItems;
-            for (var group = 0; group < (list.IsGroupingEnabled ? cells.Count : 1); group++)
+            ITemplatedItemsList<Cell> rows = list.TemplatedItems;
+            for (var index = 0; index < rows.Count; index++)
             {
-                var rows = list.IsGroupingEnabled ? cells.GetGroup(group) : cells;
-                if (list.IsGroupingEnabled && rows.HeaderContent != null)
-                    Add("Label", CellText(rows.HeaderContent), "# " + CellText(rows.HeaderContent), null);
-                for (var index = 0; index < rows.Count; index++)
-                {
-                    int g = group, i = index;
-                    var cell = rows[index];
-                    Action tap = () => list.NotifyRowTapped(g, i, cell);
-                    if (cell is ViewCell viewCell)
-                        Row(viewCell.View, cell.BindingContext, tap);
-                    else
-                        Add("Row", CellText(cell), "- " + CellText(cell), tap, cell);
-                }
+                int i = index;
+                var cell = rows[index];
+                Row((cell as ViewCell)?.View, cell.BindingContext, () => list.NotifyRowTapped(0, i, cell));
             }
-            if (list.Footer is Element footer) Walk(footer, false);
         }
-
-        static string CellText(Cell cell) => string.Join(" | ", (cell switch
-        {
-            ViewCell view => Texts(new[] { view.View }.Where(v => v != null)),
-            TextCell text => new List<string> { text.Text, text.Detail },
-            _ => new List<string> { cell.BindingContext?.ToString() }
-        }).Where(t => !string.IsNullOrEmpty(t)));
-
-        void CollectionRows(CollectionView collection)
-        {
-            if (collection.Header is Element header) Walk(header, false);
-            var items = (collection.ItemsSource as IEnumerable)?.Cast<object>().ToList() ?? new List<object>();
-            if (items.Count == 0 && collection.EmptyView != null)
-                Add("Label", collection.EmptyView.ToString(), "Label: " + collection.EmptyView, null);
-            foreach (var item in items)
-            {
-                var template = collection.ItemTemplate is DataTemplateSelector selector ? selector.SelectTemplate(item, collection) : collection.ItemTemplate;
-                var content = template?.CreateContent() as View;
-                if (content != null)
-                    (content.BindingContext, content.Parent) = (item, collection);
-                Row(content, item, Select(collection, item));
-            }
-            if (collection.Footer is Element footer) Walk(footer, false);
-        }
-
-        static Action Select(CollectionView collection, object item) => collection.SelectionMode switch
-        {
-            SelectionMode.Single => () => collection.SelectedItem = item,
-            SelectionMode.Multiple => () => collection.SelectedItems = collection.SelectedItems.Contains(item)
-                ? collection.SelectedItems.Where(x => x != item).ToList() : collection.SelectedItems.Append(item).ToList(),
-            _ => null
-        };
     }
 }

@@ -67,13 +67,7 @@ namespace Xamarin.Forms
 
             if (!IsInitialized)
             {
-                Registrar.RegisterAll(new[]
-                {
-                    typeof(ExportRendererAttribute),
-                    typeof(ExportCellAttribute),
-                    typeof(ExportImageSourceHandlerAttribute),
-                    typeof(ExportFontAttribute)
-                });
+                Registrar.RegisterAll(new[] { typeof(ExportRendererAttribute) });
             }
 
             Device.SetIdiom(TargetIdiom.Phone);

@@ -1,5 +1,5 @@
-// Stand-in for Xamarin.Forms.Platform.Android (headless, no Android here): the alerts, action sheets and prompts
-// pages ask for through MessagingCenter, shown as the phone's dialogs; the tapped button answers the page.
+// Stand-in for Xamarin.Forms.Platform.Android (headless, no Android here): the alerts and action sheets pages
+// ask for through MessagingCenter, shown as the phone's dialogs; the tapped button answers the page.
 using System;
 using System.Linq;
 using Phone;
@@ -21,7 +21,6 @@ namespace Xamarin.Forms.Platform.Android
             s_subscriber = context;
             MessagingCenter.Subscribe<Page, AlertArguments>(context, Page.AlertSignalName, OnAlertRequested);
             MessagingCenter.Subscribe<Page, ActionSheetArguments>(context, Page.ActionSheetSignalName, OnActionSheetRequested);
-            MessagingCenter.Subscribe<Page, PromptArguments>(context, Page.PromptSignalName, OnPromptRequested);
         }
 
         internal static void Unsubscribe(object context)
@@ -30,7 +29,6 @@ namespace Xamarin.Forms.Platform.Android
                 return;
             MessagingCenter.Unsubscribe<Page, AlertArguments>(context, Page.AlertSignalName);
             MessagingCenter.Unsubscribe<Page, ActionSheetArguments>(context, Page.ActionSheetSignalName);
-            MessagingCenter.Unsubscribe<Page, PromptArguments>(context, Page.PromptSignalName);
             s_subscriber = null;
         }
 
@@ -48,13 +46,6 @@ namespace Xamarin.Forms.Platform.Android
             buttons.Add(arguments.Cancel);
             buttons.Add(arguments.Destruction);
             Show(arguments.Title, null, buttons.ToArray(), tapped => arguments.SetResult(tapped));
-        }
-
-        // The phone's dialogs take no typing: accepting answers the prompt's initial value.
-        static void OnPromptRequested(Page sender, PromptArguments arguments)
-        {
-            Show(arguments.Title, arguments.Message, new[] { arguments.Accept, arguments.Cancel },
-                tapped => arguments.SetResult(tapped == arguments.Accept ? arguments.InitialValue ?? "" : null));
         }
 
         static void Show(string title, string message, string[] buttons, Action<string> answer)

@@ -20,26 +20,6 @@ namespace Xamarin.Forms
         public ExportRendererAttribute(Type handler, Type target) : base(handler, target)
         {
         }
-
-        public ExportRendererAttribute(Type handler, Type target, Type[] supportedVisuals) : base(handler, target, supportedVisuals)
-        {
-        }
-    }
-
-    [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
-    public sealed class ExportCellAttribute : HandlerAttribute
-    {
-        public ExportCellAttribute(Type handler, Type target) : base(handler, target)
-        {
-        }
-    }
-
-    [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
-    public sealed class ExportImageSourceHandlerAttribute : HandlerAttribute
-    {
-        public ExportImageSourceHandlerAttribute(Type handler, Type target) : base(handler, target)
-        {
-        }
     }
 }
 
@@ -58,51 +38,19 @@ namespace Xamarin.Forms.Platform.Android
         public TElement OldElement { get; private set; }
     }
 
-    public class VisualElementChangedEventArgs : ElementChangedEventArgs<VisualElement>
+    public interface IVisualElementRenderer : IRegisterable
     {
-        public VisualElementChangedEventArgs(VisualElement oldElement, VisualElement newElement) : base(oldElement, newElement)
-        {
-        }
-    }
-
-    public interface IVisualElementRenderer : IRegisterable, IDisposable
-    {
-        VisualElement Element { get; }
-
-        AView View { get; }
-
-        event EventHandler<VisualElementChangedEventArgs> ElementChanged;
-
-        event EventHandler<PropertyChangedEventArgs> ElementPropertyChanged;
-
         void SetElement(VisualElement element);
     }
 
     public abstract class VisualElementRenderer<TElement> : global::Android.Views.ViewGroup, IVisualElementRenderer
         where TElement : VisualElement
     {
-        EventHandler<VisualElementChangedEventArgs> _elementChangedHandlers;
-        bool _disposed;
-
         protected VisualElementRenderer(Context context) : base(context)
         {
         }
 
         public TElement Element { get; private set; }
-
-        VisualElement IVisualElementRenderer.Element => Element;
-
-        public AView View => this;
-
-        public event EventHandler<ElementChangedEventArgs<TElement>> ElementChanged;
-
-        public event EventHandler<PropertyChangedEventArgs> ElementPropertyChanged;
-
-        event EventHandler<VisualElementChangedEventArgs> IVisualElementRenderer.ElementChanged
-        {
-            add { _elementChangedHandlers += value; }
-            remove { _elementChangedHandlers -= value; }
-        }
 
         void IVisualElementRenderer.SetElement(VisualElement element)
         {
@@ -120,50 +68,22 @@ namespace Xamarin.Forms.Platform.Android
             Element = element;
 
             if (oldElement != null)
-            {
                 oldElement.PropertyChanged -= OnElementPropertyChangedHandler;
-                if (ReferenceEquals(Platform.GetRenderer(oldElement), this))
-                    Platform.SetRenderer(oldElement, null);
-            }
-
             if (element != null)
-            {
                 element.PropertyChanged += OnElementPropertyChangedHandler;
-                if (Platform.GetRenderer(element) == null)
-                    Platform.SetRenderer(element, this);
-            }
 
             OnElementChanged(new ElementChangedEventArgs<TElement>(oldElement, element));
         }
 
         protected virtual void OnElementChanged(ElementChangedEventArgs<TElement> e)
         {
-            var args = new VisualElementChangedEventArgs(e.OldElement, e.NewElement);
-            _elementChangedHandlers?.Invoke(this, args);
-            ElementChanged?.Invoke(this, e);
         }
 
         protected virtual void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            ElementPropertyChanged?.Invoke(this, e);
         }
 
         void OnElementPropertyChangedHandler(object sender, PropertyChangedEventArgs e) => OnElementPropertyChanged(sender, e);
-
-        public override void Dispose()
-        {
-            Dispose(true);
-            base.Dispose();
-        }
-
-        protected virtual void Dispose(bool disposing)
-        {
-            if (_disposed)
-                return;
-            _disposed = true;
-            if (disposing && Element != null)
-                SetElement(null);
-        }
     }
 
     public abstract class ViewRenderer<TView, TNativeView> : VisualElementRenderer<TView>
@@ -194,49 +114,18 @@ namespace Xamarin.Forms.Platform.Android
         }
     }
 
-    /// <summary>Renderer of an element without one of its own.</summary>
-    public class DefaultRenderer : VisualElementRenderer<VisualElement>
-    {
-        public DefaultRenderer(Context context) : base(context)
-        {
-        }
-    }
-
     public static class Platform
     {
-        public static readonly BindableProperty RendererProperty = BindableProperty.CreateAttached("Renderer",
-            typeof(IVisualElementRenderer), typeof(Platform), default(IVisualElementRenderer));
-
-        public static IVisualElementRenderer GetRenderer(VisualElement bindable) =>
-            (IVisualElementRenderer)bindable?.GetValue(RendererProperty);
-
-        public static void SetRenderer(VisualElement bindable, IVisualElementRenderer value)
-        {
-            if (value == null)
-                bindable.ClearValue(RendererProperty);
-            else
-                bindable.SetValue(RendererProperty, value);
-        }
-
-        /// <summary>The renderer registered for the element's type (ExportRenderer), else a PageRenderer or
-        /// DefaultRenderer, attached to the element.</summary>
+        /// <summary>The renderer registered for the element's type (ExportRenderer), attached to the element; null
+        /// when there is none.</summary>
         public static IVisualElementRenderer CreateRendererWithContext(VisualElement element, Context context)
         {
             if (element == null)
                 throw new ArgumentNullException(nameof(element));
-            Type type = null;
-            try
-            {
-                type = Registrar.Registered.GetHandlerTypeForObject(element);
-            }
-            catch (Exception)
-            {
-            }
-            IVisualElementRenderer renderer = null;
-            if (type != null && typeof(IVisualElementRenderer).IsAssignableFrom(type) && !type.IsAbstract
-                && type.GetConstructor(new[] { typeof(Context) }) != null)
-                renderer = (IVisualElementRenderer)Activator.CreateInstance(type, context);
-            renderer ??= element is Page ? new PageRenderer(context) : (IVisualElementRenderer)new DefaultRenderer(context);
+            var type = Registrar.Registered.GetHandlerTypeForObject(element);
+            if (type == null || !typeof(IVisualElementRenderer).IsAssignableFrom(type) || type.IsAbstract || type.GetConstructor(new[] { typeof(Context) }) == null)
+                return null;
+            var renderer = (IVisualElementRenderer)Activator.CreateInstance(type, context);
             renderer.SetElement(element);
             return renderer;
         }

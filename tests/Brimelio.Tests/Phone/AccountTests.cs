@@ -103,7 +103,7 @@ namespace Brimelio.Tests.Phone
             using var phone = PhoneSession.Start(backend, PhoneSession.SignedIn("CLIENT1", PhoneSession.CustomerKey, firstRun: true));
             phone.WaitFor("CADOU", Wait);
             phone.Tap("menu.png");
-            Assert.Contains("Date personale", phone.WaitFor("Am citit", Wait));
+            Assert.Contains("Informatiile juridice ale aplicatiei.", phone.WaitFor("Am citit", Wait));
             phone.Tap("Am citit");
             phone.WaitFor("CADOU", Wait);
             phone.Tap("menu.png");
@@ -159,10 +159,11 @@ namespace Brimelio.Tests.Phone
             Assert.Equal("\"" + Convert.ToBase64String(File.ReadAllBytes(picture)) + "\"", backend.Get("/api/applicationuser/GetApplicationUserPhoto?contactBaseKey=" + PhoneSession.CustomerKey));
 
             phone.Tap("info.png");
-            Assert.Contains("Bonusul nivelului tau", phone.WaitFor("OK", Wait));
+            Assert.Contains("Nivelul tau de client si bonusul lui.", phone.WaitFor("OK", Wait));
             phone.Tap("OK");
             phone.Tap("qrcode.png");
-            Assert.Contains("Barcode: CLIENT1", phone.WaitFor("Barcode", Wait));
+            var now = DateTime.Now;
+            Assert.Contains("Barcode: " + Brimelio.MobileApp.Shared.Helpers.Static.MD5Hash($"CLIENT1-{now.Day:d2}-{now.Month:d2}-{now.Year}"), phone.WaitFor("Barcode", Wait));
             phone.Back();
             phone.Tap("Cardurile mele");
             Assert.Contains("&token=", phone.WaitFor("cards?", Wait));

@@ -19,8 +19,8 @@ namespace Brimelio.MobileApp.Beauty.Helpers
 
             uint halfDuration = Duration / 2;
 
-            await element.TranslateTo(element.TranslationX, -offset, halfDuration, GetEasing());
-            await element.TranslateTo(element.TranslationX, 0, halfDuration, GetEasing());
+            await element.TranslateTo(element.TranslationX, -offset, halfDuration);
+            await element.TranslateTo(element.TranslationX, 0, halfDuration);
         }
     }
 }

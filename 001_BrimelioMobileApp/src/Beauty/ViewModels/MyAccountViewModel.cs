@@ -107,11 +107,11 @@ namespace Brimelio.MobileApp.Beauty.ViewModels
         public override void InitializeCommands()
         {
             ImageTapCommand = new Command(OnImageTapCommandExecute);
-            ShowQRCodeCommand = new Command(async () => await Static.NavigationService.NavigateToQRCode(Account?.KeyCode));
-            ShowBonusInfoCommand = new Command(() => ShowInfo("Bonusul nivelului tau se aplica la fiecare vizita in salon. Cu cat vii mai des, cu atat urci mai sus: Butterfly, Silver, Gold, Diamond, VIP."));
+            ShowQRCodeCommand = new Command(async () => await Static.NavigationService.NavigateToQRCode(Account == null ? null : Static.GetAppCodeHash(Account)));
+            ShowBonusInfoCommand = new Command(() => ShowInfo("Bonus", "Nivelul tau de client si bonusul lui."));
             LinkReferralCommand = new Command(async () => await Static.NavigationService.NavigateToLinkReferral());
             NavigateToCards = new Command(async () => await Static.NavigationService.NavigateToMyCards());
-            ShowWarrantyInfoCommand = new Command(() => ShowInfo("Serviciile de mai jos sunt in garantie inca atatea zile. In acest timp le refacem gratuit in orice salon."));
+            ShowWarrantyInfoCommand = new Command(() => ShowInfo("Garantie Servicii", "Serviciile tale aflate in garantie."));
         }
 
         private async void LoadData()
@@ -162,9 +162,10 @@ namespace Brimelio.MobileApp.Beauty.ViewModels
             IsLoadingAction(false);
         }
 
-        private void ShowInfo(string text)
+        private void ShowInfo(string title, string text)
         {
             var modal = new ModalPopupPage();
+            modal.TitleContent = title;
             modal.OkContent = "OK";
             modal.OnOk = () => { modal.Close(); };
             modal.SetContent(new Label { Text = text, TextColor = Color.Black, Margin = new Thickness(20) });

@@ -19,7 +19,7 @@ namespace Brimelio.MobileApp.Beauty.ViewModels
 		public override void InitializeCommands()
 		{
 			NavigateToExistingLoginCommand = new Command(ShowPhoneNumber);
-			NavigateToNewLoginCommand = new Command(async () => { var view = await Static.NavigationService.NavigateToAccountRegistration(""); if (view != null) view.ViewModel.OnSuccess = async () => { view.Dispose(); await App.Navigation.PopAsync(); ShowKeyCodeRegistration(); }; });
+			NavigateToNewLoginCommand = new Command(ShowAccountRegistration);
 			ShowHelpCommand = new Command(OnShowHelpCommandExecute);
 		}
 
@@ -32,6 +32,22 @@ namespace Brimelio.MobileApp.Beauty.ViewModels
 			if (view == null)
 				return;
 			view.ViewModel.IsValidated = async (result) =>
+			{
+				view.Dispose();
+				await App.Navigation.PopAsync();
+				ShowKeyCodeRegistration();
+			};
+		}
+
+		/// <summary>
+		/// Opens the new account's form; once the account is posted it leads on to the code step.
+		/// </summary>
+		private async void ShowAccountRegistration()
+		{
+			var view = await Static.NavigationService.NavigateToAccountRegistration("");
+			if (view == null)
+				return;
+			view.ViewModel.OnSuccess = async () =>
 			{
 				view.Dispose();
 				await App.Navigation.PopAsync();
