@@ -24,12 +24,6 @@ namespace Galvorio.Hms.Common.Api
         [Register("PERMISSION_DENIED")]
         public const int PermissionDenied = 4;
 
-        static readonly JniPeerMembers _members = new XAPeerMembers("com/galvorio/hms/common/api/CommonStatusCodes", typeof(CommonStatusCodes));
-
-        public override JniPeerMembers JniPeerMembers => _members;
-        protected override IntPtr ThresholdClass => _members.JniPeerType.PeerReference.Handle;
-        protected override Type ThresholdType => _members.ManagedPeerType;
-
         protected CommonStatusCodes(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 }

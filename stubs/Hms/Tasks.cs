@@ -12,14 +12,7 @@ namespace Galvorio.Hmf.Tasks
     {
         static readonly JniPeerMembers _members = new XAPeerMembers("com/galvorio/hmf/tasks/Task", typeof(Task));
 
-        public override JniPeerMembers JniPeerMembers => _members;
-        protected override IntPtr ThresholdClass => _members.JniPeerType.PeerReference.Handle;
-        protected override Type ThresholdType => _members.ManagedPeerType;
-
         protected Task(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-
-        public unsafe bool IsComplete => _members.InstanceMethods.InvokeNonvirtualBooleanMethod("isComplete.()Z", this, null);
-        public unsafe bool IsSuccessful => _members.InstanceMethods.InvokeNonvirtualBooleanMethod("isSuccessful.()Z", this, null);
 
         public unsafe Java.Lang.Object Result =>
             GetObject<Java.Lang.Object>(_members.InstanceMethods.InvokeNonvirtualObjectMethod("getResult.()Ljava/lang/Object;", this, null).Handle, JniHandleOwnership.TransferLocalRef);
@@ -52,15 +45,11 @@ namespace Galvorio.Hmf.Tasks
                 .OnComplete(Java.Lang.Object.GetObject<Task>(native_task, JniHandleOwnership.DoNotTransfer));
     }
 
-    /// <summary>Completes its task from the Java side's caller: once, with a result or an exception.</summary>
+    /// <summary>The source of a task that the Java side completes: once, with a result or an exception.</summary>
     [Register("com/galvorio/hmf/tasks/TaskCompletionSource", DoNotGenerateAcw = true)]
     public class TaskCompletionSource : Java.Lang.Object
     {
         static readonly JniPeerMembers _members = new XAPeerMembers("com/galvorio/hmf/tasks/TaskCompletionSource", typeof(TaskCompletionSource));
-
-        public override JniPeerMembers JniPeerMembers => _members;
-        protected override IntPtr ThresholdClass => _members.JniPeerType.PeerReference.Handle;
-        protected override Type ThresholdType => _members.ManagedPeerType;
 
         protected TaskCompletionSource(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
@@ -75,19 +64,5 @@ namespace Galvorio.Hmf.Tasks
 
         public unsafe Task Task =>
             GetObject<Task>(_members.InstanceMethods.InvokeNonvirtualObjectMethod("getTask.()Lcom/galvorio/hmf/tasks/Task;", this, null).Handle, JniHandleOwnership.TransferLocalRef);
-
-        public unsafe void SetResult(Java.Lang.Object result)
-        {
-            JniArgumentValue* args = stackalloc JniArgumentValue[1];
-            args[0] = new JniArgumentValue(result);
-            _members.InstanceMethods.InvokeNonvirtualVoidMethod("setResult.(Ljava/lang/Object;)V", this, args);
-        }
-
-        public unsafe void SetException(Java.Lang.Exception exception)
-        {
-            JniArgumentValue* args = stackalloc JniArgumentValue[1];
-            args[0] = new JniArgumentValue(exception);
-            _members.InstanceMethods.InvokeNonvirtualVoidMethod("setException.(Ljava/lang/Exception;)V", this, args);
-        }
     }
 }

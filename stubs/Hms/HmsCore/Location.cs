@@ -350,13 +350,11 @@ namespace HmsCore
     [Jni("com/galvorio/hms/location/SettingsClient")]
     class SettingsClient : JavaObject
     {
-        Context context;
-
         [Jni("<init>.(Landroid/app/Activity;)V")]
-        void Init(Activity activity) => context = activity ?? throw Kit.Null("activity");
+        void Init(Activity activity) => _ = activity ?? throw Kit.Null("activity");
 
         [Jni("<init>.(Landroid/content/Context;)V")]
-        void Init(Context context) => this.context = context ?? throw Kit.Null("context");
+        void Init(Context context) => _ = context ?? throw Kit.Null("context");
 
         /// <summary>Requests for the location need the phone's location on and the app allowed to use it.</summary>
         [Jni("checkLocationSettings.(Lcom/galvorio/hms/location/LocationSettingsRequest;)Lcom/galvorio/hmf/tasks/Task;")]

@@ -20,12 +20,6 @@ namespace HmsCore
             return task;
         }
 
-        [Jni("isComplete.()Z")]
-        bool IsComplete() { lock (listeners) return complete; }
-
-        [Jni("isSuccessful.()Z")]
-        bool IsSuccessful() { lock (listeners) return complete && exception == null; }
-
         [Jni("getResult.()Ljava/lang/Object;")]
         object GetResult() { lock (listeners) return result; }
 

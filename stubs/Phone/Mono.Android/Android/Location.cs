@@ -13,11 +13,9 @@ namespace Android.Locations
     {
         public Location(string provider) { Provider = provider; }
 
-        public string Provider { get; set; }
+        public string Provider { get; }
         public double Latitude { get; set; }
         public double Longitude { get; set; }
-
-        public override string ToString() => $"Location[{Provider} {Latitude:0.0000},{Longitude:0.0000}]";
     }
 }
 
@@ -33,7 +31,6 @@ namespace Android.OS
 
     public class Binder : Java.Lang.Object, IBinder
     {
-        public Binder() { }
         protected Binder(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 

@@ -48,17 +48,13 @@ namespace Java.Lang
     }
 
     /// <summary>A Java exception: thrown by the Java side or carried by a failed task, caught as a .NET exception.</summary>
-    public class Exception : System.Exception, IJavaObject, IJavaPeerable
+    public class Exception : System.Exception, IJavaObject
     {
-        static readonly JniPeerMembers _members = new XAPeerMembers("java/lang/Exception", typeof(Exception));
         IntPtr handle;
 
-        public Exception() { }
         public Exception(string message) : base(message) { }
 
         public IntPtr Handle => Jvm.Attach(ref handle, this);
-        public JniObjectReference PeerReference => new JniObjectReference(Handle);
-        public virtual JniPeerMembers JniPeerMembers => _members;
         public void Dispose() { }
     }
 }
@@ -68,8 +64,7 @@ namespace Android.Runtime
     public enum JniHandleOwnership
     {
         DoNotTransfer = 0,
-        TransferLocalRef = 1,
-        TransferGlobalRef = 2
+        TransferLocalRef = 1
     }
 
     public interface IJavaObject : IDisposable
@@ -86,8 +81,8 @@ namespace Android.Runtime
         public RegisterAttribute(string name, string signature, string connector) : this(name) { Signature = signature; Connector = connector; }
 
         public string Name { get; }
-        public string Signature { get; set; }
-        public string Connector { get; set; }
+        public string Signature { get; }
+        public string Connector { get; }
         public bool DoNotGenerateAcw { get; set; }
     }
 
@@ -130,7 +125,6 @@ namespace Java.Interop
     public interface IJavaPeerable
     {
         JniObjectReference PeerReference { get; }
-        JniPeerMembers JniPeerMembers { get; }
     }
 
     public readonly struct JniObjectReference
@@ -146,31 +140,25 @@ namespace Java.Interop
         [FieldOffset(0)] readonly IntPtr l;
         [FieldOffset(0)] readonly int i;
         [FieldOffset(0)] readonly bool z;
-        [FieldOffset(0)] readonly long j;
-        [FieldOffset(0)] readonly double d;
 
         public JniArgumentValue(IntPtr value) : this() { l = value; }
         public JniArgumentValue(int value) : this() { i = value; }
         public JniArgumentValue(bool value) : this() { z = value; }
-        public JniArgumentValue(long value) : this() { j = value; }
-        public JniArgumentValue(double value) : this() { d = value; }
         public JniArgumentValue(IJavaPeerable value) : this() { l = value == null ? IntPtr.Zero : value.PeerReference.Handle; }
 
         /// <summary>The value as the Java side receives it, by its JNI type letter.</summary>
-        internal object Read(char type) => type switch { 'Z' => z, 'I' => i, 'J' => j, 'D' => d, _ => Jvm.Resolve(l) };
+        internal object Read(char type) => type switch { 'Z' => z, 'I' => i, _ => Jvm.Resolve(l) };
     }
 
     [AttributeUsage(AttributeTargets.Class | AttributeTargets.Interface | AttributeTargets.Method)]
     public sealed class JavaTypeParametersAttribute : Attribute
     {
-        public JavaTypeParametersAttribute(string[] typeParameters) { TypeParameters = typeParameters; }
-        public string[] TypeParameters { get; }
+        public JavaTypeParametersAttribute(string[] typeParameters) { }
     }
 
     public sealed class JniType
     {
-        internal JniType(string name) { Name = name; PeerReference = new JniObjectReference(Jvm.FindClass(name)); }
-        public string Name { get; }
+        internal JniType(string name) { PeerReference = new JniObjectReference(Jvm.FindClass(name)); }
         public JniObjectReference PeerReference { get; }
     }
 
@@ -221,7 +209,6 @@ namespace Java.Interop
 
         public JniObjectReference InvokeNonvirtualObjectMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) =>
             new JniObjectReference(Jvm.HandleOf(Nonvirtual(encodedMember, self, parameters)));
-        public void InvokeNonvirtualVoidMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => Nonvirtual(encodedMember, self, parameters);
         public bool InvokeNonvirtualBooleanMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => (bool)Nonvirtual(encodedMember, self, parameters);
         public int InvokeNonvirtualInt32Method(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => (int)Nonvirtual(encodedMember, self, parameters);
         public double InvokeNonvirtualDoubleMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => (double)Nonvirtual(encodedMember, self, parameters);
