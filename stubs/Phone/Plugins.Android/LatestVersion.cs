@@ -1,6 +1,6 @@
 // Stand-in for Xam.Plugin.LatestVersion (Plugin.LatestVersion, not served by NuGet) on the phone: the store's lookup
-// of an app's newest published version. The phone's store answers from its "storeVersion" setting (null: the store
-// lists no newer version).
+// of an app's newest published version. The phone's store lists the installed app at its "storeVersion" setting
+// (null: no newer version) and no other app.
 using System.Threading.Tasks;
 using Phone;
 
@@ -17,7 +17,8 @@ namespace Plugin.LatestVersion
 
         class StoreLookup : ILatestVersion
         {
-            public Task<string> GetLatestVersionNumber(string appName) => Task.FromResult(PhoneDevice.StoreVersion);
+            public Task<string> GetLatestVersionNumber(string appName) =>
+                Task.FromResult(appName == PhoneDevice.PackageName ? PhoneDevice.StoreVersion : null);
         }
     }
 }

@@ -14,12 +14,12 @@ namespace Android.Content
         public string Type { get; private set; }
         public string Title { get; private set; }
         public string Package { get; private set; }
-        public ActivityFlags Flags { get; private set; }
 
         public Intent SetType(string type) { Type = type; return this; }
         public Intent SetAction(string action) { Action = action; return this; }
         public Intent SetPackage(string packageName) { Package = packageName; return this; }
-        public Intent AddFlags(ActivityFlags flags) { Flags |= flags; return this; }
+        /// <summary>The phone starts every app in a task of its own, so the flags change nothing.</summary>
+        public Intent AddFlags(ActivityFlags flags) => this;
 
         /// <summary>The chooser shows the intent's apps under the title; the phone keeps the intent itself.</summary>
         public static Intent CreateChooser(Intent target, string title)
