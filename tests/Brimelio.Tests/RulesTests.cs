@@ -50,6 +50,9 @@ namespace Brimelio.Tests
             });
             Assert.Empty(flat.CustomErrors);
             Assert.Equal("Numar necunoscut", flat.Errors.Single());
+
+            foreach (var body in new[] { "", "<html>Bad Gateway</html>" })
+                Assert.Empty(ApiException.CreateApiException(new HttpResponseMessage(HttpStatusCode.BadGateway) { Content = new StringContent(body) }).Errors);
         }
 
         [Fact]

@@ -71,10 +71,11 @@ namespace Brimelio.MobileApp.Beauty
 
             // Hide every menu item when leaving, so AnimateMenu on the next OnAppearing reveals
             // them again from opacity 0.
-            Device.InvokeOnMainThreadAsync(() => Parallel.ForEach(childs, (child) =>
+            Device.InvokeOnMainThreadAsync(() =>
             {
-                child.Opacity = 0;
-            }));
+                foreach (var child in childs)
+                    child.Opacity = 0;
+            });
         }
 
         protected override void OnAppearing()

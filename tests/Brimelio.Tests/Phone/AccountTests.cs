@@ -30,8 +30,9 @@ namespace Brimelio.Tests.Phone
             phone.Tap("Vreau cont");
             phone.Tap("Creeaza cont");
             Message(phone, "Completeaza prenumele.");
-            phone.Type("Nume", "Ionescu");
-            phone.Type("Prenume", "Maria");
+            phone.Type("Nume", "ionescu");
+            phone.Type("Prenume", "maria");
+            Assert.Contains("Entry: Ionescu\nLabel: Prenume\nEntry: Maria", phone.Screen());
             phone.Type("Ex: 07xx xxx xxx", "0755000111");
             phone.Type("Ex: xyz@gmail.com", "maria@");
             phone.Tap("Creeaza cont");

@@ -183,7 +183,7 @@ namespace Brimelio.Tests.Phone
             phone.Tap("Completeaza sondaj");
             phone.WaitFor("WebView: http", Wait);
             phone.Settle();
-            Assert.Contains("sondaj/client?email=ana.popescu@example.com", phone.Screen());
+            Assert.Contains("https://interactive.salons.example/sondaj/client?email=ana.popescu%40example.com&phone=0721234567&name=Ana%20Popescu", phone.Screen());
             Assert.Equal("[]", backend.Get("/api/applicationuser/GetSurveyList?contactBaseKey=" + PhoneSession.CustomerKey));
             phone.Back();
             Assert.DoesNotContain("sondaj", phone.WaitFor("Ajuta-ne sa fim mai buni!", Wait));

@@ -27,6 +27,12 @@ namespace Brimelio.Tests.Phone
             phone.Tap("Accepta");
             Assert.Equal(SharedStatic.AccountRegistrationResponse.DuplicateEmail, response.Result);
             Assert.DoesNotContain("0799888777", backend.Printed());
+
+            backend.Dispose();
+            response = PhoneDevice.MainThread.Invoke(() => DataService.AccountRegistrationPost(taken)).Result;
+            Assert.Contains("Conexiunea la internet nu este valida.", phone.WaitFor("Conexiunea", PhoneSession.Wait));
+            phone.Tap("Accepta");
+            Assert.Equal(SharedStatic.AccountRegistrationResponse.Error, response.Result);
         }
     }
 }

@@ -29,7 +29,7 @@ namespace Brimelio.MobileApp.Beauty.Controls
             if (CanSwipeLeft() == true)
             {
                 var rect = new Rectangle(Bounds.X, Bounds.Y, Bounds.Width, Bounds.Height);
-                rect.Left -= this.Width;
+                rect.X -= this.Width;
                 await this.LayoutTo(rect, 250, Easing.Linear);
 
                 SwipeLeft?.Invoke();
@@ -47,7 +47,7 @@ namespace Brimelio.MobileApp.Beauty.Controls
             {
                 // Mirror of the left swipe: shifted right by its own width before SwipeRight runs.
                 var rect = new Rectangle(Bounds.X, Bounds.Y, Bounds.Width, Bounds.Height);
-                rect.Left += this.Width;
+                rect.X += this.Width;
                 await this.LayoutTo(rect, 250, Easing.Linear);
 
                 SwipeRight?.Invoke();

@@ -115,7 +115,7 @@ namespace Brimelio.MobileApp.Beauty.Controls
         static void OnIsEnabledCustomChanged(object bindable, object oldValue, object newValue)
         {
             var roundedButton = bindable as RoundedButton;
-            var isEnabled = (bool)newValue;
+            var isEnabled = (bool?)newValue ?? true;
             roundedButton.IsEnabled = isEnabled;
             roundedButton.button.IsEnabled = isEnabled;
             roundedButton.label.IsEnabled = isEnabled;

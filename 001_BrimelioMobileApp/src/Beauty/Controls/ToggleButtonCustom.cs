@@ -88,6 +88,7 @@ namespace Brimelio.MobileApp.Beauty.Controls
             {
                 (sender as ToggleButtonCustom).Checked = !(sender as ToggleButtonCustom).Checked;
             };
+            Clicked += (sender, e) => ClickHandler?.Invoke(sender, e);
         }
 
         protected EventHandler<EventArgs> ClickHandler;

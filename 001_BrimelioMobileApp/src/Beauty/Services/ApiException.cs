@@ -37,35 +37,42 @@ namespace Brimelio.MobileApp.Beauty.Services
                 ModelState = new Dictionary<string, string[]>()
             };
 
-            var errorResult = JsonConvert.DeserializeAnonymousType(messageBody, anonymousType);
-
             var result = new ApiException(response);
 
-            if (errorResult.ModelState != null)
+            // An empty body, or one that is not the JSON the API sends (a proxy's error page, say),
+            // gives the exception without errors.
+            try
             {
-                // Each line is "key: messages joined with '. '"; an empty key drops the colon,
-                // e.g. {"Email":["Required","Too long"]} gives "Email: Required. Too long".
-                var errors = errorResult.ModelState.Select(kvp => $"{string.Join(". ", new[] { kvp.Key })}{(string.IsNullOrEmpty(kvp.Key) ? string.Empty : ": ")}{string.Join(". ", kvp.Value)}");
-                // Data keys are the positions 0..n-1, so Errors returns the lines in ModelState
-                // order.
-                for (var i = 0; i < errors.Count(); i++)
-                    result.Data.Add(i, errors.ElementAt(i));
+                var errorResult = JsonConvert.DeserializeAnonymousType(messageBody, anonymousType);
 
-                foreach (var item in errorResult.ModelState)
+                if (errorResult?.ModelState != null)
                 {
-                    // Keeps only the first message for each field.
-                    result.CustomErrors.Add(new Tuple<string, string>(item.Key, item.Value[0]));
+                    // Each line is "key: messages joined with '. '"; an empty key drops the colon,
+                    // e.g. {"Email":["Required","Too long"]} gives "Email: Required. Too long".
+                    var errors = errorResult.ModelState.Select(kvp => $"{string.Join(". ", new[] { kvp.Key })}{(string.IsNullOrEmpty(kvp.Key) ? string.Empty : ": ")}{string.Join(". ", kvp.Value)}");
+                    // Data keys are the positions 0..n-1, so Errors returns the lines in ModelState
+                    // order.
+                    for (var i = 0; i < errors.Count(); i++)
+                        result.Data.Add(i, errors.ElementAt(i));
+
+                    foreach (var item in errorResult.ModelState)
+                    {
+                        // Keeps only the first message for each field.
+                        result.CustomErrors.Add(new Tuple<string, string>(item.Key, item.Value[0]));
+                    }
+                }
+                else if (errorResult != null)
+                {
+                    // The body is read as a JSON object of string values here.
+                    var errorResult2 = JsonConvert.DeserializeObject<Dictionary<string, string>>(messageBody);
+                    foreach (var item in errorResult2)
+                    {
+                        result.Data.Add(item.Key, item.Value);
+                    }
                 }
             }
-            else
+            catch (JsonException)
             {
-                // The body has to be a JSON object of string values here. Any other shape fails
-                // during deserialization, and a body of null makes the foreach fail.
-                var errorResult2 = JsonConvert.DeserializeObject<Dictionary<string, string>>(messageBody);
-                foreach (var item in errorResult2)
-                {
-                    result.Data.Add(item.Key, item.Value);
-                }
             }
 
             return result;

@@ -401,6 +401,7 @@ namespace Brimelio.MobileApp.Beauty.Services
             catch (Exception ex)
             {
                 Console.WriteLine(ex.ToString());
+                await MessageBox.Instance.ShowAsyncTask("Conexiunea la internet nu este valida.");
                 return Shared.Helpers.Static.AccountRegistrationResponse.Error;
             }
 

@@ -195,6 +195,8 @@ namespace Brimelio.MobileApp.Beauty.ViewModels
                 else
                 {
                     SubmitIsEnabled = false;
+                    IsLoadingAction(false);
+                    IsBusy = false;
                     return;
                 }
 
@@ -237,6 +239,8 @@ namespace Brimelio.MobileApp.Beauty.ViewModels
             catch (Exception ex)
             {
                 Console.WriteLine(ex.ToString());
+                IsLoadingAction(false);
+                IsBusy = false;
             }
         }
 

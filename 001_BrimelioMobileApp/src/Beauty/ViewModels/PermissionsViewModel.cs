@@ -196,10 +196,12 @@ namespace Brimelio.MobileApp.Beauty.ViewModels
             var result = false;
             SinglePermissionResult = false;
 
-            // This exit call does not return, so the switch below still runs on CurrentItem.
+            // With no page left there is nothing to ask: the walk ends here.
             if (currentPageIndex + 1 > PageNumbers)
             {
+                IsBusy = false;
                 OnExitAction();
+                return;
             }
 
             switch (CurrentItem.Value.RequiredPermissionsType)

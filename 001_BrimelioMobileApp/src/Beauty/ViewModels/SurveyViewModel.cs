@@ -1,4 +1,5 @@
 using Brimelio.MobileApp.Beauty.Services;
+using System;
 using System.Windows.Input;
 using Xamarin.Forms;
 
@@ -27,17 +28,16 @@ namespace Brimelio.MobileApp.Beauty.ViewModels
             await DataService.SetSurveyAsRead(Survey);
             await App.Navigation.PopModalAsync();
             var user = Static.CurrentUser;
-            // The values are joined into the query without URL encoding.
-            string content = "email=" + user.Email + "&phone=" + user.MobilePhone + "&name=" + user.FullName;
+            string content = "email=" + Uri.EscapeDataString(user.Email ?? "") + "&phone=" + Uri.EscapeDataString(user.MobilePhone ?? "") + "&name=" + Uri.EscapeDataString(user.FullName);
 
             // A user with a UserKey gets the employee survey; any other user gets the client
             // survey.
             if (user.UserKey != null)
             {
-                content = "http://interactive.salons.example/sondaj/angajat?" + content;
+                content = "https://interactive.salons.example/sondaj/angajat?" + content;
             }
             else
-                content = "http://interactive.salons.example/sondaj/client?" + content;
+                content = "https://interactive.salons.example/sondaj/client?" + content;
 
             await Static.NavigationService.NavigateToUrl(content, null);
         }

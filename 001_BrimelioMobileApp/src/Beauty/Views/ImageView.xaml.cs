@@ -33,9 +33,8 @@ namespace Brimelio.MobileApp.Beauty.Views
             InitializeComponent();
 
             imageStream = new MemoryStream(image);
-            // The lambda hands back the same stream on every call, so this page owns it and it
-            // stays open until Dispose.
-            img.Source = ImageSource.FromStream(() => imageStream);
+            // Each load gets a stream of its own over the picture's bytes.
+            img.Source = ImageSource.FromStream(() => new MemoryStream(image));
             img.GestureRecognizers.Add(new TapGestureRecognizer
             {
                 NumberOfTapsRequired = 1,

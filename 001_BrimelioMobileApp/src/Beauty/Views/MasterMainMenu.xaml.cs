@@ -32,7 +32,7 @@ namespace Brimelio.MobileApp.Beauty.Views
         /// Shared tap handler: disables the tapped item, closes the drawer, then hands it to
         /// Static.EnableView.
         /// </summary>
-        private void ClickButton(VisualElement button, Task command)
+        private void ClickButton(VisualElement button, Func<Task> command)
         {
             // Ignores repeat taps while the item is still disabled from an earlier tap.
             if (button.IsEnabled == false) { return; }
@@ -41,7 +41,7 @@ namespace Brimelio.MobileApp.Beauty.Views
             {
                 App.RootPage.IsPresented = false;
             }
-            Task.Run(() => command);
+            command();
 
             Static.EnableView(button);
         }
@@ -49,32 +49,32 @@ namespace Brimelio.MobileApp.Beauty.Views
 
         private void Blog_Click(object sender, EventArgs e)
         {
-            this.ClickButton(sender as VisualElement, Static.NavigationService.NavigateToBlog());
+            this.ClickButton(sender as VisualElement, Static.NavigationService.NavigateToBlog);
         }
 
         private void Hiring_Click(object sender, EventArgs e)
         {
-            this.ClickButton(sender as VisualElement, Static.NavigationService.NavigateToHiring());
+            this.ClickButton(sender as VisualElement, Static.NavigationService.NavigateToHiring);
         }
 
         private void Franciza_Click(object sender, EventArgs e)
         {
-            this.ClickButton(sender as VisualElement, Static.NavigationService.NavigateToFranciza());
+            this.ClickButton(sender as VisualElement, Static.NavigationService.NavigateToFranciza);
         }
 
         private void Legal_Click(object sender, EventArgs e)
         {
-            this.ClickButton(sender as VisualElement, Static.NavigationService.NavigateToLegal());
+            this.ClickButton(sender as VisualElement, Static.NavigationService.NavigateToLegal);
         }
 
         private void MyAccountExit_Click(object sender, EventArgs e)
         {
-            this.ClickButton(sender as VisualElement, Static.LogOut());
+            this.ClickButton(sender as VisualElement, Static.LogOut);
         }
 
         private void BtnDeleteAccount_Tapped(object sender, EventArgs e)
         {
-            this.ClickButton(sender as VisualElement, Static.RemoveAccount());
+            this.ClickButton(sender as VisualElement, Static.RemoveAccount);
         }
     }
 }

@@ -92,7 +92,7 @@ namespace Brimelio.MobileApp.Beauty.Views
 
         public async Task NavigateToContact()
         {
-            string url = "http://www.app-portal.example/contact-app";
+            string url = "https://www.app-portal.example/contact-app";
             // Location is optional: when it is null the contact page opens without coordinates.
             var location = await Static.GetGeoLocation();
 
@@ -219,8 +219,8 @@ namespace Brimelio.MobileApp.Beauty.Views
         }
 
         /// <summary>
-        /// No duplicate check here. True means nothing needed asking; otherwise the result is read
-        /// right after the push, before the user has answered.
+        /// No duplicate check here. True means nothing needed asking; otherwise the result is the
+        /// user's answer, once the page closes.
         /// </summary>
         public async Task<bool> NavigateToSinglePermissions(RequiredPermissionsType? permissionsType)
         {
@@ -229,11 +229,13 @@ namespace Brimelio.MobileApp.Beauty.Views
             if (!view.ViewModel.CurrentItem.HasValue)
                 return true;
 
+            var answered = new TaskCompletionSource<bool>();
+            view.ViewModel.ExitAction += () => answered.TrySetResult(view.ViewModel.SinglePermissionResult);
             var page = new BasePage(false);
             page.SetContent(view, BasePage.ContentType.Permissions, BasePage.ActionBarType.None, true);
             await App.Navigation.PushAsync(page);
 
-            return view.ViewModel.SinglePermissionResult;
+            return await answered.Task;
         }
 
         public async Task NavigateToBlog()

@@ -47,9 +47,9 @@ namespace Brimelio.MobileApp.Beauty.Views
                 return;
             }
 
-            // Map links open in the native map app. The destination is everything after "daddr=",
-            // including any later parameters, so "...?daddr=Cluj" passes "Cluj".
-            if (e.Url.StartsWith("https://maps.google.com"))
+            // Map links with a destination open in the native map app. The destination is everything
+            // after "daddr=", including any later parameters, so "...?daddr=Cluj" passes "Cluj".
+            if (e.Url.StartsWith("https://maps.google.com") && e.Url.Contains("daddr="))
             {
                 var destination = e.Url.Substring(e.Url.IndexOf("daddr=") + 6);
                 Static.AppShareManager.OpenMap(destination);

@@ -79,7 +79,7 @@ namespace Brimelio.MobileApp.Shared.Models
                     return;
                 }
                 email = value;
-                NotifyPropertyChanged("EMail");
+                NotifyPropertyChanged("Email");
             }
         }
 

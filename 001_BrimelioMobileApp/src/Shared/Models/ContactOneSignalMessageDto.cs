@@ -57,10 +57,9 @@ namespace Brimelio.MobileApp.Shared.Models
             }
             set
             {
-                // The value must not be null, since Replace runs before any comparison. Every \r
-                // becomes Environment.NewLine, including the \r of a \r\n pair. For example,
-                // "a\r\nb" becomes "a" + NewLine + "\nb".
-                var processedMessage = value.Replace("\r", Environment.NewLine);
+                // Every \r becomes Environment.NewLine, including the \r of a \r\n pair. For example,
+                // "a\r\nb" becomes "a" + NewLine + "\nb". Null stays null.
+                var processedMessage = value?.Replace("\r", Environment.NewLine);
 
                 // The comparison uses the converted text, so setting the same raw text again
                 // raises nothing.
@@ -160,6 +159,7 @@ namespace Brimelio.MobileApp.Shared.Models
                 }
                 imageUrl = value;
                 NotifyPropertyChanged("ImageUrl");
+                NotifyPropertyChanged("HasImage");
             }
         }
 
