@@ -184,8 +184,7 @@ namespace Brimelio.MobileApp.Beauty.Droid
                         byte[] byteArray = new byte[0];
                         Android.Net.Uri uri = intent.Data;
 
-                        // This stream is never disposed.
-                        Stream stream = ContentResolver.OpenInputStream(uri);
+                        using Stream stream = ContentResolver.OpenInputStream(uri);
                         using (var dataStream = new MemoryStream())
                         {
 
@@ -205,6 +204,8 @@ namespace Brimelio.MobileApp.Beauty.Droid
             catch (Exception ex)
             {
                 Console.WriteLine(ex.ToString());
+                // A picture that can't be read ends the pick with no picture.
+                PickImageTaskCompletionSource?.TrySetResult(null);
             }
         }
 
@@ -222,18 +223,18 @@ namespace Brimelio.MobileApp.Beauty.Droid
                 ExifInterface exif = new ExifInterface(streamPhoto);
 
                 int imageWidth = exif.GetAttributeInt(ExifInterface.TagImageWidth, 0);
-                // Both values are read from the width tag, so imageHeight always equals
-                // imageWidth.
-                int imageHeight = exif.GetAttributeInt(ExifInterface.TagImageWidth, 0);
+                int imageHeight = exif.GetAttributeInt(ExifInterface.TagImageLength, 0);
 
                 BitmapFactory.Options options = new BitmapFactory.Options();
-                // Setting bounds-only mode here never decodes anything, so OutHeight and OutWidth
-                // are still 0; the branch below never runs and inSampleSize stays 1.
+                // Bounds-only mode reads the picture's size without decoding it, from the stream's
+                // start.
                 options.InJustDecodeBounds = true;
+                streamPhoto.Position = 0;
+                BitmapFactory.DecodeStream(streamPhoto, null, options);
                 int outHeight = options.OutHeight;
                 int outWidth = options.OutWidth;
                 int inSampleSize = 1;
-                if (outHeight > imageHeight || outWidth > imageWidth)
+                if (imageWidth > 0 && imageHeight > 0 && (outHeight > imageHeight || outWidth > imageWidth))
                 {
                     inSampleSize = outWidth > outHeight
                         ? outHeight / imageHeight
@@ -242,13 +243,11 @@ namespace Brimelio.MobileApp.Beauty.Droid
                 options.InSampleSize = inSampleSize;
                 options.InJustDecodeBounds = false;
 
-                // This decode reads from where the ExifInterface left the stream, so the result
-                // depends on how far that constructor advanced it.
+                // The decode reads the stream from its start again.
+                streamPhoto.Position = 0;
                 BitmapOriginal = BitmapFactory.DecodeStream(streamPhoto, null, options);
 
                 Matrix matrix = new Matrix();
-                // A missing orientation tag yields 0, which is not Normal, so such images take the
-                // rotate path too.
                 int orientation = exif.GetAttributeInt(ExifInterface.TagOrientation, 0);
                 if (orientation != (int)Android.Media.Orientation.Normal)
                 {
@@ -259,11 +258,10 @@ namespace Brimelio.MobileApp.Beauty.Droid
                         matrix.Dispose();
                         matrix = null;
                     }
-                    else
+                    else if (orientation == (int)Android.Media.Orientation.Rotate180 || orientation == (int)Android.Media.Orientation.Rotate270)
                     {
-                        // Every orientation other than Normal and Rotate90 gets the same 90 degree
-                        // turn.
-                        matrix.PreRotate(90);
+                        // A missing tag or a mirrored photo is left as it is.
+                        matrix.PreRotate(orientation == (int)Android.Media.Orientation.Rotate180 ? 180 : 270);
                         BitmapOriginal = Bitmap.CreateBitmap(BitmapOriginal, 0, 0, BitmapOriginal.Width, BitmapOriginal.Height, matrix, false);
                         matrix.Dispose();
                         matrix = null;

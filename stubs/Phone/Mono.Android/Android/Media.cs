@@ -6,12 +6,13 @@ namespace Android.Media
 {
     public enum Orientation
     {
-        Normal = 1, Rotate90 = 6
+        Normal = 1, Rotate180 = 3, Rotate90 = 6, Rotate270 = 8
     }
 
     public class ExifInterface : Java.Lang.Object
     {
         public const string TagImageWidth = "ImageWidth";
+        public const string TagImageLength = "ImageLength";
         public const string TagOrientation = "Orientation";
 
         readonly Dictionary<string, int> attributes = new Dictionary<string, int>();
@@ -25,7 +26,7 @@ namespace Android.Media
                 if (marker == 0xE1 && data.Length > 14 && System.Text.Encoding.ASCII.GetString(data, 0, 6) == "Exif\0\0")
                     ReadTiff(data[6..]);
                 else if (Jpeg.IsFrame(marker) && data.Length >= 5)
-                    attributes[TagImageWidth] = data[3] << 8 | data[4];
+                    (attributes[TagImageLength], attributes[TagImageWidth]) = (data[1] << 8 | data[2], data[3] << 8 | data[4]);
             }
         }
 
@@ -41,7 +42,7 @@ namespace Android.Media
             for (int i = 0, n = U16(ifd); i < n && ifd + 14 + 12 * i <= t.Length; i++)
             {
                 int e = ifd + 2 + 12 * i, type = U16(e + 2);
-                var name = U16(e) switch { 0x100 => TagImageWidth, 0x112 => TagOrientation, _ => null };
+                var name = U16(e) switch { 0x100 => TagImageWidth, 0x101 => TagImageLength, 0x112 => TagOrientation, _ => null };
                 if (name != null && (type == 3 || type == 4))
                     attributes[name] = type == 3 ? U16(e + 8) : U32(e + 8);
             }
