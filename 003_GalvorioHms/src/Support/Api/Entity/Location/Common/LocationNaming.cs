@@ -50,7 +50,7 @@ namespace Galvorio.Hms.Support.Api.Entity.Location.Common
 
 		// Metadata.xml XPath field reference: path="/api/package[@name='com.galvorio.hms.support.api.entity.location.common']/class[@name='LocationNaming']/field[@name='GET_OFFLINE_LOCATION_NAME']"
 		[Register ("GET_OFFLINE_LOCATION_NAME")]
-		public const string GetOfflineLocationName = (string) "location.getOfflineLocation";
+		public const string GetOfflineLocationName = (string) "location.getOfflineLocationName";
 
 		// Metadata.xml XPath field reference: path="/api/package[@name='com.galvorio.hms.support.api.entity.location.common']/class[@name='LocationNaming']/field[@name='REMOVE_ACTIVITY_CONVERSION_UPDATES']"
 		[Register ("REMOVE_ACTIVITY_CONVERSION_UPDATES")]
