@@ -66,7 +66,7 @@ namespace Brimelio.Tests
 
             var unknown = new CustomerCategoryBonusManager();
             unknown.LoadData("Platinum");
-            Assert.All(unknown.List, x => Assert.Equal(CustomerCategoryBonusState.Selected, x.State));
+            Assert.All(unknown.List, x => Assert.Equal(CustomerCategoryBonusState.Inactive, x.State));
             Assert.Null(unknown.SelectedBonus);
         }
 
@@ -84,13 +84,13 @@ namespace Brimelio.Tests
         public void Account_url_hashes_the_employee_code_and_lists_a_client()
         {
             var client = new ContactDto { FirstName = "Ana", LastName = "Pop", Email = "ana@mail.ro", MobilePhone = "0721234567" };
-            Assert.Equal("email=ana@mail.ro&phone=0721234567&name=Ana Pop&ci=Butterfly", Static.GetAccountUrl(client));
+            Assert.Equal("email=ana%40mail.ro&phone=0721234567&name=Ana%20Pop&ci=Butterfly", Static.GetAccountUrl(client));
             var employee = new ContactDto { UserKey = Guid.NewGuid(), PersonalIdentificationCode = " 1900101123456 " };
             var now = DateTime.Now;
             Assert.Equal(Brimelio.MobileApp.Shared.Helpers.Static.MD5Hash($"1900101123456+{now.Year}-{now.Month:d2}-{now.Day:d2}"), Static.GetAccountUrl(employee));
             Assert.StartsWith("email=", Static.GetAccountUrl(employee, false));
             var key = Brimelio.MobileApp.Shared.Helpers.Static.MD5Hash($"{now.Day:d2}-{now.Month:d2}-{now.Year}");
-            Assert.Equal($"name=Ana Pop&phone=0721234567&email=ana@mail.ro&ci=Butterfly&key={key}", Static.GetAccountBody(client));
+            Assert.Equal($"name=Ana%20Pop&phone=0721234567&email=ana%40mail.ro&ci=Butterfly&key={key}", Static.GetAccountBody(client));
         }
     }
 }

@@ -108,11 +108,11 @@ namespace Brimelio.MobileApp.Beauty
             }
         }
 
-        public static void OpenSharedApplication(string url)
+        public static async void OpenSharedApplication(string url)
         {
             try
             {
-                Launcher.OpenAsync(new Uri(url));
+                await Launcher.OpenAsync(new Uri(url));
             }
             catch (Exception e)
             {
@@ -281,13 +281,13 @@ namespace Brimelio.MobileApp.Beauty
             }
 
 
-            return $"email={contact.Email}&phone={contact.MobilePhone}&name={contact.FullName}&ci={contact.CustomerIntelligenceCategoryName ?? "Butterfly"}";
+            return $"email={Uri.EscapeDataString(contact.Email ?? "")}&phone={Uri.EscapeDataString(contact.MobilePhone ?? "")}&name={Uri.EscapeDataString(contact.FullName)}&ci={Uri.EscapeDataString(contact.CustomerIntelligenceCategoryName ?? "Butterfly")}";
         }
 
         public static string GetAccountBody(ContactDto contact)
         {
             var key = Shared.Helpers.Static.MD5Hash($"{DateTime.Now.Day.ToString("d2")}-{DateTime.Now.Month.ToString("d2")}-{DateTime.Now.Year}");
-            return $"name={contact.FullName?.Trim()}&phone={contact.MobilePhone?.Trim()}&email={contact.Email}&ci={contact.CustomerIntelligenceCategoryName ?? "Butterfly"}&key={key}";
+            return $"name={Uri.EscapeDataString(contact.FullName?.Trim() ?? "")}&phone={Uri.EscapeDataString(contact.MobilePhone?.Trim() ?? "")}&email={Uri.EscapeDataString(contact.Email ?? "")}&ci={Uri.EscapeDataString(contact.CustomerIntelligenceCategoryName ?? "Butterfly")}&key={key}";
         }
 
         public static string GetAppCodeHash(ContactDto contact)

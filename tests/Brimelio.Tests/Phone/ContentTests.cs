@@ -47,10 +47,10 @@ namespace Brimelio.Tests.Phone
             using var phone = SignedIn(backend);
             var pages = new[]
             {
-                ("PROGRAMARI", "programari-app?email=ana.popescu@example.com&phone=0721234567&name=Ana Popescu&ci=Gold"),
-                ("OFERTE", "calendar-app?email=ana.popescu@example.com"),
+                ("PROGRAMARI", "programari-app?email=ana.popescu%40example.com&phone=0721234567&name=Ana%20Popescu&ci=Gold"),
+                ("OFERTE", "calendar-app?email=ana.popescu%40example.com"),
                 ("LIFESTYLE", "&latitude=44.4268&longitude=26.1025"),
-                ("MAGAZIN", "shop-portal.example/app?name=Ana Popescu&phone=0721234567"),
+                ("MAGAZIN", "shop-portal.example/app?name=Ana%20Popescu&phone=0721234567"),
                 ("Contact", "contact-app?latitude=44.4268&longitude=26.1025")
             };
             foreach (var (item, address) in pages)

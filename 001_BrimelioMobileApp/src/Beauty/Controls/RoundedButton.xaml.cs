@@ -120,9 +120,9 @@ namespace Brimelio.MobileApp.Beauty.Controls
             roundedButton.button.IsEnabled = isEnabled;
             roundedButton.label.IsEnabled = isEnabled;
 
-            // These fixed colours overwrite any BackgroundColorCustom or TextColor set earlier.
-            roundedButton.button.BackgroundColor = isEnabled ? Color.White : Color.LightGray;
-            roundedButton.label.TextColor = isEnabled ? Color.Black : Color.Gray;
+            // Disabled, the button turns grey; enabled, it takes its own colours again.
+            roundedButton.button.BackgroundColor = isEnabled ? roundedButton.BackgroundColorCustom : Color.LightGray;
+            roundedButton.label.TextColor = isEnabled ? roundedButton.TextColor : Color.Gray;
 
             // Images swap only when both paths are non-empty; otherwise the current image is left
             // as it is.
@@ -135,8 +135,8 @@ namespace Brimelio.MobileApp.Beauty.Controls
         static void OnSourceChanged(object bindable, object oldValue, object newValue)
         {
             var roundedButton = bindable as RoundedButton;
-            // Always shows the enabled image, whatever the current enabled state.
-            roundedButton.button.ImageSource = ImageSource.FromFile(roundedButton.Source);
+            // A disabled button with a disabled image keeps showing that one.
+            roundedButton.button.ImageSource = ImageSource.FromFile(!roundedButton.IsEnabled && !string.IsNullOrEmpty(roundedButton.SourceDisabled) ? roundedButton.SourceDisabled : roundedButton.Source);
         }
 
         static void OnTextChanged(BindableObject bindable, object oldValue, object newValue)

@@ -50,6 +50,9 @@ namespace Brimelio.MobileApp.Beauty.Models
             // A null or empty name leaves all tiers unchanged.
             if (string.IsNullOrEmpty(currentCustomerInteligenceCategoryName))
                 return;
+            // So does a name that matches none of the tiers.
+            if (!List.Exists(x => x.CustomerInteligenceCategoryName == currentCustomerInteligenceCategoryName))
+                return;
 
             // The upper bound 4 assumes exactly the five tiers added by Init.
             for (int i = 0; i <= 4; i++)
@@ -61,8 +64,6 @@ namespace Brimelio.MobileApp.Beauty.Models
                     SelectedBonus = List[i];
                     break;
                 }
-                // If no name matches, all five tiers end up Selected and SelectedBonus keeps its
-                // earlier value.
                 List[i].State = CustomerCategoryBonusState.Selected;
             }
         }

@@ -200,8 +200,7 @@ namespace Brimelio.MobileApp.Beauty.Services
         }
 
         /// <summary>
-        /// An empty or null filter returns an empty array without a request. The filter text is
-        /// appended unencoded.
+        /// An empty or null filter returns an empty array without a request.
         /// </summary>
         public static async Task<MobileAppBeautyServiceDto[]> GetServicesFiltered(string nameFilter)
         {
@@ -209,7 +208,7 @@ namespace Brimelio.MobileApp.Beauty.Services
                 return new MobileAppBeautyServiceDto[0];
 
             var endPoint =
-                $"/api/beautyservicecontroller/GetServicesFiltered?nameFilter=" + nameFilter;
+                $"/api/beautyservicecontroller/GetServicesFiltered?nameFilter=" + Uri.EscapeDataString(nameFilter);
 
             return await MainDataService.GetDataAsync<MobileAppBeautyServiceDto[]>(
                 endPoint);
@@ -241,7 +240,7 @@ namespace Brimelio.MobileApp.Beauty.Services
         {
             var endPoint =
                 $@"/api/transactioncontroller/GetBonusPointBalance?contactBaseKey={contactBaseKey}
-                        &beginDate={beginDate.ToString("yyyy-MM-ddTHH:mm:ss")}&endDate={endDate.ToString("yyyy-MM-ddTHH:mm:ss")}";
+                        &beginDate={beginDate.ToString("yyyy-MM-ddTHH:mm:ss", System.Globalization.CultureInfo.InvariantCulture)}&endDate={endDate.ToString("yyyy-MM-ddTHH:mm:ss", System.Globalization.CultureInfo.InvariantCulture)}";
 
             return await MainDataService.GetDataAsync<BonusPointBalanceDto[]>(
                 endPoint);
@@ -251,7 +250,7 @@ namespace Brimelio.MobileApp.Beauty.Services
         {
             var endPoint =
                 $@"/api/transactioncontroller/GetTransactionHistory?contactBaseKey={contactBaseKey}
-                        &beginDate={beginDate.ToString("yyyy-MM-ddTHH:mm:ss")}&endDate={endDate.ToString("yyyy-MM-ddTHH:mm:ss")}";
+                        &beginDate={beginDate.ToString("yyyy-MM-ddTHH:mm:ss", System.Globalization.CultureInfo.InvariantCulture)}&endDate={endDate.ToString("yyyy-MM-ddTHH:mm:ss", System.Globalization.CultureInfo.InvariantCulture)}";
 
             return await MainDataService.GetDataAsync<TransactionHistoryDto[]>(
                 endPoint);
@@ -270,7 +269,7 @@ namespace Brimelio.MobileApp.Beauty.Services
         /// </summary>
         public static async Task<int> GetBonusPointBalanceSoldAtDate(Guid contactBaseKey, DateTime referenceDate)
         {
-            var endPoint = $"/api/transactioncontroller/GetBonusPointBalanceSoldAtDate?contactBaseKey={contactBaseKey}&referenceDate={referenceDate.ToString("yyyy-MM-ddTHH:mm:ss")}";
+            var endPoint = $"/api/transactioncontroller/GetBonusPointBalanceSoldAtDate?contactBaseKey={contactBaseKey}&referenceDate={referenceDate.ToString("yyyy-MM-ddTHH:mm:ss", System.Globalization.CultureInfo.InvariantCulture)}";
             var userBalance = await MainDataService.GetDataAsync<int>(endPoint);
 
             return userBalance;
@@ -502,13 +501,9 @@ namespace Brimelio.MobileApp.Beauty.Services
             return result;
         }
 
-        /// <summary>
-        /// The name and phone are appended to the query unencoded, so spaces or '&amp;' in fullName
-        /// change the request.
-        /// </summary>
         public static async Task<bool> RemoveAccount(string fullName, string mobilePhone)
         {
-            var endPoint = $"/api/applicationuser/RemoveAccount?fullName=" + fullName + "&mobilePhone=" + mobilePhone;
+            var endPoint = $"/api/applicationuser/RemoveAccount?fullName=" + Uri.EscapeDataString(fullName) + "&mobilePhone=" + Uri.EscapeDataString(mobilePhone);
             var result = await MainDataService.GetDataAsync<bool>(endPoint);
             return result;
         }

@@ -258,7 +258,7 @@ namespace Brimelio.MobileApp.Beauty.ViewModels
                     getPermissionTask = ShowContactPermission();
                     break;
                 case RequiredPermissionsType.Location:
-                    getPermissionTask = App.GetPermission<Xamarin.Essentials.Permissions.LocationWhenInUse>(true, "locatie");
+                    getPermissionTask = App.GetPermission<Xamarin.Essentials.Permissions.LocationWhenInUse>(showMessage, "locatie");
                     break;
                 case RequiredPermissionsType.Notification:
                     getPermissionTask = ShowNotificationPermission();

@@ -319,13 +319,9 @@ namespace Brimelio.MobileApp.Beauty.Views
             await App.Navigation.PushModalAsync(page);
         }
 
-        /// <summary>
-        /// Checks the modal stack yet pushes onto the navigation stack, so this guard never finds a
-        /// page pushed here.
-        /// </summary>
         public async Task<AccountRegistrationView> NavigateToAccountRegistration(string mobilePhone)
         {
-            var basePage = GetBasePageFromModalStack(BasePage.ContentType.AccountRegistrationView);
+            var basePage = GetBasePageFromNavigationStack(BasePage.ContentType.AccountRegistrationView);
             if (basePage != null)
                 return null;
 

@@ -33,6 +33,7 @@ namespace Brimelio.MobileApp.Beauty.Views
             catch (Exception ex)
             {
                 System.Console.WriteLine(ex.ToString());
+                throw;
             }
 
             ParentUI = parentUI;

@@ -10,7 +10,7 @@ namespace Brimelio.MobileApp.Shared.Helpers
         /// </summary>
         public static string ToDBDate(this DateTime dateTime)
         {
-            return dateTime.ToString("yyyy-MM-ddTHH:mm:ss");
+            return dateTime.ToString("yyyy-MM-ddTHH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
         }
     }
 }

@@ -57,9 +57,9 @@ namespace Brimelio.MobileApp.Shared.Models
             }
             set
             {
-                // Every \r becomes Environment.NewLine, including the \r of a \r\n pair. For example,
-                // "a\r\nb" becomes "a" + NewLine + "\nb". Null stays null.
-                var processedMessage = value?.Replace("\r", Environment.NewLine);
+                // Every \r and \r\n becomes Environment.NewLine. For example, "a\r\nb" becomes
+                // "a" + NewLine + "b". Null stays null.
+                var processedMessage = value?.Replace("\r\n", "\r").Replace("\r", Environment.NewLine);
 
                 // The comparison uses the converted text, so setting the same raw text again
                 // raises nothing.
