@@ -270,6 +270,15 @@ namespace Brimelio.MobileApp.Beauty
             }
         }
 
+        /// <summary>
+        /// Null becomes an empty value. Every reserved character is percent-encoded, so "+40 7"
+        /// becomes "%2B40%207" and an "&amp;" in a name cannot split the query.
+        /// </summary>
+        public static string EscapeQueryValue(string value)
+        {
+            return System.Uri.EscapeDataString(value ?? string.Empty);
+        }
+
         public static string GetAccountUrl(ContactDto contact, bool validateUser = true)
         {
             if (validateUser)
@@ -281,13 +290,13 @@ namespace Brimelio.MobileApp.Beauty
             }
 
 
-            return $"email={Uri.EscapeDataString(contact.Email ?? "")}&phone={Uri.EscapeDataString(contact.MobilePhone ?? "")}&name={Uri.EscapeDataString(contact.FullName)}&ci={Uri.EscapeDataString(contact.CustomerIntelligenceCategoryName ?? "Butterfly")}";
+            return $"email={EscapeQueryValue(contact.Email)}&phone={EscapeQueryValue(contact.MobilePhone)}&name={EscapeQueryValue(contact.FullName)}&ci={EscapeQueryValue(contact.CustomerIntelligenceCategoryName ?? "Butterfly")}";
         }
 
         public static string GetAccountBody(ContactDto contact)
         {
             var key = Shared.Helpers.Static.MD5Hash($"{DateTime.Now.Day.ToString("d2")}-{DateTime.Now.Month.ToString("d2")}-{DateTime.Now.Year}");
-            return $"name={Uri.EscapeDataString(contact.FullName?.Trim() ?? "")}&phone={Uri.EscapeDataString(contact.MobilePhone?.Trim() ?? "")}&email={Uri.EscapeDataString(contact.Email ?? "")}&ci={Uri.EscapeDataString(contact.CustomerIntelligenceCategoryName ?? "Butterfly")}&key={key}";
+            return $"name={EscapeQueryValue(contact.FullName?.Trim())}&phone={EscapeQueryValue(contact.MobilePhone?.Trim())}&email={EscapeQueryValue(contact.Email)}&ci={EscapeQueryValue(contact.CustomerIntelligenceCategoryName ?? "Butterfly")}&key={key}";
         }
 
         public static string GetAppCodeHash(ContactDto contact)

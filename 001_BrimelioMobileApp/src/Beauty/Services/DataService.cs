@@ -240,7 +240,7 @@ namespace Brimelio.MobileApp.Beauty.Services
         {
             var endPoint =
                 $@"/api/transactioncontroller/GetBonusPointBalance?contactBaseKey={contactBaseKey}
-                        &beginDate={beginDate.ToString("yyyy-MM-ddTHH:mm:ss", System.Globalization.CultureInfo.InvariantCulture)}&endDate={endDate.ToString("yyyy-MM-ddTHH:mm:ss", System.Globalization.CultureInfo.InvariantCulture)}";
+                        &beginDate={Static.DBDateTime(beginDate)}&endDate={Static.DBDateTime(endDate)}";
 
             return await MainDataService.GetDataAsync<BonusPointBalanceDto[]>(
                 endPoint);
@@ -250,7 +250,7 @@ namespace Brimelio.MobileApp.Beauty.Services
         {
             var endPoint =
                 $@"/api/transactioncontroller/GetTransactionHistory?contactBaseKey={contactBaseKey}
-                        &beginDate={beginDate.ToString("yyyy-MM-ddTHH:mm:ss", System.Globalization.CultureInfo.InvariantCulture)}&endDate={endDate.ToString("yyyy-MM-ddTHH:mm:ss", System.Globalization.CultureInfo.InvariantCulture)}";
+                        &beginDate={Static.DBDateTime(beginDate)}&endDate={Static.DBDateTime(endDate)}";
 
             return await MainDataService.GetDataAsync<TransactionHistoryDto[]>(
                 endPoint);
@@ -269,7 +269,7 @@ namespace Brimelio.MobileApp.Beauty.Services
         /// </summary>
         public static async Task<int> GetBonusPointBalanceSoldAtDate(Guid contactBaseKey, DateTime referenceDate)
         {
-            var endPoint = $"/api/transactioncontroller/GetBonusPointBalanceSoldAtDate?contactBaseKey={contactBaseKey}&referenceDate={referenceDate.ToString("yyyy-MM-ddTHH:mm:ss", System.Globalization.CultureInfo.InvariantCulture)}";
+            var endPoint = $"/api/transactioncontroller/GetBonusPointBalanceSoldAtDate?contactBaseKey={contactBaseKey}&referenceDate={Static.DBDateTime(referenceDate)}";
             var userBalance = await MainDataService.GetDataAsync<int>(endPoint);
 
             return userBalance;

@@ -196,7 +196,6 @@ namespace Brimelio.MobileApp.Beauty.ViewModels
                 {
                     SubmitIsEnabled = false;
                     IsLoadingAction(false);
-                    IsBusy = false;
                     return;
                 }
 
@@ -240,7 +239,6 @@ namespace Brimelio.MobileApp.Beauty.ViewModels
             {
                 Console.WriteLine(ex.ToString());
                 IsLoadingAction(false);
-                IsBusy = false;
             }
         }
 

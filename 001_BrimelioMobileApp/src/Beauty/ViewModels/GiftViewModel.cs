@@ -111,19 +111,10 @@ namespace Brimelio.MobileApp.Beauty.ViewModels
                 // changes too: "0722 123 456" becomes "0722123456".
                 SelectedContact.PhoneNumber = SelectedContact.PhoneNumber.Replace(" ", "");
 
-                var client_url = $"email={EscapeQueryValue(Static.CurrentUser.Email)}&phone={EscapeQueryValue(Static.CurrentUser.MobilePhone)}&name={EscapeQueryValue(Static.CurrentUser.FullName)}&contact-name={EscapeQueryValue(selectedContact.Name)}&contact-phone={EscapeQueryValue(selectedContact.PhoneNumber)}";
+                var client_url = $"email={Static.EscapeQueryValue(Static.CurrentUser.Email)}&phone={Static.EscapeQueryValue(Static.CurrentUser.MobilePhone)}&name={Static.EscapeQueryValue(Static.CurrentUser.FullName)}&contact-name={Static.EscapeQueryValue(selectedContact.Name)}&contact-phone={Static.EscapeQueryValue(selectedContact.PhoneNumber)}";
                 await App.Navigation.PopAsync();
                 await Static.NavigationService.NavigateToUrl("https://interactive.giftshop.example/cadou-app?" + client_url);
             }
-        }
-
-        /// <summary>
-        /// Null becomes an empty value. Every reserved character is percent-encoded, so "+40 7"
-        /// becomes "%2B40%207" and an "&amp;" in a name cannot split the query.
-        /// </summary>
-        private static string EscapeQueryValue(string value)
-        {
-            return System.Uri.EscapeDataString(value ?? string.Empty);
         }
 
         private void OnMovePrevCommandExecute()

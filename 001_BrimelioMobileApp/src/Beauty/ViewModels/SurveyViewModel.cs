@@ -1,5 +1,4 @@
 using Brimelio.MobileApp.Beauty.Services;
-using System;
 using System.Windows.Input;
 using Xamarin.Forms;
 
@@ -28,7 +27,7 @@ namespace Brimelio.MobileApp.Beauty.ViewModels
             await DataService.SetSurveyAsRead(Survey);
             await App.Navigation.PopModalAsync();
             var user = Static.CurrentUser;
-            string content = "email=" + Uri.EscapeDataString(user.Email ?? "") + "&phone=" + Uri.EscapeDataString(user.MobilePhone ?? "") + "&name=" + Uri.EscapeDataString(user.FullName);
+            string content = "email=" + Static.EscapeQueryValue(user.Email) + "&phone=" + Static.EscapeQueryValue(user.MobilePhone) + "&name=" + Static.EscapeQueryValue(user.FullName);
 
             // A user with a UserKey gets the employee survey; any other user gets the client
             // survey.
