@@ -29,8 +29,8 @@ namespace Brimelio.MobileApp.Beauty
             {
                 ViewModel.IsLoading = true;
 
-                bool hasTimeConnection = await ViewModel.CheckConnection();
-                if (!hasTimeConnection)
+                bool hasConnection = await ViewModel.CheckConnection();
+                if (!hasConnection)
                 {
                     var messageBox = new MessageBox();
                     await messageBox.ShowAsync("Conexiunea la internet nu este valida.", "Conexiune", null, "Accepta");
@@ -111,7 +111,7 @@ namespace Brimelio.MobileApp.Beauty
 
             uint duration = 750;
             // This is the milliseconds between frames, not frames per second.
-            uint framerate = 16;
+            uint frameInterval = 16;
             var children = menuContainer.Children;
             var i = 0;
 
@@ -132,7 +132,7 @@ namespace Brimelio.MobileApp.Beauty
             {
                 // The animation is committed under a fixed name on this page. Each OnAppearing
                 // starts the sequence again.
-                anim.Commit(this, "menuAnim", framerate, duration);
+                anim.Commit(this, "menuAnim", frameInterval, duration);
             });
         }
 

@@ -21,7 +21,7 @@ namespace Brimelio.MobileApp.Beauty.Controls
         /// </summary>
         public static readonly BindableProperty SourceDisabledProperty = BindableProperty.Create(nameof(SourceDisabled), typeof(string), typeof(RoundedButton), null, propertyChanged: null, defaultBindingMode: BindingMode.TwoWay);        
         public static readonly BindableProperty IsEnabledCustomProperty = BindableProperty.Create(nameof(IsEnabledCustom), typeof(bool?), typeof(RoundedButton), null, propertyChanged: OnIsEnabledCustomChanged, defaultBindingMode: BindingMode.TwoWay);
-        public static readonly BindableProperty BackgroundColorCustomProperty = BindableProperty.Create("BackroundColorCustom", typeof(Color), typeof(RoundedButton), Color.White, propertyChanged: OnBackgroundColorCustomChanged, defaultBindingMode: BindingMode.TwoWay);
+        public static readonly BindableProperty BackgroundColorCustomProperty = BindableProperty.Create(nameof(BackgroundColorCustom), typeof(Color), typeof(RoundedButton), Color.White, propertyChanged: OnBackgroundColorCustomChanged, defaultBindingMode: BindingMode.TwoWay);
         public static readonly BindableProperty TextColorProperty = BindableProperty.Create(nameof(TextColor), typeof(Color), typeof(RoundedButton), Color.Black, propertyChanged: OnTextColorCustomChanged, defaultBindingMode: BindingMode.TwoWay);
         public static readonly BindableProperty FontSizeProperty = BindableProperty.Create(nameof(FontSize), typeof(double), typeof(RoundedButton), 12d, propertyChanged: OnFontSizeChanged, defaultBindingMode: BindingMode.TwoWay);
 
@@ -42,7 +42,7 @@ namespace Brimelio.MobileApp.Beauty.Controls
             EventDisposer.DisposeEventHandler(ref Pressed);
         }
 
-        public int LabelBotomMargin
+        public int LabelBottomMargin
         {
             get => (int)GetValue(LabelBottomMarginProperty);
             set => SetValue(LabelBottomMarginProperty, value);

@@ -469,12 +469,12 @@ namespace Brimelio.MobileApp.Beauty.Services
 
             try
             {
-                var controllerSetDeviceId = $"/api/applicationuser/SetApplicationUserBirthDate";
+                var endPoint = $"/api/applicationuser/SetApplicationUserBirthDate";
                 // The date part is formatted as zero-padded yyyy-MM-dd with no time. For example,
                 // 7 March 1990 becomes "1990-03-07".
                 string sBirthDate = $"{birthDate.Year:0000}-{birthDate.Month:00}-{birthDate.Day:00}";
                 await MainDataService.PostDataAsync(
-                    controllerSetDeviceId, new
+                    endPoint, new
                     {
                         LocalApplicationSettings.Instance.ContactKey,
                         BirthDate = sBirthDate

@@ -183,12 +183,12 @@ namespace Brimelio.MobileApp.Beauty.ViewModels
 				};
 
 				// Every skill is sent, with its current star count.
-				foreach (var skillEvaluationn in operatorEvaluation.SkillList)
+				foreach (var skillEvaluation in operatorEvaluation.SkillList)
 				{
 					evaluation.UserEvaluationSkillPostDtos.Add(new UserEvaluationSkillPostDto
 					{
-						UserEvaluationTypeID = skillEvaluationn.UserEvaluationTypeID,
-						Stars = skillEvaluationn.CurrentEvaluation
+						UserEvaluationTypeID = skillEvaluation.UserEvaluationTypeID,
+						Stars = skillEvaluation.CurrentEvaluation
 					});
 				}
 
