@@ -71,54 +71,54 @@ namespace Brimelio.MobileApp.Beauty
         /// </summary>
         public static async Task NavigationAction(int actionTypeID)
         {
-            switch (actionTypeID)
+            switch ((Static.OneSignalNotificationActionType)actionTypeID)
             {
-                case 1:
+                case Static.OneSignalNotificationActionType.Lifestyle_Ponturi:
                     await NavigateToTips();
                     break;
-                case 2:
+                case Static.OneSignalNotificationActionType.Oferte:
                     await Static.NavigationService.NavigateToOffers();
                     break;
-                case 3:
+                case Static.OneSignalNotificationActionType.Progarmari_ConfiguratorServici:
                     NavigateToSchedule();
                     break;
-                case 4:
+                case Static.OneSignalNotificationActionType.Galerie:
                     await Static.NavigationService.NavigateToGallery();
                     break;
-                case 5:
+                case Static.OneSignalNotificationActionType.Chat:
                     NavigateToWhatsApp();
                     break;
-                case 6:
+                case Static.OneSignalNotificationActionType.ContulMeu:
                     NavigateToMyAccount();
                     break;
-                case 7:
+                case Static.OneSignalNotificationActionType.Francize:
                     await Static.NavigationService.NavigateToFranciza();
                     break;
-                case 8:
+                case Static.OneSignalNotificationActionType.Juridic:
                     await Static.NavigationService.NavigateToLegal();
                     break;
-                case 9:
+                case Static.OneSignalNotificationActionType.Angajari:
                     await Static.NavigationService.NavigateToHiring();
                     break;
-                case 11:
+                case Static.OneSignalNotificationActionType.Magazin:
                     NavigateToShop();
                     break;
-                case 12:
+                case Static.OneSignalNotificationActionType.Blog:
                     await Static.NavigationService.NavigateToBlog();
                     break;
-                case 13:
+                case Static.OneSignalNotificationActionType.Donatie:
                     await Static.NavigationService.NavigateToDonation();
                     break;
-                case 14:
+                case Static.OneSignalNotificationActionType.Abonamente:
                     await Static.NavigationService.NavigateToSubscriptions();
                     break;
-                case 15:
+                case Static.OneSignalNotificationActionType.Cadou:
                     NavigateToGift();
                     break;
-                case 16:
+                case Static.OneSignalNotificationActionType.Contact:
                     NavigateToContact();
                     break;
-                case 17:
+                case Static.OneSignalNotificationActionType.Play:
                     NavigateToPlay();
                     break;
             }

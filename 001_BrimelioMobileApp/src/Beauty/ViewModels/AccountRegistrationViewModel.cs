@@ -69,7 +69,7 @@ namespace Brimelio.MobileApp.Beauty.ViewModels
                 // stops the recursion after one round. Gender is 0 for male and 1 for female.
                 if (IsMale.HasValue)
                 {
-                    NewAccount.Gender = (short)(isMale.Value ? 0 : 1);
+                    NewAccount.Gender = (short)(isMale.Value ? Shared.Helpers.Static.GenderType.Male : Shared.Helpers.Static.GenderType.Female);
                     IsFemale = !isMale;
                 }
 
@@ -95,7 +95,7 @@ namespace Brimelio.MobileApp.Beauty.ViewModels
 
                 if (isFemale.HasValue)
                 {
-                    NewAccount.Gender = (short)(isFemale.Value ? 1 : 0);
+                    NewAccount.Gender = (short)(isFemale.Value ? Shared.Helpers.Static.GenderType.Female : Shared.Helpers.Static.GenderType.Male);
                     IsMale = !isFemale;
                 }
 

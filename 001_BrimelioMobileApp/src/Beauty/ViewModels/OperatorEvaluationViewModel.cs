@@ -152,7 +152,7 @@ namespace Brimelio.MobileApp.Beauty.ViewModels
 					OperatorWorkFunction = "",
 					TransactionDate = locationEvaluation.TransactionDate,
 					LocationBaseKey = locationEvaluation.LocationKey,
-					OperatorKey = Guid.Parse("E39CBF4F-B1FA-E211-93F3-00155D1FA44E"),
+					OperatorKey = Guid.Parse(Shared.Helpers.Static.SysAdminKey),
 					RoleType = Shared.Helpers.Static.UserEvaluationRoleType.Administration
 				};
 				operatorEvaluation.AddSkills(UserEvaluationReasonList);
