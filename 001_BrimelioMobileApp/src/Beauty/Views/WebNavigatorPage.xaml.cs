@@ -9,9 +9,6 @@ namespace Brimelio.MobileApp.Beauty.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class WebNavigatorPage : ContentView, IContentPage
     {
-        /// <summary>
-        /// Runs alongside the XAML Navigating handler. Dispose removes only this one.
-        /// </summary>
         private BasePage parentUI;
 
         public Func<string, System.Threading.Tasks.Task<string>> EvaluateJavascript { get; set; }
@@ -40,6 +37,9 @@ namespace Brimelio.MobileApp.Beauty.Views
             Browser.Navigating += Browser_Navigating;
         }
 
+        /// <summary>
+        /// Runs alongside the XAML Navigating handler. Dispose removes only this one.
+        /// </summary>
         private void Browser_Navigating(object sender, WebNavigatingEventArgs e)
         {
             if (string.IsNullOrEmpty(e.Url))

@@ -20,8 +20,6 @@ namespace Brimelio.MobileApp.Shared.Models
             }
             set
             {
-                // DateTime equality compares Ticks only. Values that differ only in Kind count as
-                // equal and raise nothing.
                 if (publicKey == value)
                 {
                     return;
@@ -40,6 +38,8 @@ namespace Brimelio.MobileApp.Shared.Models
             }
             set
             {
+                // DateTime equality compares Ticks only. Values that differ only in Kind count as
+                // equal and raise nothing.
                 if (documentDate == value)
                 {
                     return;
