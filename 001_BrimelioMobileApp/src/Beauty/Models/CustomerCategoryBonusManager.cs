@@ -79,7 +79,7 @@ namespace Brimelio.MobileApp.Beauty.Models
             {
                 Id = 0,
                 CustomerInteligenceCategoryName = "Butterfly",
-                BonusPercent = (decimal)3,
+                BonusPercent = 3m,
                 InactiveImageSource = ImageSource.FromFile("butterfly_inactive.png"),
                 SelectedImageSource = ImageSource.FromFile("butterfly_selected.png"),
                 ActiveImageSource = ImageSource.FromFile("butterfly_active.png"),
@@ -91,7 +91,7 @@ namespace Brimelio.MobileApp.Beauty.Models
             {
                 Id = 1,
                 CustomerInteligenceCategoryName = "Silver",
-                BonusPercent = (decimal)4,
+                BonusPercent = 4m,
                 InactiveImageSource = ImageSource.FromFile("silver_inactive.png"),
                 SelectedImageSource = ImageSource.FromFile("silver_selected.png"),
                 ActiveImageSource = ImageSource.FromFile("silver_active.png"),
@@ -103,7 +103,7 @@ namespace Brimelio.MobileApp.Beauty.Models
             {
                 Id = 2,
                 CustomerInteligenceCategoryName = "Gold",
-                BonusPercent = (decimal)5,
+                BonusPercent = 5m,
                 InactiveImageSource = ImageSource.FromFile("gold_inactive.png"),
                 SelectedImageSource = ImageSource.FromFile("gold_selected.png"),
                 ActiveImageSource = ImageSource.FromFile("gold_active.png"),
@@ -115,7 +115,7 @@ namespace Brimelio.MobileApp.Beauty.Models
             {
                 Id = 3,
                 CustomerInteligenceCategoryName = "Diamond",
-                BonusPercent = (decimal)6,
+                BonusPercent = 6m,
                 InactiveImageSource = ImageSource.FromFile("diamond_inactive.png"),
                 SelectedImageSource = ImageSource.FromFile("diamond_selected.png"),
                 ActiveImageSource = ImageSource.FromFile("diamond_active.png"),
@@ -127,7 +127,7 @@ namespace Brimelio.MobileApp.Beauty.Models
             {
                 Id = 4,
                 CustomerInteligenceCategoryName = "VIP",
-                BonusPercent = (decimal)7,
+                BonusPercent = 7m,
                 InactiveImageSource = ImageSource.FromFile("vip_inactive.png"),
                 SelectedImageSource = ImageSource.FromFile("vip_selected.png"),
                 ActiveImageSource = ImageSource.FromFile("vip_active.png"),

@@ -145,7 +145,7 @@ namespace Brimelio.MobileApp.Beauty.Models
                     break;
 
                 case CustomerCategoryBonusState.Selected:
-                    CurrentImageSource = selectedImageSource; ;
+                    CurrentImageSource = selectedImageSource;
                     break;
                 // Inactive, and any value outside the enum, shows the inactive image.
                 default:

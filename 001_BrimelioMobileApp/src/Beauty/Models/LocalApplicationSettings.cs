@@ -47,11 +47,11 @@ namespace Brimelio.MobileApp.Beauty.Models
 
             // This runs after the migration, so values written to preferences just above are
             // picked up here.
-            KeyCode = Brimelio.MobileApp.Beauty.Helpers.Settings.KeyCode;
-            ContactKey = Brimelio.MobileApp.Beauty.Helpers.Settings.ContactKey;
+            KeyCode = Settings.KeyCode;
+            ContactKey = Settings.ContactKey;
             // The flag is stored as "1" or "0"; any other value reads as false.
-            IsFirstRun = Brimelio.MobileApp.Beauty.Helpers.Settings.IsFirstRun == "1";
-            CurrentVersion = Brimelio.MobileApp.Beauty.Helpers.Settings.CurrentVersion;
+            IsFirstRun = Settings.IsFirstRun == "1";
+            CurrentVersion = Settings.CurrentVersion;
         }
 
         private void SaveOldData()

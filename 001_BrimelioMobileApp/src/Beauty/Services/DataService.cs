@@ -72,16 +72,14 @@ namespace Brimelio.MobileApp.Beauty.Services
             // the query string unchanged.
             var endPoint = $"/api/applicationuser/GetApplicationUser?uniqueCode=" + uniqueCode;
 
-            var result = await MainDataService.GetDataAsync<ContactDto>(endPoint);
-            return result;
+            return await MainDataService.GetDataAsync<ContactDto>(endPoint);
         }
 
         public static async Task<byte[]> GetApplicationUserPhotoAsync(Guid contactBaseKey)
         {
             var endPoint = $"/api/applicationuser/GetApplicationUserPhoto?contactBaseKey={contactBaseKey}";
 
-            var result = await MainDataService.GetDataAsync<byte[]>(endPoint);
-            return result;
+            return await MainDataService.GetDataAsync<byte[]>(endPoint);
         }
 
         /// <summary>
@@ -109,24 +107,21 @@ namespace Brimelio.MobileApp.Beauty.Services
         {
             var endPoint = $"/api/applicationuser/GetWarrantyServiceList?contactBaseKey={contactBaseKey}";
 
-            var result = await MainDataService.GetDataAsync<WarrantyServiceDto[]>(endPoint);
-            return result;
+            return await MainDataService.GetDataAsync<WarrantyServiceDto[]>(endPoint);
         }
 
         public static async Task<MobileAppImageDto> GetApplicationImage(string imageName, int imageSize)
         {
             var endPoint = $"/api/applicationsettings/GetImage?imageName={imageName}&imageSize={imageSize}";
 
-            var result = await MainDataService.GetDataAsync<MobileAppImageDto>(endPoint);
-            return result;
+            return await MainDataService.GetDataAsync<MobileAppImageDto>(endPoint);
         }
 
         public static async Task<MobileAppImageDto> GetApplicationImageSize(string imageName)
         {
             var endPoint = $"/api/applicationsettings/GetImageSize?imageName=" + imageName;
 
-            var result = await MainDataService.GetDataAsync<MobileAppImageDto>(endPoint);
-            return result;
+            return await MainDataService.GetDataAsync<MobileAppImageDto>(endPoint);
         }
 
         /// <summary>
@@ -270,25 +265,21 @@ namespace Brimelio.MobileApp.Beauty.Services
         public static async Task<int> GetBonusPointBalanceSoldAtDate(Guid contactBaseKey, DateTime referenceDate)
         {
             var endPoint = $"/api/transactioncontroller/GetBonusPointBalanceSoldAtDate?contactBaseKey={contactBaseKey}&referenceDate={Static.DBDateTime(referenceDate)}";
-            var userBalance = await MainDataService.GetDataAsync<int>(endPoint);
-
-            return userBalance;
+            return await MainDataService.GetDataAsync<int>(endPoint);
         }
 
         public static async Task<int> GetUnreadMessageHistoryCount(Guid contactKey)
         {
             var endPoint = $"/api/applicationuser/GetUnreadMessageHistoryCount?contactBaseKey={contactKey}";
 
-            var per = await MainDataService.GetDataAsync<int>(endPoint);
-            return per;
+            return await MainDataService.GetDataAsync<int>(endPoint);
         }
 
         public static async Task<ContactOneSignalMessageDto> GetLastUnreadMessage(Guid contactKey)
         {
             var endPoint = $"/api/applicationuser/GetLastUnreadMessage?contactBaseKey={contactKey}";
 
-            var per = await MainDataService.GetDataAsync<ContactOneSignalMessageDto>(endPoint);
-            return per;
+            return await MainDataService.GetDataAsync<ContactOneSignalMessageDto>(endPoint);
         }
 
         /// <summary>
@@ -305,8 +296,7 @@ namespace Brimelio.MobileApp.Beauty.Services
 
             var endPoint = $@"/api/applicationuser/GetMessageHistory?contactBaseKey={LocalApplicationSettings.Instance.ContactKey}&startFrom={startFrom}&length={length}";
 
-            var per = await MainDataService.GetDataAsync<ContactOneSignalMessageDto[]>(endPoint);
-            return per;
+            return await MainDataService.GetDataAsync<ContactOneSignalMessageDto[]>(endPoint);
         }
 
         /// <summary>
@@ -413,10 +403,10 @@ namespace Brimelio.MobileApp.Beauty.Services
         public static async Task<SurveyDto> GetSurveyList(Guid contactKey)
         {
             var endPoint = $"/api/applicationuser/GetSurveyList?contactBaseKey={contactKey}";
-            var per = await MainDataService.GetDataAsync<SurveyDto[]>(endPoint);
+            var surveys = await MainDataService.GetDataAsync<SurveyDto[]>(endPoint);
 
-            if (per != null && per.Length > 0)
-                return per[0];
+            if (surveys != null && surveys.Length > 0)
+                return surveys[0];
 
             return null;
         }
@@ -428,7 +418,7 @@ namespace Brimelio.MobileApp.Beauty.Services
         public static async Task SetSurveyAsRead(SurveyDto survey)
         {
             var endPoint = $"/api/applicationuser/SetSurveyAsRead?contactBaseKey={survey.ContactBaseKey}&surveyID={survey.ID}";
-            var per = await MainDataService.PostDataAsync(endPoint, (HttpContent)null, false);
+            await MainDataService.PostDataAsync(endPoint, (HttpContent)null, false);
         }
 
         /// <summary>
@@ -497,15 +487,13 @@ namespace Brimelio.MobileApp.Beauty.Services
         public static async Task<string> GetExternalToken(string mobilePhone)
         {
             var endPoint = $"/api/applicationuser/GetExternalToken?mobilePhone=" + mobilePhone;
-            var result = await MainDataService.GetDataAsync<string>(endPoint);
-            return result;
+            return await MainDataService.GetDataAsync<string>(endPoint);
         }
 
         public static async Task<bool> RemoveAccount(string fullName, string mobilePhone)
         {
             var endPoint = $"/api/applicationuser/RemoveAccount?fullName=" + Uri.EscapeDataString(fullName) + "&mobilePhone=" + Uri.EscapeDataString(mobilePhone);
-            var result = await MainDataService.GetDataAsync<bool>(endPoint);
-            return result;
+            return await MainDataService.GetDataAsync<bool>(endPoint);
         }
     }
 }

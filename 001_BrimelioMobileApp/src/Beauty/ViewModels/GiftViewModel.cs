@@ -130,7 +130,7 @@ namespace Brimelio.MobileApp.Beauty.ViewModels
 
             var contactListView = new ContactListView();
             var modal = new ModalPopupPage();
-            modal.OkContent = ("OK");
+            modal.OkContent = "OK";
             // OK copies the list's choice, closes the popup, then continues exactly as the Next
             // command does.
             modal.OnOk = async () =>

@@ -4,6 +4,7 @@ using Plugin.Settings;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Threading.Tasks;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 
@@ -19,7 +20,14 @@ namespace Brimelio.MobileApp.Beauty.ViewModels
         /// Page shown in a web view for each permission; {0} takes the animation file name,
         /// resolved against the app base URL set on each HtmlWebViewSource.
         /// </summary>
-        private const string html = "<html>\r\n                <body style='background: #000000;'>\r\n                    <div style='overflow-y:hidden;overflow-x:hidden;'>\r\n                        <img src='{0}' style='width:100%;height:100%;object-fit: contain;'/>\r\n                    </div>\r\n                </body>\r\n            </html>";
+        private const string html =
+            @"<html>
+                <body style='background: #000000;'>
+                    <div style='overflow-y:hidden;overflow-x:hidden;'>
+                        <img src='{0}' style='width:100%;height:100%;object-fit: contain;'/>
+                    </div>
+                </body>
+            </html>";
 
         public Action ExitAction { get; set; }
         public bool SinglePermissionResult { get; private set; }
@@ -94,7 +102,7 @@ namespace Brimelio.MobileApp.Beauty.ViewModels
         /// Builds the page list. A null type asks for every missing permission; a value limits the
         /// list to that one permission.
         /// </summary>
-        public async System.Threading.Tasks.Task Init(RequiredPermissionsType? permissionsType)
+        public async Task Init(RequiredPermissionsType? permissionsType)
         {
             // Index rises only when a page is added, so each page's Index matches its position in
             // the list.
@@ -188,7 +196,7 @@ namespace Brimelio.MobileApp.Beauty.ViewModels
         /// Asks for the permission on the current page, then moves to the next page or exits after
         /// the last one. IsBusy stops a second tap from asking twice.
         /// </summary>
-        public async System.Threading.Tasks.Task ShowNextItem()
+        public async Task ShowNextItem()
         {
             if (IsBusy) return;
 
@@ -212,7 +220,7 @@ namespace Brimelio.MobileApp.Beauty.ViewModels
                 case RequiredPermissionsType.Location:
                     // Unlike the single-permission path, location here passes false for the
                     // message argument.
-                    result = await App.GetPermission<Xamarin.Essentials.Permissions.LocationWhenInUse>(false, "locatie");
+                    result = await App.GetPermission<Permissions.LocationWhenInUse>(false, "locatie");
                     break;
                 case RequiredPermissionsType.Notification:
                     result = await ShowNotificationPermission();
@@ -249,16 +257,16 @@ namespace Brimelio.MobileApp.Beauty.ViewModels
         /// Asks for one permission outside the page flow. For a type not handled below, the task
         /// returned is null.
         /// </summary>
-        public System.Threading.Tasks.Task<bool> ShowSinglePermission(RequiredPermissionsType requiredPermissionsType, bool showMessage)
+        public Task<bool> ShowSinglePermission(RequiredPermissionsType requiredPermissionsType, bool showMessage)
         {
-            System.Threading.Tasks.Task<bool> getPermissionTask = null;
+            Task<bool> getPermissionTask = null;
             switch (requiredPermissionsType)
             {
                 case RequiredPermissionsType.Contact:
                     getPermissionTask = ShowContactPermission();
                     break;
                 case RequiredPermissionsType.Location:
-                    getPermissionTask = App.GetPermission<Xamarin.Essentials.Permissions.LocationWhenInUse>(showMessage, "locatie");
+                    getPermissionTask = App.GetPermission<Permissions.LocationWhenInUse>(showMessage, "locatie");
                     break;
                 case RequiredPermissionsType.Notification:
                     getPermissionTask = ShowNotificationPermission();
@@ -273,31 +281,30 @@ namespace Brimelio.MobileApp.Beauty.ViewModels
             return getPermissionTask;
         }
 
-        private System.Threading.Tasks.Task<bool> ShowNotificationPermission()
+        private Task<bool> ShowNotificationPermission()
         {
             return App.GetNotificationPermission();
         }
 
-        private async System.Threading.Tasks.Task<bool> ShowContactPermission()
+        private Task<bool> ShowContactPermission()
         {
-            var result = await App.GetPermission<Xamarin.Essentials.Permissions.ContactsRead>(true, "contacte");
-            return result;
+            return App.GetPermission<Permissions.ContactsRead>(true, "contacte");
         }
 
         /// <summary>
         /// The camera is asked for only after gallery or storage access is granted, so a refusal
         /// there skips the camera request and returns false.
         /// </summary>
-        private async System.Threading.Tasks.Task<bool> ShowStoragePermission(bool showMessage = true)
+        private async Task<bool> ShowStoragePermission(bool showMessage = true)
         {
             var result = false;
             if (Device.RuntimePlatform == Device.iOS)
-                result = await App.GetPermission<Xamarin.Essentials.Permissions.Photos>(showMessage, "galerie foto");
+                result = await App.GetPermission<Permissions.Photos>(showMessage, "galerie foto");
             else
-                result = await App.GetPermission<Xamarin.Essentials.Permissions.StorageRead>(showMessage, "fisiere");
+                result = await App.GetPermission<Permissions.StorageRead>(showMessage, "fisiere");
 
             if (result)
-                result = await App.GetPermission<Xamarin.Essentials.Permissions.Camera>(showMessage, "camera foto");
+                result = await App.GetPermission<Permissions.Camera>(showMessage, "camera foto");
 
             return result;
         }

@@ -94,7 +94,7 @@ namespace Brimelio.MobileApp.Beauty.Views
             if (withScrollView)
             {
                 RootView1.Children.Clear();
-                RootView1.Children.Add((View)view);
+                RootView1.Children.Add(view);
                 scrRootView.IsClippedToBounds = false;
                 RootView1.IsClippedToBounds = false;
             }
@@ -105,7 +105,7 @@ namespace Brimelio.MobileApp.Beauty.Views
                 RootView1.IsVisible = false;
                 RootView2.IsVisible = true;
                 RootView2.Children.Clear();
-                RootView2.Children.Add((View)view);
+                RootView2.Children.Add(view);
             }
 
             this.mainGrid.IsClippedToBounds = true;

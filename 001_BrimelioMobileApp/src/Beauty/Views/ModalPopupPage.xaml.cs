@@ -151,11 +151,7 @@ namespace Brimelio.MobileApp.Beauty.Views
 
         public Task ShowAsync()
         {
-            return Device.InvokeOnMainThreadAsync(() =>
-            {
-                var t = PopupNavigation.Instance.PushAsync(this, false);
-                return t;
-            });
+            return Device.InvokeOnMainThreadAsync(() => PopupNavigation.Instance.PushAsync(this, false));
         }
 
         public void Close()

@@ -25,7 +25,7 @@ namespace Brimelio.MobileApp.Beauty.Views
         {
             // A user with a key gets the web account page; only users without one get the native
             // account view.
-            if (Static.CurrentUser.UserKey.HasValue == true)
+            if (Static.CurrentUser.UserKey.HasValue)
                 await GoToUserAccount();
             else
             {

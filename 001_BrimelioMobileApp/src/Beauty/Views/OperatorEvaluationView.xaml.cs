@@ -66,7 +66,7 @@ namespace Brimelio.MobileApp.Beauty.Views
                 SkillEvaluation[] skillList = ViewModel.EvaluationList.CurrentItem.SkillList;
 
                 // Only skills whose RoleType matches the current item's RoleType get a row.
-                skillList.Where(x => x.RoleType == ViewModel.EvaluationList.CurrentItem.RoleType)
+                skillList.Where(x => x.RoleType == roleType)
                     .ToList()
                     .ForEach(skill =>
                     {
