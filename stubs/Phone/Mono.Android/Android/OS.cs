@@ -11,6 +11,6 @@ namespace Android.OS
 
     public enum BuildVersionCodes
     {
-        N = 24, NMr1 = 25, P = 28, Tiramisu = 33
+        JellyBeanMr2 = 18, N = 24, NMr1 = 25, P = 28, Tiramisu = 33
     }
 }

@@ -2,14 +2,14 @@ using System;
 using Android.Content;
 using Android.Graphics;
 using Android.OS;
-using Brimelio.MobileApp.Beauty.iOS.Renderers;
+using Brimelio.MobileApp.Beauty.Droid.Renderers;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using Image = Xamarin.Forms.Image;
 
 [assembly: ExportRenderer(typeof(Brimelio.MobileApp.Beauty.Controls.ImageCircle), typeof(ImageCircleRenderer))]
 
-namespace Brimelio.MobileApp.Beauty.iOS.Renderers
+namespace Brimelio.MobileApp.Beauty.Droid.Renderers
 {
     /// <summary>
     /// Draws the image clipped to a circle and traces a white outline with a light gray shadow
@@ -29,7 +29,7 @@ namespace Brimelio.MobileApp.Beauty.iOS.Renderers
 
             // Only on first attach, and only below API 18, the view draws in software so the path
             // clip above takes effect.
-            if (e.OldElement == null && (int)Build.VERSION.SdkInt < 18)
+            if (e.OldElement == null && Build.VERSION.SdkInt < BuildVersionCodes.JellyBeanMr2)
             {
                 SetLayerType(Android.Views.LayerType.Software, null);
             }
