@@ -69,11 +69,11 @@ namespace Brimelio.MobileApp.Beauty.Droid
             // ZXING (QR Code)
             ZXing.Net.Mobile.Forms.Android.Platform.Init();
 
-            // Ranm popups
+            // Rg popups
             Rg.Plugins.Popup.Popup.Init(this);
 
             new PopupPageRenderer(ApplicationContext);
-            var popup = new Rg.Plugins.Popup.Pages.PopupPage();
+            new Rg.Plugins.Popup.Pages.PopupPage();
 
             // Plugin media
             CrossMedia.Current.Initialize();
@@ -110,7 +110,7 @@ namespace Brimelio.MobileApp.Beauty.Droid
 
         static void TaskSchedulerOnUnobservedTaskException(object sender, UnobservedTaskExceptionEventArgs unobservedTaskExceptionEventArgs)
         {
-            LogUnhandledException(new Exception(nameof(TaskSchedulerOnUnobservedTaskException), unobservedTaskExceptionEventArgs.Exception as Exception));
+            LogUnhandledException(new Exception(nameof(TaskSchedulerOnUnobservedTaskException), unobservedTaskExceptionEventArgs.Exception));
             // Setting it observed keeps a faulted task that nobody awaited from escalating once it
             // has been logged.
             unobservedTaskExceptionEventArgs.SetObserved();
