@@ -29,7 +29,7 @@ namespace Galvorio.Hms.Location
 		/// </summary>
 		public async Task<LocationSettingsResponse> CheckLocationSettingsAsync(LocationSettingsRequest locationSettingsRequest)
 		{
-			return (LocationSettingsResponse)await CheckLocationSettings(locationSettingsRequest).CastTask<LocationSettingsResponse>();
+			return await CheckLocationSettings(locationSettingsRequest).CastTask<LocationSettingsResponse>();
 		}
 
 		public async Task SetLogConfigAsync(LogConfig logConfig)

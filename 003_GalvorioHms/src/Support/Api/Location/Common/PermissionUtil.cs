@@ -81,8 +81,7 @@ namespace Galvorio.Hms.Support.Api.Location.Common
 				JniArgumentValue* __args = stackalloc JniArgumentValue [2];
 				__args [0] = new JniArgumentValue (native_p0);
 				__args [1] = new JniArgumentValue (p1);
-				var __rm = _members.StaticMethods.InvokeBooleanMethod ("canAccessMockLocation.(Ljava/lang/String;Landroid/content/Context;)Z", __args);
-				return __rm;
+				return _members.StaticMethods.InvokeBooleanMethod ("canAccessMockLocation.(Ljava/lang/String;Landroid/content/Context;)Z", __args);
 			} finally {
 				JNIEnv.DeleteLocalRef (native_p0);
 				// Keeps the Context wrapper reachable until the Java call has returned, so the
@@ -101,8 +100,7 @@ namespace Galvorio.Hms.Support.Api.Location.Common
 			try {
 				JniArgumentValue* __args = stackalloc JniArgumentValue [1];
 				__args [0] = new JniArgumentValue (p0);
-				var __rm = _members.StaticMethods.InvokeBooleanMethod ("isAppIsInBackground.(Landroid/content/Context;)Z", __args);
-				return __rm;
+				return _members.StaticMethods.InvokeBooleanMethod ("isAppIsInBackground.(Landroid/content/Context;)Z", __args);
 			} finally {
 				GC.KeepAlive (p0);
 			}
@@ -115,8 +113,7 @@ namespace Galvorio.Hms.Support.Api.Location.Common
 			try {
 				JniArgumentValue* __args = stackalloc JniArgumentValue [1];
 				__args [0] = new JniArgumentValue (p0);
-				var __rm = _members.StaticMethods.InvokeBooleanMethod ("isGeofencePermissionAvailable.(Landroid/content/Context;)Z", __args);
-				return __rm;
+				return _members.StaticMethods.InvokeBooleanMethod ("isGeofencePermissionAvailable.(Landroid/content/Context;)Z", __args);
 			} finally {
 				GC.KeepAlive (p0);
 			}
@@ -129,8 +126,7 @@ namespace Galvorio.Hms.Support.Api.Location.Common
 			try {
 				JniArgumentValue* __args = stackalloc JniArgumentValue [1];
 				__args [0] = new JniArgumentValue (p0);
-				var __rm = _members.StaticMethods.InvokeBooleanMethod ("isLocationPermissionAvailable.(Landroid/content/Context;)Z", __args);
-				return __rm;
+				return _members.StaticMethods.InvokeBooleanMethod ("isLocationPermissionAvailable.(Landroid/content/Context;)Z", __args);
 			} finally {
 				GC.KeepAlive (p0);
 			}
@@ -147,8 +143,7 @@ namespace Galvorio.Hms.Support.Api.Location.Common
 				JniArgumentValue* __args = stackalloc JniArgumentValue [2];
 				__args [0] = new JniArgumentValue (p0);
 				__args [1] = new JniArgumentValue (native_p1);
-				var __rm = _members.StaticMethods.InvokeBooleanMethod ("isPermissionAvailable.(Landroid/content/Context;Ljava/lang/String;)Z", __args);
-				return __rm;
+				return _members.StaticMethods.InvokeBooleanMethod ("isPermissionAvailable.(Landroid/content/Context;Ljava/lang/String;)Z", __args);
 			} finally {
 				JNIEnv.DeleteLocalRef (native_p1);
 				GC.KeepAlive (p0);

@@ -57,8 +57,7 @@ namespace Galvorio.Hms.Support.Api.Location.Common
 			try {
 				JniArgumentValue* __args = stackalloc JniArgumentValue [1];
 				__args [0] = new JniArgumentValue (native_p0);
-				var __rm = _members.StaticMethods.InvokeBooleanMethod ("isNull.(Ljava/lang/String;)Z", __args);
-				return __rm;
+				return _members.StaticMethods.InvokeBooleanMethod ("isNull.(Ljava/lang/String;)Z", __args);
 			} finally {
 				JNIEnv.DeleteLocalRef (native_p0);
 			}

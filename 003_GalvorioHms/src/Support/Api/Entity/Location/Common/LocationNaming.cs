@@ -10,107 +10,107 @@ namespace Galvorio.Hms.Support.Api.Entity.Location.Common
 
 		// Metadata.xml XPath field reference: path="/api/package[@name='com.galvorio.hms.support.api.entity.location.common']/class[@name='LocationNaming']/field[@name='ADD_GEOFENCES']"
 		[Register ("ADD_GEOFENCES")]
-		public const string AddGeofences = (string) "location.addGeofences";
+		public const string AddGeofences = "location.addGeofences";
 
 		// Metadata.xml XPath field reference: path="/api/package[@name='com.galvorio.hms.support.api.entity.location.common']/class[@name='LocationNaming']/field[@name='CHECK_LOCATION_SETTINGS']"
 		[Register ("CHECK_LOCATION_SETTINGS")]
-		public const string CheckLocationSettings = (string) "location.checkLocationSettings";
+		public const string CheckLocationSettings = "location.checkLocationSettings";
 
 		// Metadata.xml XPath field reference: path="/api/package[@name='com.galvorio.hms.support.api.entity.location.common']/class[@name='LocationNaming']/field[@name='DISABLE_BACKGROUND_LOCATION']"
 		[Register ("DISABLE_BACKGROUND_LOCATION")]
-		public const string DisableBackgroundLocation = (string) "location.disableBackgroundLocation";
+		public const string DisableBackgroundLocation = "location.disableBackgroundLocation";
 
 		// Metadata.xml XPath field reference: path="/api/package[@name='com.galvorio.hms.support.api.entity.location.common']/class[@name='LocationNaming']/field[@name='ENABLE_BACKGROUND_LOCATION']"
 		[Register ("ENABLE_BACKGROUND_LOCATION")]
-		public const string EnableBackgroundLocation = (string) "location.enableBackgroundLocation";
+		public const string EnableBackgroundLocation = "location.enableBackgroundLocation";
 
 		// Metadata.xml XPath field reference: path="/api/package[@name='com.galvorio.hms.support.api.entity.location.common']/class[@name='LocationNaming']/field[@name='FLUSH_LOCATIONS']"
 		[Register ("FLUSH_LOCATIONS")]
-		public const string FlushLocations = (string) "location.flushLocations";
+		public const string FlushLocations = "location.flushLocations";
 
 		// Metadata.xml XPath field reference: path="/api/package[@name='com.galvorio.hms.support.api.entity.location.common']/class[@name='LocationNaming']/field[@name='GET_FROM_LOCATION']"
 		[Register ("GET_FROM_LOCATION")]
-		public const string GetFromLocation = (string) "location.getFromLocation";
+		public const string GetFromLocation = "location.getFromLocation";
 
 		// Metadata.xml XPath field reference: path="/api/package[@name='com.galvorio.hms.support.api.entity.location.common']/class[@name='LocationNaming']/field[@name='GET_FROM_LOCATION_NAME']"
 		[Register ("GET_FROM_LOCATION_NAME")]
-		public const string GetFromLocationName = (string) "location.getFromLocationName";
+		public const string GetFromLocationName = "location.getFromLocationName";
 
 		// Metadata.xml XPath field reference: path="/api/package[@name='com.galvorio.hms.support.api.entity.location.common']/class[@name='LocationNaming']/field[@name='GET_LAST_LOCATION']"
 		[Register ("GET_LAST_LOCATION")]
-		public const string GetLastLocation = (string) "location.getLastLocation";
+		public const string GetLastLocation = "location.getLastLocation";
 
 		// Metadata.xml XPath field reference: path="/api/package[@name='com.galvorio.hms.support.api.entity.location.common']/class[@name='LocationNaming']/field[@name='GET_LOCATION_AVAILABILITY']"
 		[Register ("GET_LOCATION_AVAILABILITY")]
-		public const string GetLocationAvailability = (string) "location.getLocationAvailability";
+		public const string GetLocationAvailability = "location.getLocationAvailability";
 
 		// Metadata.xml XPath field reference: path="/api/package[@name='com.galvorio.hms.support.api.entity.location.common']/class[@name='LocationNaming']/field[@name='GET_NAVIGATION_CONTEXT_STATE']"
 		[Register ("GET_NAVIGATION_CONTEXT_STATE")]
-		public const string GetNavigationContextState = (string) "location.getNavigationContextState";
+		public const string GetNavigationContextState = "location.getNavigationContextState";
 
 		// Metadata.xml XPath field reference: path="/api/package[@name='com.galvorio.hms.support.api.entity.location.common']/class[@name='LocationNaming']/field[@name='GET_OFFLINE_LOCATION_NAME']"
 		[Register ("GET_OFFLINE_LOCATION_NAME")]
-		public const string GetOfflineLocationName = (string) "location.getOfflineLocationName";
+		public const string GetOfflineLocationName = "location.getOfflineLocationName";
 
 		// Metadata.xml XPath field reference: path="/api/package[@name='com.galvorio.hms.support.api.entity.location.common']/class[@name='LocationNaming']/field[@name='REMOVE_ACTIVITY_CONVERSION_UPDATES']"
 		[Register ("REMOVE_ACTIVITY_CONVERSION_UPDATES")]
-		public const string RemoveActivityConversionUpdates = (string) "location.removeActivityConversionUpdates";
+		public const string RemoveActivityConversionUpdates = "location.removeActivityConversionUpdates";
 
 		// Metadata.xml XPath field reference: path="/api/package[@name='com.galvorio.hms.support.api.entity.location.common']/class[@name='LocationNaming']/field[@name='REMOVE_ACTIVITY_IDENTIFICATION_UPDATES']"
 		[Register ("REMOVE_ACTIVITY_IDENTIFICATION_UPDATES")]
-		public const string RemoveActivityIdentificationUpdates = (string) "location.removeActivityIdentificationUpdates";
+		public const string RemoveActivityIdentificationUpdates = "location.removeActivityIdentificationUpdates";
 
 		// Metadata.xml XPath field reference: path="/api/package[@name='com.galvorio.hms.support.api.entity.location.common']/class[@name='LocationNaming']/field[@name='REMOVE_ACTIVITY_TRANSITION_UPDATES']"
 		[Register ("REMOVE_ACTIVITY_TRANSITION_UPDATES")]
-		public const string RemoveActivityTransitionUpdates = (string) "location.removeActivityTransitionUpdates";
+		public const string RemoveActivityTransitionUpdates = "location.removeActivityTransitionUpdates";
 
 		// Metadata.xml XPath field reference: path="/api/package[@name='com.galvorio.hms.support.api.entity.location.common']/class[@name='LocationNaming']/field[@name='REMOVE_ACTIVITY_UPDATES']"
 		[Register ("REMOVE_ACTIVITY_UPDATES")]
-		public const string RemoveActivityUpdates = (string) "location.removeActivityUpdates";
+		public const string RemoveActivityUpdates = "location.removeActivityUpdates";
 
 		// Metadata.xml XPath field reference: path="/api/package[@name='com.galvorio.hms.support.api.entity.location.common']/class[@name='LocationNaming']/field[@name='REMOVE_GEOFENCES']"
 		[Register ("REMOVE_GEOFENCES")]
-		public const string RemoveGeofences = (string) "location.removeGeofences";
+		public const string RemoveGeofences = "location.removeGeofences";
 
 		// Metadata.xml XPath field reference: path="/api/package[@name='com.galvorio.hms.support.api.entity.location.common']/class[@name='LocationNaming']/field[@name='REMOVE_LOCATION_UPDATES']"
 		[Register ("REMOVE_LOCATION_UPDATES")]
-		public const string RemoveLocationUpdates = (string) "location.removeLocationUpdates";
+		public const string RemoveLocationUpdates = "location.removeLocationUpdates";
 
 		// Metadata.xml XPath field reference: path="/api/package[@name='com.galvorio.hms.support.api.entity.location.common']/class[@name='LocationNaming']/field[@name='REQUEST_ACTIVITY_CONVERSION_UPDATES']"
 		[Register ("REQUEST_ACTIVITY_CONVERSION_UPDATES")]
-		public const string RequestActivityConversionUpdates = (string) "location.requestActivityConversionUpdates";
+		public const string RequestActivityConversionUpdates = "location.requestActivityConversionUpdates";
 
 		// Metadata.xml XPath field reference: path="/api/package[@name='com.galvorio.hms.support.api.entity.location.common']/class[@name='LocationNaming']/field[@name='REQUEST_ACTIVITY_IDENTIFICATION_UPDATES']"
 		[Register ("REQUEST_ACTIVITY_IDENTIFICATION_UPDATES")]
-		public const string RequestActivityIdentificationUpdates = (string) "location.requestActivityIdentificationUpdates";
+		public const string RequestActivityIdentificationUpdates = "location.requestActivityIdentificationUpdates";
 
 		// Metadata.xml XPath field reference: path="/api/package[@name='com.galvorio.hms.support.api.entity.location.common']/class[@name='LocationNaming']/field[@name='REQUEST_ACTIVITY_TRANSITION_UPDATES']"
 		[Register ("REQUEST_ACTIVITY_TRANSITION_UPDATES")]
-		public const string RequestActivityTransitionUpdates = (string) "location.requestActivityTransitionUpdates";
+		public const string RequestActivityTransitionUpdates = "location.requestActivityTransitionUpdates";
 
 		// Metadata.xml XPath field reference: path="/api/package[@name='com.galvorio.hms.support.api.entity.location.common']/class[@name='LocationNaming']/field[@name='REQUEST_ACTIVITY_UPDATES']"
 		[Register ("REQUEST_ACTIVITY_UPDATES")]
-		public const string RequestActivityUpdates = (string) "location.requestActivityUpdates";
+		public const string RequestActivityUpdates = "location.requestActivityUpdates";
 
 		// Metadata.xml XPath field reference: path="/api/package[@name='com.galvorio.hms.support.api.entity.location.common']/class[@name='LocationNaming']/field[@name='REQUEST_LOCATION_UPDATES']"
 		[Register ("REQUEST_LOCATION_UPDATES")]
-		public const string RequestLocationUpdates = (string) "location.requestLocationUpdates";
+		public const string RequestLocationUpdates = "location.requestLocationUpdates";
 
 		// Metadata.xml XPath field reference: path="/api/package[@name='com.galvorio.hms.support.api.entity.location.common']/class[@name='LocationNaming']/field[@name='REQUEST_LOCATION_UPDATES_EX']"
 		[Register ("REQUEST_LOCATION_UPDATES_EX")]
-		public const string RequestLocationUpdatesEx = (string) "location.requestLocationUpdatesEx";
+		public const string RequestLocationUpdatesEx = "location.requestLocationUpdatesEx";
 
 		// Metadata.xml XPath field reference: path="/api/package[@name='com.galvorio.hms.support.api.entity.location.common']/class[@name='LocationNaming']/field[@name='REQUEST_REPORT_LOCATION']"
 		[Register ("REQUEST_REPORT_LOCATION")]
-		public const string RequestReportLocation = (string) "location.requestReportLocation";
+		public const string RequestReportLocation = "location.requestReportLocation";
 
 		// Metadata.xml XPath field reference: path="/api/package[@name='com.galvorio.hms.support.api.entity.location.common']/class[@name='LocationNaming']/field[@name='SET_MOCK_LOCATION']"
 		[Register ("SET_MOCK_LOCATION")]
-		public const string SetMockLocation = (string) "location.setMockLocation";
+		public const string SetMockLocation = "location.setMockLocation";
 
 		// Metadata.xml XPath field reference: path="/api/package[@name='com.galvorio.hms.support.api.entity.location.common']/class[@name='LocationNaming']/field[@name='SET_MOCK_MODE']"
 		[Register ("SET_MOCK_MODE")]
-		public const string SetMockMode = (string) "location.setMockMode";
+		public const string SetMockMode = "location.setMockMode";
 
 		/// <summary>
 		/// The constants above are C# consts, so their text is copied into each calling assembly at
